@@ -1,0 +1,17 @@
+using MutationTool.MutationManager.TypeHelpers;
+using MutationTool.MutationManager.TypeComparers;
+using System.CodeDom;
+
+namespace MutationTool.MutationManager.Operator
+{
+    /// <summary>
+    /// Holds no state or behaviour yet; constructing it has no effect.
+    /// </summary>
+    class StrukturalOperatorHelper
+    {
+        public StrukturalOperatorHelper()
+        {
+
+        }
+    }
+}
