@@ -17,7 +17,7 @@ namespace ABSOperator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.AOI; }
+            get { return OperatorTypes.Standard; }
         }
 
         public override String Information

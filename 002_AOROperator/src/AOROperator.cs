@@ -29,7 +29,7 @@ namespace AOROperator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.Statement; }
+            get { return OperatorTypes.Standard; }
         }
 
         public override string Information
@@ -261,6 +261,8 @@ namespace AOROperator
         protected override void clearVisits()
         {
             base.clearVisits();
+            currentMutation = 0;
+            opQueue.Clear();
             finished = false;
             usings = new List<String>();
             currentType = null;

@@ -17,7 +17,7 @@ namespace ASROperator
 
         public override MutationTool.Operator.OperatorTypes OperatorType
         {
-            get { return MutationTool.Operator.OperatorTypes.General; }
+            get { return MutationTool.Operator.OperatorTypes.Standard; }
         }
 
         public override string Information
@@ -258,6 +258,8 @@ namespace ASROperator
         protected override void clearVisits()
         {
             base.clearVisits();
+            currentMutation = 0;
+            opQueue.Clear();
 
             finished = false;
             usings = new List<string>();

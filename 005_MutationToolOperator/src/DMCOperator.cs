@@ -44,7 +44,7 @@ namespace MutationTool.Operator
         {
             get
             {
-                return OperatorTypes.correct;
+                return OperatorTypes.Object;
             }
         }
 
@@ -80,9 +80,6 @@ namespace MutationTool.Operator
                 if (compatible)
                     resultList.Add(m);
             }
-            if (resultList.Count == 0)
-                return null;
-
             return resultList.ToArray();
         }
 
@@ -261,7 +258,7 @@ namespace MutationTool.Operator
                 {
                     // The method already assigned is removed, so each mutant names a different
                     // method; overloads sharing that name are removed with it.
-                    if (methodTab[i].Name != (local.Variables[0].Initializer as IdentifierExpression).Identifier)
+                    if (methodTab[i].Name != (prevInitializer as IdentifierExpression).Identifier)
                         methodList.Add(methodTab[i]);
                 }
                 methodTab = methodList.ToArray();

@@ -25,7 +25,7 @@ namespace MutationTool.Operator {
 
         public override OperatorTypes OperatorType {
             get {
-                return OperatorTypes.ExceptionHandlerRemoval;
+                return OperatorTypes.Object;
             }
         }
         #endregion

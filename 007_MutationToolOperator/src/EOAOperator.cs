@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ICSharpCode.NRefactory.Ast;
-using MutationTool.Mutant;
 using System.Reflection;
 
 namespace MutationTool.Operator
@@ -30,7 +29,7 @@ namespace MutationTool.Operator
 		{
 			get
 			{
-				return OperatorTypes.CORE;
+				return OperatorTypes.Object;
 			}
 		}
 

@@ -134,7 +134,7 @@ namespace MutationTool.Operator
         {
             get
             {
-                return OperatorTypes.MethodLevel;
+                return OperatorTypes.Object;
             }
         }
         public override object VisitCompilationUnit(CompilationUnit compilationUnit, object data)

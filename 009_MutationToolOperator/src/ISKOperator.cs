@@ -1,6 +1,5 @@
 using ICSharpCode.NRefactory.Ast;
 using ICSharpCode.NRefactory.Visitors;
-using MutationTool.Mutants;
 using MutationTool.Operator;
 
 namespace MutationTool.Operator
@@ -68,7 +67,7 @@ namespace MutationTool.Operator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.ISK; }
+            get { return OperatorTypes.Object; }
         }
         #endregion
 

@@ -2,11 +2,18 @@ using ICSharpCode.NRefactory;
 using ICSharpCode.NRefactory.PrettyPrinter;
 using ICSharpCode.NRefactory.Ast;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace MutationTool.Operator
 {
 	public class IHDOperator : AbstractOperator /* IHD: Hiding Variable Deletion */
 	{
+		private int originalPosition;
+		private AbstractNode removedParent;
+		private AbstractNode removedField;
+		private List<AbstractNode> typeDeclNodes;
+		private bool finished;
+
 		/// <summary>
 		/// Exposes the live list, not a copy.
 		/// </summary>
@@ -30,7 +37,7 @@ namespace MutationTool.Operator
 		{
 			get
 			{
-				return OperatorTypes.IHD;
+				return OperatorTypes.Object;
 			}
 		}
 
@@ -70,6 +77,71 @@ namespace MutationTool.Operator
 			// are also reached and recorded.
 			base.VisitTypeDeclaration(typeDeclaration, data);
 			return null;
+		}
+
+		public override object VisitCompilationUnit(CompilationUnit compilationUnit, object data)
+		{
+			// The types are collected on the first walk of the file; later passes reuse the
+			// candidates found from them.
+			if (!finished)
+			{
+				base.VisitCompilationUnit(compilationUnit, data);
+				finished = true;
+				foreach (AbstractNode node in typeDeclNodes)
+					addHidingFields(node as TypeDeclaration);
+			}
+			// The field deleted by the previous pass is put back first, so each mutant lacks
+			// exactly one field.
+			if (removedField != null)
+			{
+				removedParent.Children.Insert(originalPosition, removedField);
+				removedField = null;
+			}
+			if (candidateCounter >= Candidates.Count)
+				return null;
+
+			removedField = Candidates[candidateCounter];
+			removedParent = removedField.Parent as AbstractNode;
+			originalPosition = removedParent.Children.IndexOf(removedField);
+			mutatedLineBegin = getRecursiveParentLineBegin(removedField);
+			mutatedLineEnd = getRecursiveParentLineEnd(removedField);
+			removedParent.Children.RemoveAt(originalPosition);
+			candidateCounter++;
+			application = true;
+			appliedMutants++;
+			return null;
+		}
+
+		/// <summary>
+		/// Adds as candidates the field declarations of the type that hide a non-private field
+		/// inherited from its base type.
+		/// </summary>
+		private void addHidingFields(TypeDeclaration typeDeclaration)
+		{
+			string namespaceName = null;
+			for (INode n = typeDeclaration.Parent; n != null && namespaceName == null; n = (n as AbstractNode) == null ? null : (n as AbstractNode).Parent)
+				if (n is NamespaceDeclaration)
+					namespaceName = (n as NamespaceDeclaration).Name;
+			System.Type type = mutatedFile.project.findType(typeDeclaration.Templates.Count > 0 ?
+				typeDeclaration.Name + "`" + typeDeclaration.Templates.Count : typeDeclaration.Name, namespaceName);
+			if (type == null || type.BaseType == null)
+				return;
+			foreach (INode child in typeDeclaration.Children)
+			{
+				FieldDeclaration field = child as FieldDeclaration;
+				if (field == null)
+					continue;
+				foreach (VariableDeclaration variable in field.Fields)
+				{
+					FieldInfo inherited = type.BaseType.GetField(variable.Name, BindingFlags.Public |
+						BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy);
+					if (inherited != null && !inherited.IsPrivate)
+					{
+						Candidates.Add(field);
+						break;
+					}
+				}
+			}
 		}
 	}
 }

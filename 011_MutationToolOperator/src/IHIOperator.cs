@@ -98,7 +98,7 @@ namespace MutationTool.Operator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.HidingVariableInsert; }
+            get { return OperatorTypes.Object; }
         }
 
         public override object VisitCompilationUnit(CompilationUnit cu, object data)

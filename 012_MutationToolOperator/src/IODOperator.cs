@@ -19,7 +19,7 @@ namespace MutationTool.Operator
         {
             get
             {
-                return OperatorTypes.MutationOperator;
+                return OperatorTypes.Object;
             }
         }
 

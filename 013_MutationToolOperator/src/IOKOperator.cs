@@ -21,7 +21,7 @@ namespace MutationTool.Operator
         {
             get
             {
-                return OperatorTypes.Ccr;
+                return OperatorTypes.Object;
             }
         }
 

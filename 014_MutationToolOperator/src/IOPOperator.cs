@@ -18,7 +18,7 @@ namespace MutationTool.Operator
 		{
 			get
 			{
-				return OperatorTypes.Statement;
+				return OperatorTypes.Object;
 			}
 		}
 		

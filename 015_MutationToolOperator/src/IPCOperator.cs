@@ -19,7 +19,7 @@ namespace MutationTool.Operator
         /// </summary>
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.BIT_OP_INTERFACE_PARENTS_CONTRUCTORS; }
+            get { return OperatorTypes.Object; }
         }
 
         /// <summary>

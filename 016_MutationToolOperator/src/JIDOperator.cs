@@ -11,9 +11,14 @@ namespace MutationTool.Operator
   /// </summary>
   class JIDOperator : AbstractOperator
   {
+    private bool finished;
+    private List<VariableDeclaration> variables;
+    private List<VariableDeclaration> toMutate;
+    private int currentMut;
+
     public override OperatorTypes OperatorType
     {
-      get { return OperatorTypes.JavaSpecific; }
+      get { return OperatorTypes.Object; }
     }
 
     public override string Information

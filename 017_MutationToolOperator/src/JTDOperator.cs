@@ -5,6 +5,9 @@ namespace MutationTool.Operator
 
     class JTDOperator : TypeExpertOperator
     {
+        private bool isStruct;
+        private bool isStructConstructor;
+
         public JTDOperator():base()
         {
             isStruct = false;
@@ -87,7 +90,7 @@ namespace MutationTool.Operator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.Deletion; }
+            get { return OperatorTypes.Object; }
         }
     }
 }

@@ -27,7 +27,7 @@ namespace LOROperator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.LCROperator; }
+            get { return OperatorTypes.Standard; }
         }
 
         public override string Information

@@ -45,7 +45,7 @@ namespace LOROperator
         /// </summary>
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.Operator; }
+            get { return OperatorTypes.Standard; }
         }
 
         /// <summary>
@@ -270,9 +270,8 @@ namespace LOROperator
         protected override void clearVisits()
         {
             base.clearVisits();
-            // Only finished, usings and currentType are reset here. currentMutation,
-            // candidateCounter and the queue carry over, which lets the next pass continue the
-            // mutation sequence.
+            currentMutation = 0;
+            opQueue.Clear();
             finished = false;
             usings = new List<string>();
             currentType = null;

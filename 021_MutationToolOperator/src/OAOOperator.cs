@@ -51,7 +51,7 @@ namespace MutationTool.Operator
 
         override public OperatorTypes OperatorType
         {
-            get { return OperatorTypes.OAO; }
+            get { return OperatorTypes.Object; }
         }
 
         /// <summary>

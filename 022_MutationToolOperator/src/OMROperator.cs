@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MutationTool.Utilities;
 using ICSharpCode.NRefactory.Ast;
 using ICSharpCode.NRefactory.Visitors;
 using ICSharpCode.NRefactory;
@@ -19,7 +18,7 @@ namespace MutationTool.Operator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.Internal; }
+            get { return OperatorTypes.Object; }
         }
 
         /// <summary>

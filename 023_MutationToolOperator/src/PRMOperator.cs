@@ -42,7 +42,7 @@ namespace MutationTool.Operator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.Replacement; }
+            get { return OperatorTypes.Object; }
         }
 
         public override object VisitPropertyDeclaration(ICSharpCode.NRefactory.Ast.PropertyDeclaration propertyDeclaration, object data)

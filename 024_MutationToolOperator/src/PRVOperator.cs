@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ICSharpCode.NRefactory.Ast;
-using MutationTool.Exception;
 
 namespace MutationTool.Operator
 {
@@ -41,7 +40,7 @@ namespace MutationTool.Operator
         {
             get
             {
-                return OperatorTypes.PRVOperator;
+                return OperatorTypes.Object;
             }
         }
 

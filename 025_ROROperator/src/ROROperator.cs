@@ -14,7 +14,7 @@ namespace ROROperator
         
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.Operator1; }
+            get { return OperatorTypes.Standard; }
         }
 
         public override string Information
@@ -222,6 +222,8 @@ namespace ROROperator
         protected override void clearVisits()
         {
             base.clearVisits();
+            currentMutation = 0;
+            opQueue.Clear();
             finished = false;
             usings = new List<string>();
             currentType = null;

@@ -49,7 +49,7 @@ namespace UOIOperator {
         }
 
         public override OperatorTypes OperatorType {
-            get { return MutationTool.Operator.OperatorTypes.Replacement; }
+            get { return MutationTool.Operator.OperatorTypes.Standard; }
         }
 
         public override String Information {

@@ -15,7 +15,7 @@ namespace UOROperator
 
         public override OperatorTypes OperatorType
         {
-            get { return OperatorTypes.ArithmeticOperatorReplacement; }
+            get { return OperatorTypes.Standard; }
         }
 
         public override string Information
@@ -238,6 +238,8 @@ namespace UOROperator
         protected override void clearVisits()
         {
             base.clearVisits();
+            currentMutation = 0;
+            opQueue.Clear();
             finished = false; 
             usings = new List<string>();
             currentType = null;
