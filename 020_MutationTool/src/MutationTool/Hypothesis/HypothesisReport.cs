@@ -31,17 +31,17 @@ namespace MutationTool.Hypothesis
             workbook.Close(false, templateXlsFilename, null);
             app.Quit();
 
-            if (ws != null)
+            if (ws != null && Marshal.IsComObject(ws))
             {
                 Marshal.ReleaseComObject(ws);
             }
 
-            if (workbook != null)
+            if (workbook != null && Marshal.IsComObject(workbook))
             {
                 Marshal.ReleaseComObject(workbook);
             }
 
-            if (app != null)
+            if (app != null && Marshal.IsComObject(app))
             {
                 Marshal.ReleaseComObject(app);
             }

@@ -8,10 +8,11 @@ namespace Microsoft.Office.Interop.Excel
     public interface _Worksheet
     {
         /// <summary>
-        /// The IndexerName lets C# index cells as sheet[cell1, cell2]; Cell2 may be omitted for a
-        /// single cell.
+        /// Cells are reached as sheet.Range[cell1, cell2] (Range gives the sheet itself) or as
+        /// sheet.get_Range(cell1, cell2); Cell2 may be omitted for a single cell.
         /// </summary>
-        [IndexerName("Range")]
+        _Worksheet Range { get; }
+        Range get_Range(object Cell1, [Optional] object Cell2);
         Range this[[In, MarshalAs(UnmanagedType.Struct)] object Cell1, [Optional, In, MarshalAs(UnmanagedType.Struct)] object Cell2] { [DispId(0xc5)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 }
