@@ -1011,7 +1011,7 @@ namespace MutationTool.Operator
                 startInfo.UseShellExecute = false;
                 // The solution is rebuilt in Debug with devenv; standard output is read to the end
                 // before waiting, so the process cannot block on a full output buffer.
-                startInfo.FileName = "\"" + MutationManager.MutationManager.Me.DevenvPath + "\\devenv.exe\"";
+                startInfo.FileName = MutationManager.MutationManager.Me.DevenvPath + "\\devenv.exe";
                 startInfo.Arguments = "\"" + solutionPath + "\" /Rebuild Debug";
 
                 System.Diagnostics.Process process = new System.Diagnostics.Process();
