@@ -194,10 +194,9 @@ namespace TestWizard
 
         private void buttonPreview_Click(object sender, EventArgs e)
         {
-            // CodeBase is a URI, so its directory starts with "file:\". Remove(0, 6) drops those
-            // six characters to give a plain local path. The report file name is appended
+            // CodeBase is a URI, turned into a plain local path. The report file name is appended
             // directly, so it has to begin with a separator.
-            Process ReportWindow = Process.Start(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Remove(0, 6) + hipo.ReportFileName);
+            Process ReportWindow = Process.Start(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + hipo.ReportFileName);
         }
 
         private void backgroundWorkerReportGenerating_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)

@@ -60,7 +60,7 @@ namespace MutationTool.Hypothesis
         /// <summary>
         /// Path to execution folder
         /// </summary>
-        public string actDict = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).Remove(0, 6);
+        public string actDict = Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         /// <summary>
         /// Miejsce sciagania working copy z testami
         /// </summary>

@@ -21,10 +21,9 @@ namespace MutationTool.Hypothesis.H1
         public CompleteReportH1(string filename)
         {
             actRow = 15;
-            // CodeBase is a URI, and removing the first six characters strips the "file:/" prefix
-            // to leave a local path; filename is appended with no separator, so it must begin with
-            // one.
-            templateXlsFilename = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Remove(0, 6) + filename;
+            // CodeBase is a URI, turned into a local path; filename is appended with no separator,
+            // so it must begin with one.
+            templateXlsFilename = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + filename;
             // The Excel file must be open before the date is written to it.
             initExcelFile();
             writeDateToXls();

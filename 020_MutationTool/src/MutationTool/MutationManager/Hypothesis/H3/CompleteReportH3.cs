@@ -20,7 +20,7 @@ namespace MutationTool.MutationManager.Hypothesis.H3
 
         public CompleteReportH3(string filename)
         {
-            templateXlsFilename = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Remove(0, 6) + filename;
+            templateXlsFilename = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + filename;
             initExcelFile();
         }
 
