@@ -652,7 +652,7 @@ namespace MutationTool.Operator
                         if (obj is MutatedSolution)
                         {
                             MutatedSolution Sol = obj as MutatedSolution;
-                            string path = "";
+                            string path = file.Path;
                             file.mutationCount++;
                             Sol.totalMutantsCount++;
                             string localMutantDir = file.Path;
@@ -795,7 +795,7 @@ namespace MutationTool.Operator
 
                             // The mutant description is serialized as XML next to the mutant so it
                             // can be read back later.
-                            TextWriter writer = new StreamWriter(localMutantDir + "\\" + "mutant.mutInfo");
+                            TextWriter writer = new StreamWriter(Path.Combine(localMutantDir, "mutant.mutInfo"));
                             try
                             {
                                 XmlSerializer serializer
@@ -808,7 +808,7 @@ namespace MutationTool.Operator
                                 if (writer != null)
                                     ((IDisposable)writer).Dispose();
                             }
-                            RepositoryManager.instance().add(localMutantDir + "\\" + "mutant.mutInfo");
+                            RepositoryManager.instance().add(Path.Combine(localMutantDir, "mutant.mutInfo"));
 
 
                             if (obj.Repository != null)
@@ -837,7 +837,7 @@ namespace MutationTool.Operator
                                 string resultProto;
 
                                 resultProto = repos.commit(obj.Repository,
-                                    MutationManager.MutationManager.Me.RepositoryWorkingCopy + "\\" + aux);
+                                    Path.Combine(MutationManager.MutationManager.Me.RepositoryWorkingCopy, aux));
 
                                 // A null result from commit is taken as a failure and stops the
                                 // run with an exception.

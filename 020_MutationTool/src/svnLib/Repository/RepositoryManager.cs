@@ -276,8 +276,7 @@ namespace svnLib.Repository
 
         public String cat(string item, int revision)
         {
-            // The item is wrapped in quotes so paths with spaces reach the client as one argument.
-            return client.cat('\"' + item + '\"',revision);            
+            return client.cat(item,revision);            
         }
 
         internal void update(string workinfCopy, string revNum)
@@ -299,15 +298,14 @@ namespace svnLib.Repository
         }
 
         /// <summary>
-        /// Reads the latest revision from the info output, matching the label "Wersja:", so only
-        /// output carrying that label gives a result. Returns -1 when the label is absent or the
-        /// number does not parse.
+        /// Reads the latest revision from the info output, matching the label "Wersja:" (Polish)
+        /// or "Revision:". Returns -1 when the label is absent or the number does not parse.
         /// </summary>
         internal int getRevisionsCount(string repositoryPath)
         {
             int maxRevisionNumber = -1;
             string output = client.repoInfo(repositoryPath);
-            string pattern = "Wersja: (?<Version>[0-9]*)";
+            string pattern = "(Wersja|Revision): (?<Version>[0-9]*)";
             Regex rv = new Regex(pattern);
             Match mv = rv.Match(output);
             if (mv.Success)

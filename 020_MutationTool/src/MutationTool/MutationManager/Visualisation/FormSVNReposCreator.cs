@@ -18,6 +18,7 @@ namespace MutationTool.MutationManager.Visualisation
             if (MutationManager.Me.SVNExecFilePath != null && MutationManager.Me.SVNExecFilePath != "")
             {
                 repoCreator = new RepositoryCreator();
+                repoCreator.SvnExecFilePath = MutationManager.Me.SVNExecFilePath;
                 InitializeComponent();
                 // Setting Checked here raises CheckedChanged, which sets RepositoryType and the
                 // protocol label. It must come after InitializeComponent, because that is where
@@ -27,7 +28,8 @@ namespace MutationTool.MutationManager.Visualisation
             else
             {
                 repoCreator = new RepositoryCreator();
-                repoCreator.SvnExecFilePath = MutationManager.Me.SVNExecFilePath;
+                InitializeComponent();
+                radioButtonLocalRepo.Checked = true;
             }
 
         }
@@ -106,12 +108,13 @@ namespace MutationTool.MutationManager.Visualisation
             String PathText = "";
             if (repoCreator.RepositoryType == RepositoryType.Local)
             {
-                 PathText= folderBrowserDialogLocalSVNRepo.SelectedPath.Replace('\\', '/');
+                 PathText= textBoxRepoPath.Text.Replace('\\', '/');
             }
             else
             {
-                PathText= folderBrowserDialogLocalSVNRepo.SelectedPath; 
+                PathText= textBoxRepoPath.Text; 
             }
+            repoCreator.RepositoryPath = PathText;
         }
 
         private void buttonLoadRemoteSVNRepo_Click(object sender, EventArgs e)

@@ -105,8 +105,8 @@ namespace svnLib.Repository.Svn
         {
             StreamWriter file = null;
             // The metadata file is always MReadme.txt inside Directory. If Directory is empty, the
-            // path becomes "\MReadme.txt" at the root of the current drive.
-            String fileName = Directory + "\\" + FileName;
+            // file is MReadme.txt in the current directory.
+            String fileName = System.IO.Path.Combine(Directory, FileName);
             try
             {
                 file = File.CreateText(fileName);
@@ -130,9 +130,7 @@ namespace svnLib.Repository.Svn
             if (File.Exists(fileName))
             {
                 RepositoryManager man = RepositoryManager.instance();
-                // The name is quoted because the path may contain spaces when passed to the
-                // repository command.
-                man.add("\"" + fileName + "\"");
+                man.add(fileName);
                 
             }
 

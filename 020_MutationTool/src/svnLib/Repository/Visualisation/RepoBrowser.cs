@@ -37,6 +37,7 @@ namespace svnLib.Repository.Visualisation
         private ToolStripMenuItem addProjectsRangeToolStripMenuItem;
         private Label label1;
         private NumericUpDown numericUpDown1;
+        public TextBox downloadedDir;
 
         RepositoryManager repoManager;
         private IContainer components = null;
@@ -94,6 +95,7 @@ namespace svnLib.Repository.Visualisation
             this.btnOK = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.numericUpDown1 = new System.Windows.Forms.NumericUpDown();
+            this.downloadedDir = new System.Windows.Forms.TextBox();
             this.treeViewContext.SuspendLayout();
             this.repoBrowserTools.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).BeginInit();
@@ -312,11 +314,20 @@ namespace svnLib.Repository.Visualisation
             this.numericUpDown1.TabIndex = 11;
             this.numericUpDown1.ValueChanged += new System.EventHandler(this.numericUpDown1_ValueChanged);
             // 
+            // downloadedDir
+            // 
+            this.downloadedDir.Location = new System.Drawing.Point(12, 421);
+            this.downloadedDir.Name = "downloadedDir";
+            this.downloadedDir.ReadOnly = true;
+            this.downloadedDir.Size = new System.Drawing.Size(358, 20);
+            this.downloadedDir.TabIndex = 12;
+            // 
             // RepoBrowser
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(544, 454);
+            this.Controls.Add(this.downloadedDir);
             this.Controls.Add(this.numericUpDown1);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.repoBrowserTools);
@@ -354,9 +365,9 @@ namespace svnLib.Repository.Visualisation
             ImageList imglst = new ImageList();
             // Image indices are 0 for a file, 1 for a folder and 2 for an open folder. The paths
             // are relative to the working directory.
-            imglst.Images.Add(Image.FromFile("Images\\plik.gif"));
-            imglst.Images.Add(Image.FromFile("Images\\dir.gif"));
-            imglst.Images.Add(Image.FromFile("Images\\openedDir.gif"));
+            imglst.Images.Add(Image.FromFile(System.IO.Path.Combine("Images", "plik.gif")));
+            imglst.Images.Add(Image.FromFile(System.IO.Path.Combine("Images", "dir.gif")));
+            imglst.Images.Add(Image.FromFile(System.IO.Path.Combine("Images", "openedDir.gif")));
             repoTreeView.ImageList = imglst;
             repoTreeView.LabelEdit = false;
             history = new List<string>();
@@ -364,6 +375,23 @@ namespace svnLib.Repository.Visualisation
             // instance() returns the most recently constructed browser.
             me = this;
 		}
+
+        /// <summary>
+        /// With showTools the folder tools (tool bar and the tree's context menu) are offered.
+        /// </summary>
+        public RepoBrowser(bool showTools) : this()
+        {
+            RepoPath = urlTextBox.Text;
+            repoBrowserTools.Visible = showTools;
+            if (showTools)
+                repoTreeView.ContextMenuStrip = treeViewContext;
+        }
+
+        public RepoBrowser(string url) : this()
+        {
+            urlTextBox.Text = url;
+            RepoPath = url;
+        }
 
         private List<string> history;
 
@@ -384,9 +412,68 @@ namespace svnLib.Repository.Visualisation
             LoadLastRevisionTreeView();
             ExpandLastNode();
         }
-        public int CurrentRevision
+        public string CurrentRevision
         {
-            get { return currentRevision; }
+            get { return currentRevision.ToString(); }
+        }
+        /// <summary>
+        /// The repository url browsed from (RepoPath), without a trailing '/'.
+        /// </summary>
+        public string Root
+        {
+            get { return RepoPath.TrimEnd('/'); }
+        }
+        /// <summary>
+        /// The folder of the selected item below Root: empty or ending in '/'.
+        /// </summary>
+        public string RelativePath
+        {
+            get
+            {
+                string relative = SelectedFile.TrimStart('/');
+                return relative.Substring(0, relative.LastIndexOf('/') + 1);
+            }
+        }
+        /// <summary>
+        /// The name of the selected item.
+        /// </summary>
+        public string FileName
+        {
+            get { return SelectedFile.Substring(SelectedFile.LastIndexOf('/') + 1); }
+        }
+        /// <summary>
+        /// The ending OK accepts (e.g. ".sln"); null accepts .sln, .cs, .csproj and .exe.
+        /// </summary>
+        public string FileFilter
+        {
+            set { fileFilter = value; }
+        }
+        string fileFilter = null;
+
+        /// <summary>
+        /// Fills the tree with the url's content at the given revision only.
+        /// </summary>
+        public void getOneRevisionAndFillTree(int revision)
+        {
+            RepoPath = urlTextBox.Text;
+            LoadRevisionComboBox();
+            repoTreeView.Nodes.Clear();
+            repoTreeView.Nodes.Add("...");
+            projects.Clear();
+            projects.Add(repoManager.getProject(urlTextBox.Text, new Revision(revision)));
+            repoTreeView.Nodes.Add(projects[0].getTreeNode());
+            currentRevision = revision;
+            ExpandLastNode();
+        }
+
+        /// <summary>
+        /// Fills the tree with the url's content for the revision range at the given combo index
+        /// (0 all revisions, 1 the first range).
+        /// </summary>
+        public void getRevisionAndFillTree(int revisionComboIndex)
+        {
+            RepoPath = urlTextBox.Text;
+            LoadRevisionTreeView(revisionComboIndex);
         }
        public string RepoPath
        {
@@ -400,7 +487,7 @@ namespace svnLib.Repository.Visualisation
                 Regex schemeDelim=new Regex("[^/]*//[^/]*/");
                 string scheme = schemeDelim.Match(repoPath).Value;
                 
-                return repoPath.Replace(scheme, "");
+                return scheme.Length > 0 ? repoPath.Replace(scheme, "") : repoPath;
                 
             }
         }
@@ -613,6 +700,7 @@ namespace svnLib.Repository.Visualisation
         {
             if (e.KeyCode == Keys.Return)     
             {
+                RepoPath = urlTextBox.Text;
                 LoadLastItemRange();
             }
         }
@@ -639,11 +727,10 @@ namespace svnLib.Repository.Visualisation
                     urlTextBox.Text = url;
                 }
                 LoadRevisionComboBox();
-                // The tree is reloaded first with the combo selection and then with
-                // currentRevision used as a combo index.
-                LoadRevisionTreeView(revisionCombo.SelectedIndex);
+                // Reloading the combo clears its selection, so the tree is reloaded with the
+                // newest revision range.
+                LoadRevisionTreeView(revisionCombo.Items.Count - 1);
                 repoTreeView.Select();
-                LoadRevisionTreeView(currentRevision);
             }
         }
         #endregion
@@ -738,9 +825,9 @@ namespace svnLib.Repository.Visualisation
             // Ensures the url ends with '/'. The local folder's last name is then appended. For
             // example, "C:\src\proj\" under ".../b" becomes ".../b/proj/".
             url = url.Substring(0, url.LastIndexOf('/') + 1);
-            if (sourceFolder[sourceFolder.Length - 1] == '\\')
+            if (sourceFolder[sourceFolder.Length - 1] == System.IO.Path.DirectorySeparatorChar)
                 sourceFolder = sourceFolder.Substring(0, sourceFolder.Length - 1);
-            string folderName = sourceFolder.Substring(sourceFolder.LastIndexOf('\\') + 1);            
+            string folderName = sourceFolder.Substring(sourceFolder.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);            
             url = url + folderName + '/';
             RepositoryManager.instance().importFolder(url, sourceFolder);
             LoadRevisionComboBox(); //updating revisions combo box
@@ -912,6 +999,7 @@ namespace svnLib.Repository.Visualisation
             // SelectedFile is the url with the repository path removed, so it is relative to
             // RepoPath.
             SelectedFile = urlTextBox.Text.Replace(RepoPath, "");
+            downloadedDir.Text = RelativePath.TrimEnd('/');
 
             TreeNode nd = node;
             // Walks up to the root node and takes its first run of digits as currentRevision.
@@ -929,7 +1017,7 @@ namespace svnLib.Repository.Visualisation
                 btnOK.Enabled = false;
 
             }
-            else if (!node.Text.EndsWith(".sln") && !node.Text.EndsWith(".cs") && !node.Text.EndsWith(".csproj") && !node.Text.EndsWith(".exe"))
+            else if (fileFilter != null ? !node.Text.EndsWith(fileFilter) : !node.Text.EndsWith(".sln") && !node.Text.EndsWith(".cs") && !node.Text.EndsWith(".csproj") && !node.Text.EndsWith(".exe"))
             {
                 btnOK.Enabled = false;
             }
@@ -954,7 +1042,7 @@ namespace svnLib.Repository.Visualisation
                 
                 string folderName = url.Substring(url.LastIndexOf('/')+1);
                 
-                RepositoryManager.instance().checkout(url, destinateFolder + "\\"+folderName);
+                RepositoryManager.instance().checkout(url, System.IO.Path.Combine(destinateFolder, folderName));
             }
         }
 
@@ -976,7 +1064,7 @@ namespace svnLib.Repository.Visualisation
             if(!view.Nodes.Contains(e.Node))
                 return;
 
-            Regex regExp = new Regex("[0-9]*");
+            Regex regExp = new Regex("[0-9]+");
             if (regExp.IsMatch(e.Node.Text))
             {
                 currentRevision = Convert.ToInt32(regExp.Match(e.Node.Text).Value);
@@ -994,7 +1082,7 @@ namespace svnLib.Repository.Visualisation
         {
             // A new range size changes how revisions are grouped in the combo, so both the combo
             // and the tree are rebuilt.
-            partSize = (int)numericUpDown1.Value;
+            partSize = Math.Max(1, (int)numericUpDown1.Value);
             RepoPath = urlTextBox.Text;
 
             string relPath = RelativeRepoPath;
