@@ -1,0 +1,15 @@
+// Stand-in for the Wizard.UI wizard framework (outside library, not served by any registry):
+// the buttons a page asks the sheet to enable.
+using System;
+
+namespace Wizard.UI
+{
+    [Flags]
+    public enum WizardButtons
+    {
+        None = 0,
+        Back = 1,
+        Next = 2,
+        Finish = 4
+    }
+}
