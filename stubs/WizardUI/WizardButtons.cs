@@ -7,7 +7,6 @@ namespace Wizard.UI
     [Flags]
     public enum WizardButtons
     {
-        None = 0,
         Back = 1,
         Next = 2,
         Finish = 4

@@ -28,8 +28,6 @@ namespace Wizard.UI
             nextButton.Text = "&Next >";
             finishButton.Text = "&Finish";
             cancelButton.Text = "Cancel";
-            foreach (Button b in new[] { backButton, nextButton, finishButton, cancelButton })
-                b.Size = new Size(75, 23);
             backButton.Click += delegate { if (current > 0) ActivatePage(current - 1); };
             nextButton.Click += delegate { MoveNext(); };
             finishButton.Click += delegate { DialogResult = DialogResult.OK; Close(); };
@@ -52,13 +50,17 @@ namespace Wizard.UI
             finishButton.Enabled = (buttons & WizardButtons.Finish) != 0;
         }
 
+        /// <summary>
+        /// The base runs first: it may scale the form's controls to the font, and the layout below
+        /// then sets the sizes that count.
+        /// </summary>
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             if (pages.Count > 0)
                 ActivatePage(0);
             else
                 FitToPages();
-            base.OnLoad(e);
         }
 
         private void MoveNext()
@@ -96,6 +98,8 @@ namespace Wizard.UI
             pagePanel.Size = size;
             ClientSize = new Size(size.Width, size.Height + ButtonBarHeight);
             separator.SetBounds(0, size.Height, size.Width, 2);
+            foreach (Button b in new[] { backButton, nextButton, finishButton, cancelButton })
+                b.Size = new Size(75, 23);
             int y = size.Height + 12;
             cancelButton.Location = new Point(size.Width - 8 - 75, y);
             finishButton.Location = new Point(cancelButton.Left - 8 - 75, y);
