@@ -66,12 +66,15 @@ namespace TestWizard {
             {
                 BackgroundWorker worker = sender as BackgroundWorker;                
                 // Cancellation only works if this call polls the worker's CancellationPending and
-                // returns early; this handler never sets e.Cancel.
+                // returns early.
                 TestWizardSheetPrepareData.tdp.createAnalisysData(worker);
                 if (worker.CancellationPending)
                 {                    
+                    e.Cancel = true;
                     return;
                 }
+                if (TestWizardSheetPrepareData.tdp.totalDict.Count == 0)
+                    e.Result = new Exception("Testing gave no results. Check the testing tool and the test files.");
             }
             catch (Exception ex)
             {
@@ -93,7 +96,7 @@ namespace TestWizard {
             
             // Only this branch turns Save off again; after a cancel or success it stays enabled
             // through enabledButtons(true).
-            if (e.Result is Exception)
+            if (!e.Cancelled && e.Result is Exception)
             {
                 labelProgress.Text = "Error!";
                 MessageBox.Show((e.Result as Exception).Message, "Testing error", MessageBoxButtons.OK, MessageBoxIcon.Error);                
@@ -268,13 +271,11 @@ namespace TestWizard {
                 foreach (string dir in dirs)
                 {
                     //szukanie regexpami dir na podstawie nazwy mutanta
-                    string pattern = @"(?<MutName>[^\\]*_[A-Z]{3}[0-9]*)";
+                    string pattern = @"(?<MutName>[^\\/]*_[A-Z]{3}_?[0-9]+)$";
                     Regex x = new Regex(pattern);
                     Match m = x.Match(dir);
                     if (m.Success)
                     {
-                        // Add throws on a duplicate name, and that error reaches the completed
-                        // handler through e.Error, so the list is left unfilled.
                         mutants.Add(m.Groups["MutName"].Value, dir);
                     }
                 }

@@ -255,7 +255,7 @@ namespace TestWizard
             {
                 // This runs whether the save worked, failed or was skipped, so the spreadsheet is
                 // released after every run.
-                hipo.Report.disposeExcelFile();
+                if (hipo.Report != null) hipo.Report.disposeExcelFile();
             }
 
             // The controls are reset only after the finally block, so the page returns to its idle

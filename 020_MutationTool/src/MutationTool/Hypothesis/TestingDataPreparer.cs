@@ -640,9 +640,8 @@ namespace MutationTool.Hypothesis
             if (StorageType == StorageType.SVN)
                 prepareWorkingDirectories(1);
             testsDurationTimeSpanDictionary = new Dictionary<string, TimeSpan>();
-            // Results of every test file are merged under one entry named after the project;
-            // testsDurationTimeSpanDictionary is replaced on each file, so only the last file's
-            // durations remain.
+            // Results and durations of every test file are merged under one entry named after the
+            // project.
             foreach (String testFile in testFiles)
             {
                 if (StorageType == StorageType.SVN)
@@ -766,7 +765,9 @@ namespace MutationTool.Hypothesis
                     throw new TestsExecutionException("Error while unit testng execution!\nCheck unit testin tool settings.");
                 }
 
-                tr.ProcessResultFileForTestsTimeSpan(modelTestOutputFilename, out testsDurationTimeSpanDictionary);
+                Dictionary<string, TimeSpan> durations;
+                tr.ProcessResultFileForTestsTimeSpan(modelTestOutputFilename, out durations);
+                foreach (var d in durations) testsDurationTimeSpanDictionary[d.Key] = d.Value;
 
                 DiagnosticMutant dm = new DiagnosticMutant();
                 dm.Name = projectName;

@@ -7,7 +7,7 @@ namespace MutationTool.Hypothesis.H2
     using MutationTool.MutationManager;
     using MutationTool.MutationManager.Hypothesis;
 
-    public class H2 : MutationTool.MutationManager.Hypothesis.Hypothesis
+    public class H2 : MutationTool.Hypothesis.Hypothesis
     {
         private int totalMutants;
         public List<Dictionary<string, List<string>>> MinTestSet
@@ -408,7 +408,7 @@ namespace MutationTool.Hypothesis.H2
                             maxMS = 0;
                         if (minEQCsCount == int.MaxValue)
                             minEQCsCount = 0;
-                        if (maxMS == int.MinValue)
+                        if (maxEQCsCount == int.MinValue)
                             maxEQCsCount = 0;
                         if (minAllTestExecTime == System.TimeSpan.MaxValue)
                             minAllTestExecTime = new TimeSpan();
