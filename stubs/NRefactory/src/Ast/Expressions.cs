@@ -93,15 +93,18 @@ namespace ICSharpCode.NRefactory.Ast
     {
         private object val;
         private string stringValue;
+        // the value StringValue was written for; a changed Value is printed from the value
+        internal object valueOfString;
 
         public PrimitiveExpression(object val, string stringValue)
         {
             this.val = val;
             this.stringValue = stringValue;
+            valueOfString = val;
         }
 
         public object Value { get { return val; } set { val = value; } }
-        public string StringValue { get { return stringValue; } set { stringValue = value; } }
+        public string StringValue { get { return stringValue; } set { stringValue = value; valueOfString = val; } }
 
         public override object AcceptVisitor(IAstVisitor visitor, object data)
         {

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 namespace ICSharpCode.NRefactory.Ast
 {
     /// <summary>One token of a general node's own text.</summary>
-    internal struct SyntaxToken
+    internal struct TextToken
     {
         public string Text;
         public Location Start;
@@ -16,7 +16,7 @@ namespace ICSharpCode.NRefactory.Ast
         public bool SpaceBefore;
         public bool LineBefore;
 
-        public SyntaxToken(string text, Location start, bool spaceBefore, bool lineBefore)
+        public TextToken(string text, Location start, bool spaceBefore, bool lineBefore)
         {
             Text = text;
             Start = start;
@@ -27,15 +27,18 @@ namespace ICSharpCode.NRefactory.Ast
 
     /// <summary>
     /// The own text of a general node: Segments[i] is printed before child i, the last
-    /// segment after the last child.
+    /// segment after the last child. Comments and directives are not in it (they are specials).
     /// </summary>
-    internal sealed class SyntaxText
+    internal sealed class OwnText
     {
-        public readonly List<List<SyntaxToken>> Segments = new List<List<SyntaxToken>>();
+        public readonly List<List<TextToken>> Segments = new List<List<TextToken>>();
+        /// <summary>Per child: the source had white space / a line break before it.</summary>
+        public readonly List<bool> ChildSpace = new List<bool>();
+        public readonly List<bool> ChildLine = new List<bool>();
 
-        public SyntaxText()
+        public OwnText()
         {
-            Segments.Add(new List<SyntaxToken>());
+            Segments.Add(new List<TextToken>());
         }
     }
 
@@ -43,7 +46,7 @@ namespace ICSharpCode.NRefactory.Ast
     public class OtherNode : AbstractNode
     {
         private string kind;
-        internal SyntaxText text = new SyntaxText();
+        internal OwnText text = new OwnText();
 
         public OtherNode(string kind)
         {
@@ -68,7 +71,7 @@ namespace ICSharpCode.NRefactory.Ast
     public class OtherStatement : Statement
     {
         private string kind;
-        internal SyntaxText text = new SyntaxText();
+        internal OwnText text = new OwnText();
 
         public OtherStatement(string kind)
         {
@@ -92,7 +95,7 @@ namespace ICSharpCode.NRefactory.Ast
     public class OtherExpression : Expression
     {
         private string kind;
-        internal SyntaxText text = new SyntaxText();
+        internal OwnText text = new OwnText();
 
         public OtherExpression(string kind)
         {

@@ -13,8 +13,6 @@ namespace ICSharpCode.NRefactory.Ast
     /// </summary>
     public class TypeReference : AbstractNode
     {
-        public static readonly TypeReference Null = new NullTypeReference();
-
         private static readonly Dictionary<string, string> keywordToClr = new Dictionary<string, string>
         {
             { "bool", "System.Boolean" }, { "byte", "System.Byte" }, { "sbyte", "System.SByte" },
@@ -25,6 +23,9 @@ namespace ICSharpCode.NRefactory.Ast
             { "void", "System.Void" },
         };
         private static readonly Dictionary<string, string> clrToKeyword = new Dictionary<string, string>();
+
+        // declared after the keyword table, which its constructor reads
+        public static readonly TypeReference Null = new NullTypeReference();
 
         static TypeReference()
         {
