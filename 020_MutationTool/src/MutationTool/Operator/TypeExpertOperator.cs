@@ -69,7 +69,7 @@ namespace MutationTool.Operator
 
         private void declare(string name, TypeReference type)
         {
-            if (scopes.Count == 0 || string.IsNullOrEmpty(name) || type == null)
+            if (scopes.Count == 0 || string.IsNullOrEmpty(name) || type == null || type == TypeReference.Null)
                 return;
             Stack<TypeReference> stack;
             if (!IdentifierDictionary.TryGetValue(name, out stack))
@@ -254,6 +254,20 @@ namespace MutationTool.Operator
             }
         }
 
+        public override object VisitLambdaExpression(LambdaExpression lambdaExpression, object data)
+        {
+            openScope();
+            try
+            {
+                declareParameters(lambdaExpression.Parameters);
+                return base.VisitLambdaExpression(lambdaExpression, data);
+            }
+            finally
+            {
+                closeScope();
+            }
+        }
+
         protected override void clearVisits()
         {
             base.clearVisits();
@@ -328,25 +342,8 @@ namespace MutationTool.Operator
                     return promote(t);
                 return t;
             }
-            if (e is ConditionalExpression)
-            {
-                ConditionalExpression c = e as ConditionalExpression;
-                return typeOf(c.TrueExpression) ?? typeOf(c.FalseExpression);
-            }
-            if (e is IndexerExpression)
-            {
-                Type t = typeOf((e as IndexerExpression).TargetObject);
-                if (t == null)
-                    return null;
-                if (t.IsArray)
-                    return t.GetElementType();
-                if (t == typeof(string))
-                    return typeof(char);
-                PropertyInfo item = t.GetProperties(AllMembers).FirstOrDefault(p => p.GetIndexParameters().Length > 0);
-                return item == null ? null : item.PropertyType;
-            }
-            if (e is TypeOfExpression)
-                return typeof(Type);
+            if (e is TypeReferenceExpression)
+                return resolve((e as TypeReferenceExpression).TypeReference, e);
             return null;
         }
 
@@ -460,7 +457,7 @@ namespace MutationTool.Operator
         /// </summary>
         private Type resolve(TypeReference type, INode node)
         {
-            if (type == null)
+            if (type == null || type == TypeReference.Null)
                 return null;
             return typeNamed(type.ToString(), node) ?? (type.SystemType == null ? null : Type.GetType(type.SystemType));
         }
