@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MutationTool.Settings;
 using System.Windows.Forms;
 using System.ComponentModel;
-using MTModel;
 using MutationTool.Operator;
 using MutationTool.MutationManager.Hypothesis;
 using System.Collections;

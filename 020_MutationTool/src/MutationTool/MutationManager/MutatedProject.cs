@@ -463,9 +463,9 @@ namespace MutationTool.MutationManager
                                     {
                                         if (xmlr.MoveToAttribute("HintPath"))
                                         {
-                                            hintPath = xmlr.ReadString();
+                                            string hintPath = xmlr.Value;
                                             if (!System.IO.Path.IsPathRooted(hintPath))
-                                                hintPath = getNonRelativePath(xmlr.ReadString(), file.Directory);
+                                                hintPath = getNonRelativePath(hintPath, file.Directory);
 
                                             if (File.Exists(hintPath))
                                             {
@@ -479,7 +479,7 @@ namespace MutationTool.MutationManager
                                         {
                                             try
                                             {
-                                                Assembly ass = Assembly.LoadWithPartialName(xmlr.ReadString());
+                                                Assembly ass = Assembly.LoadWithPartialName(xmlr.Value);
                                                 Type[] types = ass.GetTypes();
                                                 if (ass != null)
                                                     availableTypes.AddRange(types);

@@ -7,16 +7,12 @@ using System.IO;
 using System.Drawing;
 using MutationTool.MutationManager;
 using MutationTool.Operator;
-using Project = MutationTool.Model.Projects.Project;
-using MutationTool.Model.Projects;
 using System.Threading;
 using MutationTool.Visualisation.Compare;
 using System.Resources;
 using System.Reflection;
 using Microsoft.VisualStudio.Coverage.Analysis;
 using svnLib.Repository;
-using svnLib.Utilities;
-using svnLib.Scanner;
 using MutationTool.MutationManager.Visualisation;
 
 namespace MutationTool.Visualisation

@@ -7,7 +7,7 @@ namespace MutationTool.Hypothesis.H2
     using MutationTool.MutationManager;
     using MutationTool.MutationManager.Hypothesis;
 
-    public class H2 : MutationTool.MutationManager.Hypothesis.Hypothesis
+    public class H2 : MutationTool.Hypothesis.Hypothesis
     {
         private int totalMutants;
         public List<Dictionary<string, List<string>>> MinTestSet

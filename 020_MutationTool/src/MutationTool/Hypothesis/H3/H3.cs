@@ -7,9 +7,6 @@ using System.Windows.Forms;
 using TestWizard;
 using MutationTool.MutationManager;
 using Wizard.UI;
-using MutationTool.MutationManager.SubsumingMutantsCoverageRate;
-using MutationTool.MutationManager.FaultDetectionProbabilityRate;
-using MutationTool.TsGeneratorManager;
 using MutationTool.MutationManager.Hypothesis;
 using MutationTool.MutationManager.Hypothesis.H3;
 

@@ -92,7 +92,7 @@ namespace MutationTool.MutationManager.MinTestSetFinderWrapper
             }
             catch (Exception e)
             {
-                mutautils.Utilities.LogException(e);
+                Utilities.LogException(e);
             }
         }
 

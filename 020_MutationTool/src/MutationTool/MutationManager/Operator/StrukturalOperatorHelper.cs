@@ -1,5 +1,3 @@
-using MutationTool.MutationManager.TypeHelpers;
-using MutationTool.MutationManager.TypeComparers;
 using System.CodeDom;
 
 namespace MutationTool.MutationManager.Operator

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using MutationTool.MutationManager.Repository;
-using MutationTool.MutationManager.Events;
 using System.IO;
 
 namespace MutationTool.MutationManager.Visualisation

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Reflection;
 using System.IO;
-using MutationTool.MutationManager.Conclusion_Maker;
 
 namespace MutationTool.MutationManager.Hypothesis.H3
 {

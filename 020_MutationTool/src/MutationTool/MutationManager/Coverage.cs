@@ -1,0 +1,41 @@
+namespace MutationTool.MutationManager
+{
+    /// <summary>
+    /// A run of source lines with the same coverage: StartLine and the ExtraLines after it,
+    /// so Coverage(3, 2) stands for lines 3, 4 and 5.
+    /// </summary>
+    public class Coverage
+    {
+        private int startLine;
+        private int extraLines;
+
+        public Coverage(int startLine, int extraLines)
+        {
+            this.startLine = startLine;
+            this.extraLines = extraLines;
+        }
+
+        public int StartLine
+        {
+            get { return startLine; }
+        }
+
+        public int ExtraLines
+        {
+            get { return extraLines; }
+        }
+
+        public int EndLine
+        {
+            get { return startLine + extraLines; }
+        }
+
+        /// <summary>
+        /// True when the run shares at least one line with [begin, end].
+        /// </summary>
+        public bool overlaps(int begin, int end)
+        {
+            return begin <= EndLine && end >= startLine;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace MutationTool.TestRunner
+{
+    /// <summary>
+    /// Makes the runner of a testing tool; MutationManager.loadTestingTools asks it once per
+    /// TestingTool value and lists every runner it gets.
+    /// </summary>
+    public static class TestRunnerFactory
+    {
+        /// <summary>
+        /// The runner for tool, or null while that tool has none (the NUnit and MSTest runners
+        /// are added here when they are written).
+        /// </summary>
+        public static TestRunner Create(TestingTool tool)
+        {
+            switch (tool)
+            {
+                default:
+                    return null;
+            }
+        }
+    }
+}
