@@ -475,21 +475,30 @@ namespace MutationTool.MutationManager
         }
 
         /// <summary>
-        /// Folder holding devenv.exe, which rebuilds mutated solutions.
+        /// Folder holding devenv.exe, which rebuilds mutated solutions. A relative setting is
+        /// taken from the program's folder (the default "." is where the stand-in is shipped).
         /// </summary>
         public string DevenvPath
         {
-            get { return Settings.Default.DevenvPath; }
+            get { return fromProgramFolder(Settings.Default.DevenvPath); }
             set { Settings.Default.DevenvPath = value; Settings.Default.Save(); }
         }
 
         /// <summary>
-        /// Full path of svn.exe.
+        /// Full path of svn.exe. A relative setting is taken from the program's folder (the
+        /// default names the stand-in in stubs/svn/bin of this checkout).
         /// </summary>
         public string SVNExecFilePath
         {
-            get { return Settings.Default.SVNExecFilePath; }
+            get { return fromProgramFolder(Settings.Default.SVNExecFilePath); }
             set { Settings.Default.SVNExecFilePath = value; Settings.Default.Save(); }
+        }
+
+        private static string fromProgramFolder(string path)
+        {
+            if (System.IO.Path.IsPathRooted(path))
+                return path;
+            return System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path)).TrimEnd('/', '\\');
         }
 
         #endregion

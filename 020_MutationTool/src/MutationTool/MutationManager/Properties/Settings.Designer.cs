@@ -35,7 +35,7 @@ namespace MutationTool.MutationManager.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("C:\\Program Files\\Microsoft Visual Studio 10.0\\Common7\\IDE")]
+        [global::System.Configuration.DefaultSettingValueAttribute("/usr/lib/nunit")]
         public string MutationToolPath {
             get {
                 return ((string)(this["MutationToolPath"]));
@@ -59,7 +59,7 @@ namespace MutationTool.MutationManager.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("C:\\Program Files\\Microsoft Visual Studio 10.0\\Common7\\IDE")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".")]
         public string DevenvPath {
             get {
                 return ((string)(this["DevenvPath"]));
@@ -71,7 +71,7 @@ namespace MutationTool.MutationManager.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("C:\\Program Files\\Subversion\\bin")]
+        [global::System.Configuration.DefaultSettingValueAttribute("../../../stubs/svn/bin/svn.exe")]
         public string SVNExecFilePath {
             get {
                 return ((string)(this["SVNExecFilePath"]));
