@@ -23,7 +23,7 @@ namespace MutationTool.MutationManager
         public bool MutateOnlyCoveredCode
         {
             get { return mutateOnlyCoveredCode; }
-            set { mutateOnlyCoveredCode = value; }
+            set { mutateOnlyCoveredCode = value; foreach (MutatedFile f in ListFiles()) f.MutateOnlyCoveredFile = value; }
         }
 
         /// <summary>
