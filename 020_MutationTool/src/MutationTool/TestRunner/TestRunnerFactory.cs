@@ -7,13 +7,16 @@ namespace MutationTool.TestRunner
     public static class TestRunnerFactory
     {
         /// <summary>
-        /// The runner for tool, or null while that tool has none (the NUnit and MSTest runners
-        /// are added here when they are written).
+        /// The runner for tool, or null while that tool has none.
         /// </summary>
         public static TestRunner Create(TestingTool tool)
         {
             switch (tool)
             {
+                case TestingTool.NUNIT:
+                    return new NUnitRunner();
+                case TestingTool.MSTEST:
+                    return new MSTestRunner();
                 default:
                     return null;
             }
