@@ -233,7 +233,7 @@ namespace MutationTool.MutationManager
                 Utilities.LogException(e);
                 top.Nodes.Add(new TreeNode("Cannot parse: " + e.Message));
             }
-            top.Expand();
+            tv.ExpandAll();
 
             Form f = new Form();
             f.Text = "Parse tree - " + Path;
