@@ -466,11 +466,12 @@ namespace MutationTool.MutationManager
         }
 
         /// <summary>
-        /// Folder of the chosen unit-testing tool (e.g. the one holding nunit-console.exe).
+        /// Folder of the unit-testing tools (nunit-console.exe, MSTest.exe). A relative setting
+        /// is taken from the program's folder (the default "." is where both are shipped).
         /// </summary>
         public string MutationToolPath
         {
-            get { return Settings.Default.MutationToolPath; }
+            get { return fromProgramFolder(Settings.Default.MutationToolPath); }
             set { Settings.Default.MutationToolPath = value; Settings.Default.Save(); }
         }
 

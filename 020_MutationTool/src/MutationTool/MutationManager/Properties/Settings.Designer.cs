@@ -35,7 +35,7 @@ namespace MutationTool.MutationManager.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("/usr/lib/nunit")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".")]
         public string MutationToolPath {
             get {
                 return ((string)(this["MutationToolPath"]));
