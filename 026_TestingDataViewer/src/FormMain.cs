@@ -58,9 +58,9 @@ namespace TestingDataViewer
 
         void man_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only notifications named "CanSave" update the title; a trailing " *" marks unsaved
+            // Only notifications named "CanSava" update the title; a trailing " *" marks unsaved
             // changes and is added or removed at most once.
-            if (e.PropertyName == "CanSave")
+            if (e.PropertyName == "CanSava")
             {
                 if (Man.CanSava)
                 {
@@ -126,6 +126,7 @@ namespace TestingDataViewer
             dgv.DataSource = dw.getBindingList(page.Text);
             page.Controls.Add(dgv);
             tabControlMutants.TabPages.Insert(0, page);
+            tabControlMutants.SelectedIndex = -1; // on Mono an unchanged index 0 leaves the new page hidden and its grid unbound
             tabControlMutants.SelectedTab = page;
             dgv.RowHeadersWidth = 75;
             // Header text and row numbers are set only after binding and placing the grid, since
