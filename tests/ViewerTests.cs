@@ -56,6 +56,13 @@ public class ViewerTests
         Assert.Equal(new[] { "AOR1", "AOR2", "AOR3" }, man.Dw.getMutantsForOperator("AOR").Keys.Select(k => k.ToString()));
     }
 
+    static DiagnosticMutant First(string file, string op)
+    {
+        var man = new MutationDataManager();
+        man.OpenFile(file);
+        return man.Dw.getMutantsForOperator(op).Keys.First();
+    }
+
     [Fact]
     public void SaveAsThenSaveWriteTheChanges()
     {
@@ -65,14 +72,13 @@ public class ViewerTests
         string copy = Path.GetTempFileName();
         man.SaveAs(copy);
         Assert.False(man.CanSava);
+        Assert.True(First(copy, "AOR").IsEquivalent);
+
         man.Dw.getMutantsForOperator("ROR").Keys.First().IsCovered = false;
         man.CanSava = true;
         Assert.True(man.Save());
-
-        var reopened = new MutationDataManager();
-        reopened.OpenFile(copy);
-        Assert.True(reopened.Dw.getMutantsForOperator("AOR").Keys.First().IsEquivalent);
-        Assert.False(reopened.Dw.getMutantsForOperator("ROR").Keys.First().IsCovered);
+        Assert.False(man.CanSava);
+        Assert.False(First(copy, "ROR").IsCovered);
     }
 
     [Fact]
