@@ -113,15 +113,27 @@ namespace ICSharpCode.NRefactory.Parser
             foreach (UsingDirectiveSyntax u in root.Usings)
                 unit.AddChild(ConvertUsing(u));
             foreach (AttributeListSyntax a in root.AttributeLists)
-                unit.AddChild(ConvertAttributeSection(a));
+                unit.AddChild(ConvertTopAttributeSection(a));
             foreach (MemberDeclarationSyntax m in root.Members)
                 AddMembers(unit, m);
             return unit;
         }
 
+        private AbstractNode ConvertTopAttributeSection(AttributeListSyntax a)
+        {
+            try
+            {
+                return ConvertAttributeSection(a);
+            }
+            catch (System.Exception)
+            {
+                return GeneralNode(a);
+            }
+        }
+
         private AbstractNode ConvertUsing(UsingDirectiveSyntax u)
         {
-            if (u.NamespaceOrType == null)
+            if (u.NamespaceOrType == null || u.NamespaceOrType.IsMissing)
                 return GeneralNode(u);
             Using node = new Using(CompactText(u.NamespaceOrType), u.Alias == null ? null : u.Alias.Name.Identifier.Text);
             node.isStatic = u.StaticKeyword.IsKind(SyntaxKind.StaticKeyword);
@@ -141,8 +153,9 @@ namespace ICSharpCode.NRefactory.Parser
             {
                 return ConvertMemberCore(m);
             }
-            catch (Unsupported)
+            catch (System.Exception)
             {
+                // Unsupported, or a shape only broken source has: the member keeps its own text
                 return new List<AbstractNode> { GeneralNode(m) };
             }
         }
@@ -642,7 +655,7 @@ namespace ICSharpCode.NRefactory.Parser
             {
                 return At(ConvertStatementCore(s), s);
             }
-            catch (Unsupported)
+            catch (System.Exception)
             {
                 return GeneralStatement(s);
             }
@@ -760,7 +773,7 @@ namespace ICSharpCode.NRefactory.Parser
             {
                 return At(ConvertExpressionCore(e), e);
             }
-            catch (Unsupported)
+            catch (System.Exception)
             {
                 return GeneralExpression(e);
             }
@@ -1088,7 +1101,7 @@ namespace ICSharpCode.NRefactory.Parser
                 {
                     return ConvertParameter((ParameterSyntax)c);
                 }
-                catch (Unsupported)
+                catch (System.Exception)
                 {
                     return null;
                 }
