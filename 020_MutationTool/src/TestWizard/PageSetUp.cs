@@ -164,7 +164,7 @@ namespace TestWizard {
                     System.Diagnostics.Process testPro = new System.Diagnostics.Process();
                     // The viewer is looked up in the current working directory, so it is not found
                     // if that directory has been changed.
-                    System.Diagnostics.ProcessStartInfo progInfo = new System.Diagnostics.ProcessStartInfo(Environment.CurrentDirectory + "\\TestingDataViewer.exe", openFileDialogPreviewData.FileName);
+                    System.Diagnostics.ProcessStartInfo progInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(Environment.CurrentDirectory, "TestingDataViewer.exe"), "\"" + openFileDialogPreviewData.FileName + "\"");
                     testPro.StartInfo = progInfo;
                     testPro.Start();
                 }

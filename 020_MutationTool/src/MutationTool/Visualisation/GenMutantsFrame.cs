@@ -1435,8 +1435,7 @@ namespace MutationTool.Visualisation
                 // executable's folder.
                 System.Diagnostics.ProcessStartInfo processStartInfo =
                     new System.Diagnostics.ProcessStartInfo(
-                            Environment.CurrentDirectory + 
-                            "\\TestingDataViewer.exe");
+                            System.IO.Path.Combine(Environment.CurrentDirectory, "TestingDataViewer.exe"));
 
                 process.StartInfo = processStartInfo;
                 process.Start();
