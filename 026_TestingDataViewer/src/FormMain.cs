@@ -396,6 +396,7 @@ namespace TestingDataViewer
                 
                 if (dm.IsAlive)
                 {
+                    lastNode.ForeColor = treeViewMutants.ForeColor;
                 }
                 else
                 {
