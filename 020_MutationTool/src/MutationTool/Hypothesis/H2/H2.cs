@@ -408,7 +408,7 @@ namespace MutationTool.Hypothesis.H2
                             maxMS = 0;
                         if (minEQCsCount == int.MaxValue)
                             minEQCsCount = 0;
-                        if (maxMS == int.MinValue)
+                        if (maxEQCsCount == int.MinValue)
                             maxEQCsCount = 0;
                         if (minAllTestExecTime == System.TimeSpan.MaxValue)
                             minAllTestExecTime = new TimeSpan();
