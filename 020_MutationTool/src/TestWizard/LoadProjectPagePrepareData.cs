@@ -371,15 +371,14 @@ namespace TestWizard
             if (mutatanDirectoryFolderBrowserDialog.ShowDialog(this) == DialogResult.OK)
             {
                 // The target directory is the parent of the chosen folder: the last
-                // backslash-separated segment is dropped. Example: "C:\Work\Mutants" gives
-                // "C:\Work".
-                string[] mutantsDirectoryArray = mutatanDirectoryFolderBrowserDialog.SelectedPath.Split('\\');
+                // separated segment is dropped. Example: "C:\Work\Mutants" gives "C:\Work".
+                string[] mutantsDirectoryArray = mutatanDirectoryFolderBrowserDialog.SelectedPath.Split('\\', '/');
                 string mutantsParentDirectory = "";
 
                 for (int i = 0; i <= mutantsDirectoryArray.Length - 2; i++)
                 {
                     if (i > 0)
-                        mutantsParentDirectory += "\\";
+                        mutantsParentDirectory += Path.DirectorySeparatorChar;
                     mutantsParentDirectory += mutantsDirectoryArray[i];
                 }
 

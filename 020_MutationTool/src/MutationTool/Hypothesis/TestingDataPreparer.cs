@@ -168,15 +168,10 @@ namespace MutationTool.Hypothesis
             set
             {
                 actProjectSlnPath = value;
-                // Keeps the folder part with a trailing backslash, e.g. "C:\p\a.sln" gives
-                // "C:\p\"; local test paths are joined to it with no extra separator.
-                string[] e = actProjectSlnPath.Split('\\');
-                string projPth = "";
-                for (int i = 0; i < e.Length - 1; i++)
-                {
-                    projPth += e[i] + '\\';
-                }
-                actProjectPath = projPth;
+                // Keeps the folder part with its trailing separator, e.g. "C:\p\a.sln" gives
+                // "C:\p\" (and "/p/a.sln" gives "/p/"); local test paths are joined to it with no
+                // extra separator.
+                actProjectPath = actProjectSlnPath.Substring(0, actProjectSlnPath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
             }
         }
 
@@ -685,8 +680,8 @@ namespace MutationTool.Hypothesis
             projectName = projectName.Substring(projectName.LastIndexOf("\\") + 1);
 
 
-            String target = MutationManager.MutationManager.Me.RepositoryWorkingCopyTest + "\\" + projectName;
-            String orygTarget = MutationManager.MutationManager.Me.OriginalCodePathTest + "\\" + projectName;
+            String target = Path.Combine(MutationManager.MutationManager.Me.RepositoryWorkingCopyTest, projectName);
+            String orygTarget = Path.Combine(MutationManager.MutationManager.Me.OriginalCodePathTest, projectName);
 
 
             actTargetDict = target;
