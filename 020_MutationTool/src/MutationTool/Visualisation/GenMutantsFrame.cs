@@ -1522,7 +1522,7 @@ namespace MutationTool.Visualisation
 
                 // generate destination path for files
                 string workingCopyPath = MutationManager.MutationManager.Me.RepositoryWorkingCopy + "\\" + repoPath;
-                string destPath = MutationManager.MutationManager.Me.OriginalCodePath + "\\" + repoPath;
+                string destPath = Path.Combine(MutationManager.MutationManager.Me.OriginalCodePath, repoPath);
 
                 // reinitialize working copy directory
                 if (Directory.Exists(workingCopyPath))

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using svnLib.Repository;
 
 namespace MutationTool.MutationManager.Repository
@@ -67,10 +69,28 @@ namespace MutationTool.MutationManager.Repository
             return RepositoryManager.instance().existRepo(RepositoryUrl);
         }
 
+        /// <summary>
+        /// Creates the repository folder with svnadmin. Each mutant committed into it gets revision
+        /// properties, which svn lets change only when the repository's pre-revprop-change hook
+        /// exits with 0; a new repository has no such hook, so one that allows every change is
+        /// installed.
+        /// </summary>
         public bool createRepo()
         {
-            return RepositoryManager.instance().createRepo(repositoryPath);
+            if (!RepositoryManager.instance().createRepo(repositoryPath))
+                return false;
+            string hook = Path.Combine(Path.Combine(repositoryPath, "hooks"), "pre-revprop-change");
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                File.WriteAllText(hook, "#!/bin/sh\nexit 0\n");
+                return chmod(hook, 0x1ED) == 0; // rwxr-xr-x
+            }
+            File.WriteAllText(hook + ".bat", "@exit 0\r\n");
+            return true;
         }
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int chmod(string path, uint mode);
 
         public bool uploadProject()
         {
