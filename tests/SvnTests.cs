@@ -151,6 +151,7 @@ public class SvnTests
         Assert.Equal("/Sample/SampleLib/Calculator.cs", Svn("propget", "--revprop", "-r", "3", "path", url));
         Assert.NotEqual(Svn("cat", project + "/SampleLib/Calculator.cs", "-r", "1"), Svn("cat", project + "/SampleLib/Calculator.cs", "-r", "2"));
         Assert.Contains("ROR|2", Svn("cat", project + "/MReadme.txt", "-r", "3"));
+        Assert.Equal("2|ROR_1\n3|ROR_2", Svn("propget", "--revprop", "-r", "1", "mutants", url));
         Assert.Equal(new[] { "ROR1", "ROR2" }, RepositoryManager.instance().getMutantsNameVsRev(project, 1).Keys);
         me.MutatedObjectList.Remove(ms);
         me.MutantsLimitGeneralFlag = false;

@@ -846,7 +846,7 @@ namespace MutationTool.Operator
                                     // The returned revision number is recorded both in the summary
                                     // of revisions and on the mutant.
                                     proprty.RevisionSummary.Add(new RevisionDescriptor(Convert.ToInt32(resultProto),
-                                       Name + "_" + i));
+                                       Name + "_" + diag.Number));
                                     proprty.AssignProperty(obj.Repository, obj.Revision);
                                     rev.Revision = Convert.ToInt32(resultProto);
                                     rev.AssignProperty();
