@@ -38,7 +38,7 @@ public class SvnTests
             "SampleLib.Tests/CalculatorTests.cs", "SampleLib.Tests/SampleLib.Tests.csproj" })
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(project, f)));
-            File.Copy(Path.Combine(CoreTestsSample(), f), Path.Combine(project, f));
+            File.Copy(Path.Combine(SampleDir(), f), Path.Combine(project, f));
         }
         // the default (the wrappers of this checkout), whatever an earlier run saved for the tests
         Settings.Default.SVNExecFilePath = (string)Settings.Default.Properties["SVNExecFilePath"].DefaultValue;
@@ -55,7 +55,7 @@ public class SvnTests
         return "file://" + Path.Combine(tmp, "repo");
     }
 
-    static string CoreTestsSample()
+    static string SampleDir()
     {
         DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
         while (!Directory.Exists(Path.Combine(dir.FullName, "SampleSolution")))
