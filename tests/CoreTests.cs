@@ -51,7 +51,7 @@ public class CoreTests
         string copy = Path.Combine(me.OriginalCodePath, "Sample.sln");
         Assert.Equal(Path.Combine(copy, "Sample.sln"), ms.Path);
         Assert.Equal(new[] { "SampleLib.csproj", "SampleLib.Tests.csproj" }, ms.projects.Select(p => p.Name));
-        Assert.Equal(new[] { "Calculator.cs", "CalculatorTests.cs" }, ms.ListFiles().Select(f => f.Name));
+        Assert.Equal(new[] { "Calculator.cs", "Numbers.cs", "Shapes.cs", "Dispatcher.cs", "CalculatorTests.cs", "MoreTests.cs" }, ms.ListFiles().Select(f => f.Name));
         MutatedFile calc = ms.ListFiles()[0];
         Assert.True(File.Exists(calc.Path));
         // what AbstractOperator does to place a mutant of the file in a mutant folder

@@ -256,7 +256,6 @@ namespace AOROperator
 
         /// <summary>
         /// Resets the per-pass state so the next visit can collect and mutate again.
-        /// currentMutation and the queue are kept between passes.
         /// </summary>
         protected override void clearVisits()
         {

@@ -192,23 +192,21 @@ namespace MutationTool.Operator
                     //if the subtree node is an ICollection
                     if (typeof(System.Collections.IList).IsAssignableFrom(o.GetType()))
                     {
-                        int startIndex = 0;
                         System.Collections.IList list =
                             o as System.Collections.IList;
 
                         // On a pass after a mutant was applied in this list, the previously
-                        // mutated slot is restored to the original node kept in temporary, and the
-                        // walk resumes after it, so each copy carries exactly one change.
+                        // mutated slot is restored to the original node kept in temporary, which
+                        // is then counted like any other match, so each copy carries exactly one
+                        // change.
                         if (list == mlist)
                         {
                             list.RemoveAt(index);
                             list.Insert(index, temporary);
-                            startIndex = index + 1;
                             mlist = null;
-                            visits++;
                         }
 
-                        for (int j = startIndex; j < list.Count; ++j)
+                        for (int j = 0; j < list.Count; ++j)
                         {
                             if (application)
                                 return;
@@ -250,12 +248,13 @@ namespace MutationTool.Operator
                                 }
                             }
 
-                            // A match is replaced only when no mutant has been applied yet in this
-                            // pass; the list and index are remembered so the next pass can undo
-                            // the change before it looks for the next candidate.
-                            if (currentType != null && checkNode(node)
+                            // As for single nodes below, only the match whose ordinal equals the
+                            // number of mutants applied so far is replaced; the list and index are
+                            // remembered so the next pass can undo the change.
+                            bool match = currentType != null && checkNode(node)
                                 && this.isCandidateCovered(node)
-                                && !isATestClass)
+                                && !isATestClass;
+                            if (match && appliedMutants == visits)
                             {
 
                                 System.Collections.IList myList = list;
@@ -275,6 +274,8 @@ namespace MutationTool.Operator
                                 appliedMutants++;
                                 visits++;
                             }
+                            else if (match)
+                                visits++;
                             if (!isATestClass)
                             {
                                 viewSubtree(list[j] as AbstractNode, checkNode, transform);
@@ -299,15 +300,15 @@ namespace MutationTool.Operator
                     {
 
                         // A single-valued property still holding the node inserted by the previous
-                        // pass gets its original node back; appliedMutants being one ahead of
-                        // visits marks that restore as still pending.
+                        // pass gets its original node back, which is then counted and walked like
+                        // any other; appliedMutants being one ahead of visits marks that restore as
+                        // still pending.
                         if (this.appliedMutants == this.visits + 1
                             && o == newVal)
                         {
                             pi[i].SetValue(
                             parent, this.temporary, null);
-                            this.visits++;
-                            continue;
+                            o = this.temporary;
                         }
 
                         AbstractNode aux = o as AbstractNode;

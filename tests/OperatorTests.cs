@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using ICSharpCode.NRefactory.PrettyPrinter;
+using MutationTool.MutationManager;
+using MutationTool.Operator;
+using MutationTool.Visualisation;
+using Xunit;
+
+// the manager is one instance shared by every test
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Builds the sample solution, adds it and runs every operator on it as Start does (one run of
+/// the session, op.apply on the added solution), then keeps, per operator, the change each mutant
+/// makes to the printed original: file, old lines, new lines.
+/// </summary>
+public class OperatorRun : IDisposable
+{
+    public Dictionary<string, List<string[]>> Mutants = new Dictionary<string, List<string[]>>();
+    public Dictionary<string, List<string[]>> Limited = new Dictionary<string, List<string[]>>();
+    string target = Path.Combine(Path.GetTempPath(), "cream-ops-" + Guid.NewGuid().ToString("N"));
+
+    public OperatorRun()
+    {
+        DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(dir.FullName, "SampleSolution")))
+            dir = dir.Parent;
+        string sln = Path.Combine(dir.FullName, "SampleSolution", "Sample.sln");
+        using (Process build = Process.Start(new ProcessStartInfo("xbuild", "/nologo /v:quiet \"" + sln + "\"") { UseShellExecute = false }))
+        {
+            build.WaitForExit();
+            Assert.Equal(0, build.ExitCode);
+        }
+
+        MutationManager me = MutationManager.Me;
+        me.TargetDirectory = target;
+        me.CompilationFlag = false;
+        me.loadBuiltInOperators();
+        me.frame = new GenMutantsFrame();
+        IntPtr handle = me.frame.Handle;   // apply logs through frame.Invoke, run here on its thread
+        me.addAction(sln);
+        MutatedSolution ms = (MutatedSolution)me.MutatedObjectList.Last();
+        me.Session.Runs.Add(new DiagnosticRun());
+        string root = Path.Combine(me.OriginalCodePath, ms.Name);
+        Dictionary<string, string[]> printed = new Dictionary<string, string[]>();
+        foreach (MutatedFile f in ms.ListFiles())
+        {
+            f.IsParsed = false;
+            CSharpOutputVisitor output = new CSharpOutputVisitor();
+            SpecialNodesInserter.Install(f.Specials, output);
+            f.Root.AcceptVisitor(output, null);
+            printed[f.Path.Substring(root.Length + 1)] = output.Text.Split('\n');
+        }
+        try
+        {
+            foreach (AbstractOperator op in me.StandardOperators.Concat(me.ObjectOperators))
+                Mutants[op.Name] = Apply(op, ms, root, printed);
+            // with at most two mutants of each file, a file may stop in the middle of a candidate
+            me.MutantsLimitForEachFileFlag = true;
+            foreach (MutatedFile f in ms.ListFiles())
+                f.MaxMutantNumber = 2;
+            foreach (string name in new[] { "AOR", "ASR", "LOR", "ROR", "UOR" })
+                try
+                {
+                    Limited[name] = Apply(me.getStandardOperatorByName(name), ms, root, printed);
+                }
+                catch (Exception e)
+                {
+                    Limited[name] = new List<string[]> { new[] { e.Message } };
+                }
+        }
+        finally
+        {
+            me.MutantsLimitForEachFileFlag = false;
+            me.MutatedObjectList.Remove(ms);
+            me.frame.Dispose();
+            me.frame = null;
+        }
+    }
+
+    static List<string[]> Apply(AbstractOperator op, MutatedSolution ms, string root, Dictionary<string, string[]> printed)
+    {
+        string mutants = MutationManager.Me.MutatedCodePath;
+        Directory.Delete(mutants, true);
+        op.apply(ms);
+        List<string[]> found = new List<string[]>();
+        string mutant;
+        for (int i = 1; Directory.Exists(mutant = Path.Combine(mutants, "Sample_" + op.Name + "_" + i)); i++)
+            foreach (KeyValuePair<string, string[]> p in printed)
+            {
+                string text = File.ReadAllText(Path.Combine(mutant, p.Key));
+                if (text != File.ReadAllText(Path.Combine(root, p.Key)))
+                    found.Add(Change(Path.GetFileName(p.Key), p.Value, text.Split('\n')));
+            }
+        // each mutant changes exactly one file
+        Assert.Equal(Directory.GetDirectories(mutants).Length, found.Count);
+        return found;
+    }
+
+    /// <summary>The lines between the common head and the common tail, trimmed and joined.</summary>
+    static string[] Change(string file, string[] before, string[] after)
+    {
+        int head = 0, tail = 0;
+        while (head < before.Length && head < after.Length && before[head] == after[head])
+            head++;
+        while (tail < before.Length - head && tail < after.Length - head &&
+            before[before.Length - 1 - tail] == after[after.Length - 1 - tail])
+            tail++;
+        Func<string[], string> middle = lines => string.Join(" ", lines.Skip(head).Take(lines.Length - head - tail)
+            .Select(l => l.Trim()).Where(l => l.Length > 0));
+        return new[] { file, middle(before), middle(after) };
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(target))
+            Directory.Delete(target, true);
+    }
+}
+
+public class OperatorTests : IClassFixture<OperatorRun>
+{
+    OperatorRun run;
+
+    public OperatorTests(OperatorRun run)
+    {
+        this.run = run;
+    }
+
+    /// <summary>
+    /// The operator gives count mutants in the files added for the operators, and the given
+    /// changes are, in this order, the whole difference of some of them from the original: a
+    /// change of a later candidate shows that the earlier one was restored.
+    /// </summary>
+    [Theory]
+    [InlineData("ABS", 14, "total += result; => total += System.Math.Abs(result);", "sides = 4; => sides = (-1) * System.Math.Abs(4);")]
+    [InlineData("AOR", 28, "result = value * factor; => result = value - factor;", "return a % b; => return a + b;")]
+    [InlineData("ASR", 28, "result = value * factor; => result /= value * factor;", "total += result; => total = result;")]
+    [InlineData("LCR", 2, "return x >= low && x <= high; => return x >= low || x <= high;", "return a || b; => return a && b;")]
+    [InlineData("LOR", 6, "flags = a & b; => flags = a ^ b;", "return flags | 1; => return flags & 1;")]
+    [InlineData("ROR", 25, "return x >= low && x <= high; => return x >= low && x < high;", "if (x < 0) => if (x != 0)")]
+    [InlineData("UOI", 40, "result = value * factor; => result = value * ~factor;", "int steps = 0; => int steps = -0;", "if (first == null) => if (!(first == null))")]
+    [InlineData("UOR", 9, "for (int i = 0; i < n; i++) => for (int i = 0; i < n; --i)", "calls++; => calls--;")]
+    [InlineData("DMC", 6, "Operation op = Area; => Operation op = Minus;", "Operation op = Area; => Operation op = Run;", "current = Minus; => current = Plus;")]
+    [InlineData("EHR", 3, "catch (OverflowException) { return -2; } => ", "catch (IOException) { return \"\"; } => ")]
+    [InlineData("EOA", 4, "previous = last; => previous = (Shape)last.Clone();", "first = shape; => first = (Shape)shape.Clone();")]
+    [InlineData("EOC", 4, "if (shape.Equals(last)) => if (shape == last)", "return previous == first; => return previous.Equals(first);")]
+    [InlineData("IHD", 2, "new protected int sides = 4; => ", "new protected string label = \"square\"; => ")]
+    [InlineData("IHI", 2, " => new protected String label;", " => new protected Int32 sides;")]
+    [InlineData("IOD", 4, "public override int Corners() { return sides; } => ", "public override void Reset() { base.Reset(); sides = 3; } => ")]
+    [InlineData("IOK", 4, "public override int Corners() => new public int Corners()", "public override void Reset() => new public void Reset()", "public override void Reset() => new public void Reset()")]
+    [InlineData("IOP", 2, "base.Reset(); sides = 4; => sides = 4; base.Reset();", "base.Reset(); sides = 3; => sides = 3; base.Reset();")]
+    [InlineData("IPC", 2, "public Square() : base(\"square\") => public Square()", "public Triangle(string label) : base(label) => public Triangle(string label)")]
+    [InlineData("ISK", 4, "return \"square \" + base.Describe(); => return \"square \" + Describe();", "return base.Corners(); => return Corners();")]
+    [InlineData("JID", 4, "protected string label = \"shape\"; => protected string label;", "private string lastMessage = \"\"; => private string lastMessage;")]
+    [InlineData("JTD", 3, "this.label = label; => label = label;", "return this.label + \": \" + this.sides; => return this.label + \": \" + sides;")]
+    [InlineData("OAO", 2, "return op(a, b) * current(a, b); => return op(b, a) * current(a, b);", "return op(a, b) * current(a, b); => return op(a, b) * current(b, a);")]
+    [InlineData("OMR", 2, "return width * height; => return Area(width);", "lastMessage = level + \": \" + message; => Log(message);")]
+    [InlineData("PRM", 2, "label = value; => Label = value;", "label = \"shape\"; => Label = \"shape\";")]
+    [InlineData("PRV", 5, "total += result; => total += factor;", "last = shape; => last = previous;")]
+    public void OperatorWritesOneChangePerMutant(string op, int count, params string[] changes)
+    {
+        List<string> mutants = run.Mutants[op].Where(m => !m[0].StartsWith("Calculator"))
+            .Select(m => m[1] + " => " + m[2]).ToList();
+        Assert.Equal(count, mutants.Count);
+        int at = 0;
+        foreach (string change in changes)
+        {
+            at = mutants.IndexOf(change, at) + 1;
+            Assert.True(at > 0, op + ": no mutant " + change + " in order among\n" + string.Join("\n", mutants));
+        }
+    }
+
+    [Fact]
+    public void AFileStoppedByThePerFileLimitDoesNotCarryItsStateIntoTheNext()
+    {
+        foreach (string op in run.Limited.Keys)
+            Assert.Equal(run.Mutants[op].GroupBy(m => m[0]).SelectMany(g => g.Take(2)).Select(m => string.Join(" | ", m)),
+                run.Limited[op].Select(m => string.Join(" | ", m)));
+    }
+}
