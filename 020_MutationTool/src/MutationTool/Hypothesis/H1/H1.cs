@@ -382,8 +382,9 @@ namespace MutationTool.Hypothesis.H1
                 Mtsf.ActualBackgroudWorker = worker;
                 report = new CompleteReportH1(reportFilename);
                 // Reset so the overview and the first report start from the full operator set,
-                // whatever value the wizard set earlier.
+                // whatever value or selection mode the wizard set earlier.
                 mutantsToOmited = 0;
+                freeMutantsSelectionMode = false;
                 // The overview writes to the current worksheet before any changeWorksheet call.
                 // The numbered sheets 2 to 5 below must match the layout of the report template.
                 writeOverviewInformation((report as CompleteReportH1));

@@ -18,10 +18,9 @@ namespace MutationTool.Hypothesis.H2
 
         public CompleteReportH2(string filename)
         {
-            // CodeBase is a URI, and removing the first six characters strips the "file:/" prefix
-            // to leave a local path; filename is appended with no separator, so it must begin with
-            // one.
-            templateXlsFilename = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Remove(0, 6) + filename;
+            // CodeBase is a URI, turned into a local path; filename is appended with no separator,
+            // so it must begin with one.
+            templateXlsFilename = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + filename;
             initExcelFile();
         }
 

@@ -160,6 +160,9 @@ namespace MutationTool.Hypothesis.H2
             {
 
                 report = new CompleteReportH2(reportFilename);
+                // Sheets 2 to 7 follow RandType from its first member, whatever the settings page
+                // or an earlier run left.
+                randomType = RandType.FullyRandom;
                 int randPercent;
                 int randomSeeds = 1;
                 int stepsCount = 7;
@@ -422,7 +425,7 @@ namespace MutationTool.Hypothesis.H2
 
                     // Moves to the next sampling strategy for the next worksheet; this relies on
                     // the RandType members being declared in the order the worksheets expect, with
-                    // seven steps covering them starting from the value set before the run.
+                    // seven steps covering them starting from FullyRandom.
                     this.randomType++;
                 }//for (Steps count)
 

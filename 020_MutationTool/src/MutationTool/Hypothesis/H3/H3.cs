@@ -70,8 +70,8 @@ namespace MutationTool.Hypothesis.H3
             int i = 0;
 
             // The existing cluster list is kept between calls, so each call goes on merging from
-            // the clusters left by the previous threshold instead of starting over. actTreshold is
-            // never reset, so it carries on from where it stopped.
+            // the clusters left by the previous threshold instead of starting over. actTreshold is not
+            // reset here, so it carries on from where it stopped.
             if (clusterList == null)
             {
                 clusterList = new List<Cluster>();
@@ -211,6 +211,10 @@ namespace MutationTool.Hypothesis.H3
             try
             {
             report = new CompleteReportH3(this.reportFilename);
+            // Clusters start afresh from single mutants, whatever the settings page or an earlier
+            // run left.
+            clusterList = null;
+            actTreshold = 0;
             int maxTreshold = 20;
             writeOverviewInformation(report as CompleteReportH3);
             (report as CompleteReportH3).changeWorksheet(2);
