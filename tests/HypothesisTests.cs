@@ -144,7 +144,7 @@ public class HypothesisTests
         var r = Overall(h2);
 
         Assert.Equal(new[] { "8", "0.5" }, new[] { "B6", "B7" }.Select(c => r["Overview"][c]));
-        foreach (string sheet in new[] { "FullyRandom", "PerNamespace" })
+        foreach (string sheet in new[] { "FullyRandom", "PerMutationOperator", "PerNamespace" })
         {
             // at 100 % every mutant is sampled: one set {A,B,C}, score 0.5
             Assert.Equal(new[] { "100", "1", "0.5", "3", "8" }, new[] { "A22", "B22", "D22", "G22", "L22" }.Select(c => r[sheet][c]));

@@ -565,7 +565,8 @@ namespace MutationTool.Hypothesis.H2
             int randCount = this.randPercentageValue;
             Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>> MutantsOperatorDict = new Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>>();
 
-            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in Dict)
+            // The first entry is the original project, named after the solution, not a mutant.
+            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in Dict.Skip(1))
             {
                 try
                 {
