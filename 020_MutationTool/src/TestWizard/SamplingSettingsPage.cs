@@ -208,6 +208,9 @@ namespace TestWizard
 
         private void buttonSample_Click(object sender, EventArgs e)
         {
+            // The settings shown are taken again: an overall report run meanwhile changes both.
+            hipo.RandomTypeString = comboBoxRandomType.Text;
+            hipo.RandPercentageValue = (int)numericUpDownPercentage.Value;
             hipo.randMutants();
             // Minimal test sets found for an earlier sample no longer apply.
             hipo.GetPrevGeneratedMinTestSet().Clear();
