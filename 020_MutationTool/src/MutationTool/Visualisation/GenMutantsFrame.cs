@@ -1435,8 +1435,7 @@ namespace MutationTool.Visualisation
                 // executable's folder.
                 System.Diagnostics.ProcessStartInfo processStartInfo =
                     new System.Diagnostics.ProcessStartInfo(
-                            Environment.CurrentDirectory + 
-                            "\\TestingDataViewer.exe");
+                            System.IO.Path.Combine(Environment.CurrentDirectory, "TestingDataViewer.exe"));
 
                 process.StartInfo = processStartInfo;
                 process.Start();
@@ -1522,7 +1521,7 @@ namespace MutationTool.Visualisation
 
                 // generate destination path for files
                 string workingCopyPath = MutationManager.MutationManager.Me.RepositoryWorkingCopy + "\\" + repoPath;
-                string destPath = MutationManager.MutationManager.Me.OriginalCodePath + "\\" + repoPath;
+                string destPath = Path.Combine(MutationManager.MutationManager.Me.OriginalCodePath, repoPath);
 
                 // reinitialize working copy directory
                 if (Directory.Exists(workingCopyPath))
