@@ -11,9 +11,6 @@ using MutationTool.MutationManager;
 using MutationTool.MutationManager.Hypothesis;
 using Xunit;
 
-// The tests share the MutationManager singleton (its operator lists are reloaded in place).
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // The three hypothesis wizards (selective mutation, sampling, clustering), both ways, on a .mut
 // written as TestingDataPreparer.SaveData writes it and loaded as LoadProjectPage loads it.
 public class HypothesisTests
