@@ -22,8 +22,12 @@ namespace Devenv
                 Console.Error.WriteLine("devenv: neither xbuild nor msbuild is on the PATH.");
                 return 1;
             }
+            // xbuild's Clean deletes every file named in the project's record of earlier writes
+            // (obj/<config>/<project>.FilesWrittenAbsolute.txt), wherever it lies; a copied solution
+            // (a mutant) carries the record of the folder it was copied from, so the build keeps a
+            // record of its own instead.
             ProcessStartInfo startInfo = new ProcessStartInfo(builder,
-                "/nologo /t:" + args[1].Substring(1) + " \"/p:Configuration=" + args[2] + "\" \"" + args[0] + "\"");
+                "/nologo /t:" + args[1].Substring(1) + " \"/p:Configuration=" + args[2] + "\" /p:CleanFile=devenv.FilesWrittenAbsolute.txt \"" + args[0] + "\"");
             startInfo.UseShellExecute = false;
             using (Process process = Process.Start(startInfo))
             {
