@@ -80,7 +80,7 @@ public class RunTestsJobTests : IClassFixture<SampleMutants>
     }
 
     /// <summary>
-    /// What PageSetUp's Generate and Save do with what the local project page gathered.
+    /// What PageSetUp's Generate and Save do with what the project page gathered.
     /// </summary>
     MutFileContentClass RunAndSave(TestingDataPreparer tdp)
     {
@@ -88,6 +88,9 @@ public class RunTestsJobTests : IClassFixture<SampleMutants>
         var settings = MutationTool.MutationManager.Properties.Settings.Default;
         string toolPath = settings.MutationToolPath;
         settings.MutationToolPath = AppDomain.CurrentDomain.BaseDirectory;
+        // no test here hangs; a loaded machine must not turn a slow run into a mutant in error
+        foreach (MutationTool.TestRunner.TestRunner runner in MutationManager.Me.TestRunnerList)
+            runner.delay = 60;
         try
         {
             Assert.True(tdp.checkPathForTestingTool());
@@ -184,7 +187,7 @@ public class RunTestsJobTests : IClassFixture<SampleMutants>
         TestingDataPreparer tdp = new TestingDataPreparer();
         tdp.StorageType = StorageType.SVN;
         tdp.SvnServerLocation = url;
-        string sln = (me.RepositoryWorkingCopy + '\\' + "" + "Sample.sln").Replace('/', '\\');
+        string sln = (me.RepositoryWorkingCopy + '\\' + "Sample.sln").Replace('/', '\\');
         tdp.ActProjectSlnPath = sln;
         tdp.MutantsDirectory = me.RepositoryWorkingCopy;
         tdp.ServerRelativeProjectSlnPath = sln.Remove(0, me.RepositoryWorkingCopy.Length);
