@@ -119,11 +119,12 @@ namespace MutationTool.MutationManager
         }
 
         /// <summary>
-        /// Most mutants made from this file when a limit applies (1..10000).
+        /// Most mutants made from this file when a limit applies (1..10000): the file's own
+        /// number while its own limit is on, otherwise the main window's limit for each file.
         /// </summary>
         public decimal MaxMutantNumber
         {
-            get { return maxMutantNumber; }
+            get { return limitForCurrentFileFlag ? maxMutantNumber : MutationManager.Me.MutantsLimitForEachFileMaxNumber; }
             set { maxMutantNumber = value; }
         }
 

@@ -243,6 +243,7 @@ namespace MutationTool.MutationManager
                 if (cm == CopyMode.SELF_UPDATE)
                 {
                     file = new FileInfo(file.FullName.Replace(mainDir.FullName, tarDir.FullName));
+                    originalDirectory = tarDir.FullName;
                     foreach (MutatedProject p in projects)
                     {
                         p.file = new FileInfo(p.file.FullName.Replace(mainDir.FullName, tarDir.FullName));

@@ -67,7 +67,6 @@ namespace MutationTool.MutationManager
         private DiagnosticSession session = new DiagnosticSession();
 
         private bool compilationFlag = false;
-        private bool generateAutomaticStatistics = false;
         private bool mutantsLimitForEachFileFlag = false;
         private bool mutantsLimitGeneralFlag = false;
         private decimal mutantsLimitForEachFileMaxNumber = 1;
@@ -391,10 +390,13 @@ namespace MutationTool.MutationManager
             }
         }
 
+        /// <summary>
+        /// Whether closing the main window writes the session's statistics (saved for the user).
+        /// </summary>
         public bool GenerateAutomaticStatistics
         {
-            get { return generateAutomaticStatistics; }
-            set { generateAutomaticStatistics = value; }
+            get { return Settings.Default.GenerateAutomaticStatistics; }
+            set { Settings.Default.GenerateAutomaticStatistics = value; save(); }
         }
 
         public bool MutantsLimitForEachFileFlag
@@ -440,7 +442,7 @@ namespace MutationTool.MutationManager
         public string SourceDirectory
         {
             get { return Settings.Default.SourceDirectory; }
-            set { Settings.Default.SourceDirectory = value; Settings.Default.Save(); }
+            set { Settings.Default.SourceDirectory = value; save(); }
         }
 
         /// <summary>
@@ -456,13 +458,13 @@ namespace MutationTool.MutationManager
                     dir = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "CREAM");
                 return dir;
             }
-            set { Settings.Default.TargetDirectory = value; Settings.Default.Save(); }
+            set { Settings.Default.TargetDirectory = value; save(); }
         }
 
         public string DefaultRepositoryPath
         {
             get { return Settings.Default.DefaultRepositoryPath; }
-            set { Settings.Default.DefaultRepositoryPath = value; Settings.Default.Save(); }
+            set { Settings.Default.DefaultRepositoryPath = value; save(); }
         }
 
         /// <summary>
@@ -471,7 +473,7 @@ namespace MutationTool.MutationManager
         public string MutationToolPath
         {
             get { return Settings.Default.MutationToolPath; }
-            set { Settings.Default.MutationToolPath = value; Settings.Default.Save(); }
+            set { Settings.Default.MutationToolPath = value; save(); }
         }
 
         /// <summary>
@@ -481,7 +483,7 @@ namespace MutationTool.MutationManager
         public string DevenvPath
         {
             get { return fromProgramFolder(Settings.Default.DevenvPath); }
-            set { Settings.Default.DevenvPath = value; Settings.Default.Save(); }
+            set { Settings.Default.DevenvPath = value; save(); }
         }
 
         /// <summary>
@@ -491,7 +493,18 @@ namespace MutationTool.MutationManager
         public string SVNExecFilePath
         {
             get { return fromProgramFolder(Settings.Default.SVNExecFilePath); }
-            set { Settings.Default.SVNExecFilePath = value; Settings.Default.Save(); }
+            set { Settings.Default.SVNExecFilePath = value; save(); }
+        }
+
+        /// <summary>
+        /// Saves the settings. Mono writes a setting still at its default as an empty value, which
+        /// then replaces the default on the next start, so each one is assigned its own value first.
+        /// </summary>
+        private static void save()
+        {
+            foreach (System.Configuration.SettingsProperty p in Settings.Default.Properties)
+                Settings.Default[p.Name] = Settings.Default[p.Name];
+            Settings.Default.Save();
         }
 
         private static string fromProgramFolder(string path)

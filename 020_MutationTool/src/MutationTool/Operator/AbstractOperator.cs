@@ -627,11 +627,13 @@ namespace MutationTool.Operator
                         else
                         {
                             diag.IsCovered = false;
-                            // When only covered code is to be mutated, the first uncovered mutant
-                            // ends work on this file.
+                            // When only covered code is to be mutated, an uncovered mutant is
+                            // skipped (not written) and the next pass goes on to the next one.
                             if (file.MutateOnlyCoveredFile)
                             {
-                                break;
+                                if (isAutomaticMutant)
+                                    candidates.getNextNode();
+                                continue;
                             }
 
                         }
