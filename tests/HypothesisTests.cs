@@ -11,8 +11,6 @@ using MutationTool.MutationManager;
 using MutationTool.MutationManager.Hypothesis;
 using Xunit;
 
-// The tests share the MutationManager singleton (its operator lists are reloaded in place).
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // The three hypothesis wizards (selective mutation, sampling, clustering), both ways, on a .mut
 // written as TestingDataPreparer.SaveData writes it and loaded as LoadProjectPage loads it.
@@ -132,7 +130,8 @@ public class HypothesisTests
         var sets = h2.GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out used);
         Assert.Equal(3, used);
         h2.TestAllWithSelectedMinTestSet(out tests, out all, out killed);
-        Assert.Equal(8, all);
+        // the sample is random: when it holds no killable mutant there is no set to test with
+        Assert.Equal(h2.RandDict.Any(m => m.Value.Count > 0) ? 8 : 0, all);
         Assert.Empty(h2.RandDict.Where(m => m.Value.Count > 0).Select(m => m.Key.ToString()).Except(h2.KilledMutantsWithMinTestsSet));
     }
 
