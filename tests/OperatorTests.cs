@@ -60,8 +60,7 @@ public class OperatorRun : IDisposable
                 Mutants[op.Name] = Apply(op, ms, root, printed);
             // with at most two mutants of each file, a file may stop in the middle of a candidate
             me.MutantsLimitForEachFileFlag = true;
-            foreach (MutatedFile f in ms.ListFiles())
-                f.MaxMutantNumber = 2;
+            me.MutantsLimitForEachFileMaxNumber = 2;
             foreach (string name in new[] { "AOR", "ASR", "LOR", "ROR", "UOR" })
                 try
                 {
