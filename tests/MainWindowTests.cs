@@ -279,12 +279,12 @@ public class MainWindowTests : IClassFixture<MainWindowRun>
     [Fact]
     public void ClassHierarchiesLinkEachClassToItsBase()
     {
-        string file = Path.Combine(run.Target, "Shapes.cs");
-        File.WriteAllText(file, "namespace N {\n class Shape { }\n class Square : Shape { }\n class Cube : Square { }\n class Other { }\n}\n");
-        InheritanceStructure hierarchy = new MutatedFile(new FileInfo(file), "Shapes.cs", new MutatedProject()).ClassHierarchies;
-        Assert.Equal(new[] { "Shape", "Other" }, hierarchy.TopLevelClasses.Select(n => n.NodeType.Name));
-        Assert.Equal("Square", hierarchy.findNodeByName("Cube").ParentNodes.Single().NodeType.Name);
-        Assert.Equal("Cube", hierarchy.findNodeByName("Square").ChildrenNodes.Single().NodeType.Name);
+        // what Class hierarchies shows for the selected project
+        InheritanceStructure hierarchy = run.Solution.projects[0].ClassHierarchies;
+        Assert.Equal(new[] { "Calculator", "Dispatcher", "Drawing", "Numbers", "Shape" },
+            hierarchy.TopLevelClasses.Select(n => n.NodeType.Name).OrderBy(n => n));
+        Assert.Equal(new[] { "Square", "Triangle" }, hierarchy.findNodeByName("Shape").ChildrenNodes.Select(n => n.NodeType.Name));
+        Assert.Equal("Shape", hierarchy.findNodeByName("Triangle").ParentNodes.Single().NodeType.Name);
     }
 
     /// <summary>
