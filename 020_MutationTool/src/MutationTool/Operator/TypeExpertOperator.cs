@@ -97,6 +97,22 @@ namespace MutationTool.Operator
             }
         }
 
+        /// <summary>
+        /// Runs a visit in a scope of its own, so that the names it declares are gone afterwards.
+        /// </summary>
+        private object inScope(Func<object> visit)
+        {
+            openScope();
+            try
+            {
+                return visit();
+            }
+            finally
+            {
+                closeScope();
+            }
+        }
+
         private void declareParameters(List<ParameterDeclarationExpression> parameters)
         {
             if (parameters == null)
@@ -132,57 +148,34 @@ namespace MutationTool.Operator
 
         public override object VisitMethodDeclaration(MethodDeclaration methodDeclaration, object data)
         {
-            openScope();
-            try
+            return inScope(() =>
             {
                 declareParameters(methodDeclaration.Parameters);
                 return base.VisitMethodDeclaration(methodDeclaration, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            });
         }
 
         public override object VisitConstructorDeclaration(ConstructorDeclaration constructorDeclaration, object data)
         {
-            openScope();
-            try
+            return inScope(() =>
             {
                 declareParameters(constructorDeclaration.Parameters);
                 return base.VisitConstructorDeclaration(constructorDeclaration, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            });
         }
 
         public override object VisitPropertyDeclaration(PropertyDeclaration propertyDeclaration, object data)
         {
-            openScope();
-            try
+            return inScope(() =>
             {
                 declare("value", propertyDeclaration.TypeReference);
                 return base.VisitPropertyDeclaration(propertyDeclaration, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            });
         }
 
         public override object VisitBlockStatement(BlockStatement blockStatement, object data)
         {
-            openScope();
-            try
-            {
-                return base.VisitBlockStatement(blockStatement, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            return inScope(() => base.VisitBlockStatement(blockStatement, data));
         }
 
         public override object VisitLocalVariableDeclaration(LocalVariableDeclaration localVariableDeclaration, object data)
@@ -194,21 +187,12 @@ namespace MutationTool.Operator
 
         public override object VisitForStatement(ForStatement forStatement, object data)
         {
-            openScope();
-            try
-            {
-                return base.VisitForStatement(forStatement, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            return inScope(() => base.VisitForStatement(forStatement, data));
         }
 
         public override object VisitForeachStatement(ForeachStatement foreachStatement, object data)
         {
-            openScope();
-            try
+            return inScope(() =>
             {
                 TypeReference type = foreachStatement.TypeReference;
                 if (type != null && type.Type == "var")
@@ -220,52 +204,30 @@ namespace MutationTool.Operator
                 }
                 declare(foreachStatement.VariableName, type);
                 return base.VisitForeachStatement(foreachStatement, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            });
         }
 
         public override object VisitCatchClause(CatchClause catchClause, object data)
         {
-            openScope();
-            try
+            return inScope(() =>
             {
                 declare(catchClause.VariableName, catchClause.TypeReference);
                 return base.VisitCatchClause(catchClause, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            });
         }
 
         public override object VisitUsingStatement(UsingStatement usingStatement, object data)
         {
-            openScope();
-            try
-            {
-                return base.VisitUsingStatement(usingStatement, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            return inScope(() => base.VisitUsingStatement(usingStatement, data));
         }
 
         public override object VisitLambdaExpression(LambdaExpression lambdaExpression, object data)
         {
-            openScope();
-            try
+            return inScope(() =>
             {
                 declareParameters(lambdaExpression.Parameters);
                 return base.VisitLambdaExpression(lambdaExpression, data);
-            }
-            finally
-            {
-                closeScope();
-            }
+            });
         }
 
         protected override void clearVisits()
