@@ -270,6 +270,8 @@ namespace MutationTool.Operator
                     mutatedExpression.Variables[0].Initializer = new IdentifierExpression(methodTab[mutantsForCandidates].Name);
                     mutantsForCandidates++;
                     application = true;
+                    mutatedLineBegin = getRecursiveParentLineBegin(mutatedExpression);
+                    mutatedLineEnd = getRecursiveParentLineEnd(mutatedExpression);
 
                     // When the last alternative is used the counter resets to zero, so the next
                     // pass restores this candidate before handling the next one.
@@ -374,6 +376,8 @@ namespace MutationTool.Operator
                     mutatedAssignmentExpression.Right = new IdentifierExpression(methodTab[mutantsForCandidates].Name);
                     mutantsForCandidates++;
                     application = true;
+                    mutatedLineBegin = getRecursiveParentLineBegin(mutatedAssignmentExpression);
+                    mutatedLineEnd = getRecursiveParentLineEnd(mutatedAssignmentExpression);
 
                     if (mutantsForCandidates == methodTab.Length)
                     {
