@@ -839,26 +839,25 @@ namespace ICSharpCode.NRefactory.PrettyPrinter
 
         public override object VisitReturnStatement(ReturnStatement returnStatement, object data)
         {
-            BeginLine(returnStatement);
-            w.Write("return");
-            if (!IsNullNode(returnStatement.Expression))
-            {
-                w.Write(" ");
-                Print(returnStatement.Expression);
-            }
-            w.Write(";");
-            w.NewLine();
-            return null;
+            return PrintKeywordStatement(returnStatement, "return", returnStatement.Expression);
         }
 
         public override object VisitThrowStatement(ThrowStatement throwStatement, object data)
         {
-            BeginLine(throwStatement);
-            w.Write("throw");
-            if (!IsNullNode(throwStatement.Expression))
+            return PrintKeywordStatement(throwStatement, "throw", throwStatement.Expression);
+        }
+
+        /// <summary>
+        /// "keyword;" or "keyword expression;" on a line of its own.
+        /// </summary>
+        private object PrintKeywordStatement(Statement statement, string keyword, Expression expression)
+        {
+            BeginLine(statement);
+            w.Write(keyword);
+            if (!IsNullNode(expression))
             {
                 w.Write(" ");
-                Print(throwStatement.Expression);
+                Print(expression);
             }
             w.Write(";");
             w.NewLine();
