@@ -121,17 +121,16 @@ public class HypothesisTests
     {
         H2 h2 = Load(new H2());
         h2.RandomTypeString = "PerMutationOperator";
-        h2.RandPercentageValue = 50;
+        h2.RandPercentageValue = 70;
         h2.randMutants();
-        // half of each operator's mutants, rounded down: 1 AOR, 1 ROR, 1 ABS, no UOI
-        Assert.Equal(new[] { "ABS", "AOR", "ROR" }, h2.RandDict.Keys.Select(m => m.Name).OrderBy(n => n));
+        // 70 % of each operator's mutants, rounded down: 2 AOR (one at least killable), 1 ROR, 1 ABS, no UOI
+        Assert.Equal(new[] { "ABS", "AOR", "AOR", "ROR" }, h2.RandDict.Keys.Select(m => m.Name).OrderBy(n => n));
 
         int used, tests, all, killed;
         var sets = h2.GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out used);
-        Assert.Equal(3, used);
+        Assert.Equal(4, used);
         h2.TestAllWithSelectedMinTestSet(out tests, out all, out killed);
-        // the sample is random: when it holds no killable mutant there is no set to test with
-        Assert.Equal(h2.RandDict.Any(m => m.Value.Count > 0) ? 8 : 0, all);
+        Assert.Equal(8, all);
         Assert.Empty(h2.RandDict.Where(m => m.Value.Count > 0).Select(m => m.Key.ToString()).Except(h2.KilledMutantsWithMinTestsSet));
     }
 

@@ -96,25 +96,17 @@ public class MainWindowTests : IClassFixture<MainWindowRun>
             foreach (string program in Directory.GetDirectories(company, "MutationTool.Tests_*"))
                 Directory.Delete(program, true);
         Settings.Default.Reload();
-        try
-        {
-            // what OK of Options > Settings stores
-            me.SourceDirectory = "/src/samples";
-            me.TargetDirectory = run.Target;
-            me.DefaultRepositoryPath = "/repos/main";
-            me.GenerateAutomaticStatistics = true;
+        // what OK of Options > Settings stores
+        me.SourceDirectory = "/src/samples";
+        me.TargetDirectory = run.Target;
+        me.DefaultRepositoryPath = "/repos/main";
 
-            Settings.Default.Reload();   // the next start
+        Settings.Default.Reload();   // the next start
 
-            Assert.Equal(new object[] { "/src/samples", run.Target, "/repos/main", true },
-                new object[] { me.SourceDirectory, me.TargetDirectory, me.DefaultRepositoryPath, me.GenerateAutomaticStatistics });
-            foreach (string name in new[] { "MutationToolPath", "DevenvPath", "SVNExecFilePath" })
-                Assert.Equal(Settings.Default.Properties[name].DefaultValue, Settings.Default[name]);
-        }
-        finally
-        {
-            me.GenerateAutomaticStatistics = false;
-        }
+        Assert.Equal(new object[] { "/src/samples", run.Target, "/repos/main" },
+            new object[] { me.SourceDirectory, me.TargetDirectory, me.DefaultRepositoryPath });
+        foreach (string name in new[] { "MutationToolPath", "DevenvPath", "SVNExecFilePath" })
+            Assert.Equal(Settings.Default.Properties[name].DefaultValue, Settings.Default[name]);
     }
 
     [Fact]
@@ -348,7 +340,7 @@ public class MainWindowTests : IClassFixture<MainWindowRun>
         {
             run.Solution.CoverageFilePath = Coverage(".txt");
             List<DiagnosticMutant> every = Start("AOR", "ROR", "UOI").Where(m => m.FileName == calc.Path).ToList();
-            run.Solution.MutateOnlyCoveredCode = true;   // the check box "Mutate only covered code"
+            run.Solution.MutateOnlyCoveredCode = true;   // as Assign coverage file does (the box shows ticked)
             List<DiagnosticMutant> covered = Start("AOR", "ROR", "UOI").Where(m => m.FileName == calc.Path).ToList();
 
             Assert.Contains(every, m => !m.IsCovered);

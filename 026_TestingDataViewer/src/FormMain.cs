@@ -58,9 +58,9 @@ namespace TestingDataViewer
 
         void man_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only notifications named "CanSava" update the title; a trailing " *" marks unsaved
+            // Only notifications named "CanSave" update the title; a trailing " *" marks unsaved
             // changes and is added or removed at most once.
-            if (e.PropertyName == "CanSava")
+            if (e.PropertyName == "CanSave")
             {
                 if (Man.CanSava)
                 {

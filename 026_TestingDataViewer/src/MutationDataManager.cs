@@ -28,7 +28,7 @@ namespace TestingDataViewer
             internal set
             {
                 canSava = value;
-                OnPropertyChanged("CanSava");
+                OnPropertyChanged("CanSave");
             }
         }
 

@@ -73,8 +73,6 @@ namespace TestWizard {
                     e.Cancel = true;
                     return;
                 }
-                if (TestWizardSheetPrepareData.tdp.totalDict.Count == 0)
-                    e.Result = new Exception("Testing gave no results. Check the testing tool and the test files.");
             }
             catch (Exception ex)
             {

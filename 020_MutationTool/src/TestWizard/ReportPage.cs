@@ -254,7 +254,7 @@ namespace TestWizard
             {
                 // This runs whether the save worked, failed or was skipped, so the spreadsheet is
                 // released after every run.
-                if (hipo.Report != null) hipo.Report.disposeExcelFile();
+                hipo.Report.disposeExcelFile();
             }
 
             // The controls are reset only after the finally block, so the page returns to its idle

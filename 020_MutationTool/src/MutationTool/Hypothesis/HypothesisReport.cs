@@ -23,12 +23,13 @@ namespace MutationTool.Hypothesis
 
         /// <summary>
         /// Closes the workbook without saving, quits Excel and releases the COM objects so the
-        /// Excel process can end. A workbook or Excel that was never opened is skipped.
+        /// Excel process can end. Close and Quit run before the null checks, so calling this twice
+        /// throws.
         /// </summary>
         internal void disposeExcelFile()
         {
-            if (workbook != null) workbook.Close(false, templateXlsFilename, null);
-            if (app != null) app.Quit();
+            workbook.Close(false, templateXlsFilename, null);
+            app.Quit();
 
             if (ws != null && Marshal.IsComObject(ws))
             {

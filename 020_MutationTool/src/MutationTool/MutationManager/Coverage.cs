@@ -1,7 +1,7 @@
 namespace MutationTool.MutationManager
 {
     /// <summary>
-    /// A run of source lines with the same coverage: StartLine and the ExtraLines after it,
+    /// A run of source lines with the same coverage: a start line and the extra lines after it,
     /// so Coverage(3, 2) stands for lines 3, 4 and 5.
     /// </summary>
     public class Coverage
@@ -13,16 +13,6 @@ namespace MutationTool.MutationManager
         {
             this.startLine = startLine;
             this.extraLines = extraLines;
-        }
-
-        public int StartLine
-        {
-            get { return startLine; }
-        }
-
-        public int ExtraLines
-        {
-            get { return extraLines; }
         }
 
         public int EndLine

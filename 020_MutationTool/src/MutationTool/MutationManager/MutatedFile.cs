@@ -197,14 +197,6 @@ namespace MutationTool.MutationManager
             }
         }
 
-        /// <summary>
-        /// Syntax errors of the last parse (empty for clean C#).
-        /// </summary>
-        public List<string> ParseErrors
-        {
-            get { return parseErrors; }
-        }
-
         private void parse()
         {
             string source = File.ReadAllText(file.FullName);

@@ -69,6 +69,7 @@ namespace MutationTool.MutationManager
         private bool compilationFlag = false;
         private bool mutantsLimitForEachFileFlag = false;
         private bool mutantsLimitGeneralFlag = false;
+        private bool generateAutomaticStatistics = false;
         private decimal mutantsLimitForEachFileMaxNumber = 1;
         private decimal mutantsLimitGeneralMaxNumber = 1;
         private bool mutateOnlyCoveredCode = false;
@@ -391,12 +392,12 @@ namespace MutationTool.MutationManager
         }
 
         /// <summary>
-        /// Whether closing the main window writes the session's statistics (saved for the user).
+        /// Whether closing the main window writes the session's statistics.
         /// </summary>
         public bool GenerateAutomaticStatistics
         {
-            get { return Settings.Default.GenerateAutomaticStatistics; }
-            set { Settings.Default.GenerateAutomaticStatistics = value; save(); }
+            get { return generateAutomaticStatistics; }
+            set { generateAutomaticStatistics = value; }
         }
 
         public bool MutantsLimitForEachFileFlag

@@ -80,17 +80,5 @@ namespace MutationTool.MutationManager.Properties {
                 this["SVNExecFilePath"] = value;
             }
         }
-        
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool GenerateAutomaticStatistics {
-            get {
-                return ((bool)(this["GenerateAutomaticStatistics"]));
-            }
-            set {
-                this["GenerateAutomaticStatistics"] = value;
-            }
-        }
     }
 }

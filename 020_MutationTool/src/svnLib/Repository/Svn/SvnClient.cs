@@ -125,10 +125,9 @@ namespace svnLib.Repository.Svn
         }
 
         /// <summary>
-        /// Unlike runProcess, this method and the ones after it (but uploadProject and createRepo,
-        /// which return null on a non-zero exit) return standard output without waiting for the
-        /// process or checking the exit code. A failed command yields its output, which is often
-        /// empty, rather than null.
+        /// Unlike runProcess, this method and the ones after it return standard output without
+        /// waiting for the process or checking the exit code. A failed command yields its output,
+        /// which is often empty, rather than null.
         /// </summary>
         public string add(string file)
         {
@@ -388,9 +387,6 @@ namespace svnLib.Repository.Svn
                 process.StartInfo = info;
                 process.Start();
                 string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                if (process.ExitCode != 0)
-                    return null;
                 return output;
             }
             catch (Exception ex)
@@ -624,9 +620,6 @@ namespace svnLib.Repository.Svn
                 process.StartInfo = info;
                 process.Start();
                 string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                if (process.ExitCode != 0)
-                    return null;
                 return output;
             }
             catch (Exception ex)

@@ -487,7 +487,7 @@ namespace svnLib.Repository.Visualisation
                 Regex schemeDelim=new Regex("[^/]*//[^/]*/");
                 string scheme = schemeDelim.Match(repoPath).Value;
                 
-                return scheme.Length > 0 ? repoPath.Replace(scheme, "") : repoPath;
+                return repoPath.Replace(scheme, "");
                 
             }
         }
