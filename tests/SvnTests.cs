@@ -131,28 +131,33 @@ public class SvnTests
         string tmp = Temp();
         string url = CreateAndUpload(tmp);
         MutationManager me = MutationManager.Me;
+        me.loadBuiltInOperators();
         GenMutantsFrame frame = new GenMutantsFrame();
         IntPtr handle = frame.Handle;
         me.frame = frame;
         me.CompilationFlag = false;
         me.MutantsLimitGeneralFlag = true;
         me.MutantsLimitGeneralMaxNumber = 2;
-        me.loadBuiltInOperators();
         MutatedSolution ms = AddFromRepository(tmp, url, frame);
-        me.Session.Runs.Add(new DiagnosticRun());
+        me.MutatedObjectList.RemoveAll(o => o != ms);
+        CheckedListBox standard = (CheckedListBox)frame.Controls.Find("standardOpers", true)[0];
+        for (int i = 0; i < standard.Items.Count; i++)
+            standard.SetItemChecked(i, new[] { "AOR", "ROR" }.Contains(standard.Items[i]));
 
-        me.getStandardOperatorByName("ROR").apply(ms);
+        me.mutate();   // Start, with AOR and ROR checked
 
         string project = url + "/Sample";
-        Assert.Contains("r3 |", Svn("log", url));
-        Assert.Contains("<Name>ROR</Name>", Svn("cat", project + "/mutant.mutInfo", "-r", "2"));
-        Assert.Equal("ROR", Svn("propget", "--revprop", "-r", "2", "operator", url));
-        Assert.Equal("2", Svn("propget", "--revprop", "-r", "3", "number", url));
-        Assert.Equal("/Sample/SampleLib/Calculator.cs", Svn("propget", "--revprop", "-r", "3", "path", url));
-        Assert.NotEqual(Svn("cat", project + "/SampleLib/Calculator.cs", "-r", "1"), Svn("cat", project + "/SampleLib/Calculator.cs", "-r", "2"));
-        Assert.Contains("ROR|2", Svn("cat", project + "/MReadme.txt", "-r", "3"));
-        Assert.Equal("2|ROR_1\n3|ROR_2", Svn("propget", "--revprop", "-r", "1", "mutants", url));
-        Assert.Equal(new[] { "ROR1", "ROR2" }, RepositoryManager.instance().getMutantsNameVsRev(project, 1).Keys);
+        Assert.Contains("r5 |", Svn("log", url));
+        Assert.Contains("<Name>ROR</Name>", Svn("cat", project + "/mutant.mutInfo", "-r", "4"));
+        Assert.Equal("AOR", Svn("propget", "--revprop", "-r", "2", "operator", url));
+        Assert.Equal("ROR", Svn("propget", "--revprop", "-r", "4", "operator", url));
+        Assert.Equal("2", Svn("propget", "--revprop", "-r", "5", "number", url));
+        Assert.Equal("/Sample/SampleLib/Calculator.cs", Svn("propget", "--revprop", "-r", "5", "path", url));
+        Assert.NotEqual(Svn("cat", project + "/SampleLib/Calculator.cs", "-r", "3"), Svn("cat", project + "/SampleLib/Calculator.cs", "-r", "4"));
+        Assert.Contains("ROR|2", Svn("cat", project + "/MReadme.txt", "-r", "5"));
+        // the summary on the original revision keeps both operators' mutants
+        Assert.Equal("2|AOR_1\n3|AOR_2\n4|ROR_1\n5|ROR_2", Svn("propget", "--revprop", "-r", "1", "mutants", url));
+        Assert.Equal(new[] { "AOR1", "AOR2", "ROR1", "ROR2" }, RepositoryManager.instance().getMutantsNameVsRev(project, 1).Keys);
         me.MutatedObjectList.Remove(ms);
         me.MutantsLimitGeneralFlag = false;
         me.frame = null;

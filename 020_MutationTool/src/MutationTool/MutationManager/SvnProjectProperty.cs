@@ -1,5 +1,5 @@
+using System;
 using System.Collections.Generic;
-using System.Text;
 using svnLib.Repository;
 
 namespace MutationTool.MutationManager
@@ -22,18 +22,19 @@ namespace MutationTool.MutationManager
         }
 
         /// <summary>
-        /// Writes the summary onto the original revision of the repository.
+        /// Writes the summary onto the original revision of the repository, after the lines the
+        /// property already holds (those of other operators and runs), each line once.
         /// </summary>
         public void AssignProperty(string repository, int revision)
         {
-            StringBuilder sb = new StringBuilder();
+            string old = RepositoryManager.instance().propget("mutants", revision, repository);
+            List<string> lines = new List<string>((old ?? "").Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
             foreach (RevisionDescriptor rd in revisionSummary)
             {
-                if (sb.Length > 0)
-                    sb.Append("\n");
-                sb.Append(rd.ToString());
+                if (!lines.Contains(rd.ToString()))
+                    lines.Add(rd.ToString());
             }
-            RepositoryManager.instance().propset("mutants", sb.ToString(), revision, repository);
+            RepositoryManager.instance().propset("mutants", string.Join("\n", lines.ToArray()), revision, repository);
         }
     }
 }
