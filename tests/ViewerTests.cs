@@ -67,11 +67,13 @@ public class ViewerTests
     public void SaveAsThenSaveWriteTheChanges()
     {
         var man = Open();
+        var window = new FormMain { Man = man };
         man.Dw.getMutantsForOperator("AOR").Keys.First().IsEquivalent = true;
         man.CanSava = true;
+        Assert.EndsWith(" *", window.Text);   // unsaved changes are marked in the title
         string copy = Path.GetTempFileName();
         man.SaveAs(copy);
-        Assert.False(man.CanSava);
+        Assert.False(man.CanSava || window.Text.EndsWith(" *"));
         Assert.True(First(copy, "AOR").IsEquivalent);
 
         man.Dw.getMutantsForOperator("ROR").Keys.First().IsCovered = false;
