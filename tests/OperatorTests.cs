@@ -45,15 +45,7 @@ public class OperatorRun : IDisposable
         MutatedSolution ms = (MutatedSolution)me.MutatedObjectList.Last();
         me.Session.Runs.Add(new DiagnosticRun());
         string root = Path.Combine(me.OriginalCodePath, ms.Name);
-        Dictionary<string, string[]> printed = new Dictionary<string, string[]>();
-        foreach (MutatedFile f in ms.ListFiles())
-        {
-            f.IsParsed = false;
-            CSharpOutputVisitor output = new CSharpOutputVisitor();
-            SpecialNodesInserter.Install(f.Specials, output);
-            f.Root.AcceptVisitor(output, null);
-            printed[f.Path.Substring(root.Length + 1)] = output.Text.Split('\n');
-        }
+        Dictionary<string, string[]> printed = Printed(ms, root);
         try
         {
             foreach (AbstractOperator op in me.StandardOperators.Concat(me.ObjectOperators))
@@ -80,14 +72,29 @@ public class OperatorRun : IDisposable
         }
     }
 
-    static List<string[]> Apply(AbstractOperator op, MutatedSolution ms, string root, Dictionary<string, string[]> printed)
+    /// <summary>Each file of the solution as the operators print it, by its path in the solution.</summary>
+    static Dictionary<string, string[]> Printed(MutatedSolution ms, string root)
+    {
+        Dictionary<string, string[]> printed = new Dictionary<string, string[]>();
+        foreach (MutatedFile f in ms.ListFiles())
+        {
+            f.IsParsed = false;
+            CSharpOutputVisitor output = new CSharpOutputVisitor();
+            SpecialNodesInserter.Install(f.Specials, output);
+            f.Root.AcceptVisitor(output, null);
+            printed[f.Path.Substring(root.Length + 1)] = output.Text.Split('\n');
+        }
+        return printed;
+    }
+
+    static List<string[]> Apply(AbstractOperator op, MutatedSolution ms, string root, Dictionary<string, string[]> printed, string name = "Sample")
     {
         string mutants = MutationManager.Me.MutatedCodePath;
         Directory.Delete(mutants, true);
         op.apply(ms);
         List<string[]> found = new List<string[]>();
         string mutant;
-        for (int i = 1; Directory.Exists(mutant = Path.Combine(mutants, "Sample_" + op.Name + "_" + i)); i++)
+        for (int i = 1; Directory.Exists(mutant = Path.Combine(mutants, name + "_" + op.Name + "_" + i)); i++)
             foreach (KeyValuePair<string, string[]> p in printed)
             {
                 string text = File.ReadAllText(Path.Combine(mutant, p.Key));
@@ -111,6 +118,67 @@ public class OperatorRun : IDisposable
         Func<string[], string> middle = lines => string.Join(" ", lines.Skip(head).Take(lines.Length - head - tail)
             .Select(l => l.Trim()).Where(l => l.Length > 0));
         return new[] { file, middle(before), middle(after) };
+    }
+
+    /// <summary>
+    /// Writes a one-project solution holding the given files (name, source) into a new folder,
+    /// builds it with xbuild, adds it as Add does and applies the named operator to it as Start
+    /// does; gives each mutant's change (file, old lines, new lines).
+    /// </summary>
+    public static List<string[]> Mutate(string opName, params string[] files)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "cream-one-" + Guid.NewGuid().ToString("N"));
+        string source = Path.Combine(folder, "One"), project = Path.Combine(source, "OneLib");
+        Directory.CreateDirectory(project);
+        string sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "SampleSolution");
+        string sln = File.ReadAllText(Path.Combine(sample, "Sample.sln"));
+        sln = sln.Remove(sln.IndexOf("Project(", sln.IndexOf("EndProject")), sln.IndexOf("Global") - sln.IndexOf("Project(", sln.IndexOf("EndProject")));
+        File.WriteAllText(Path.Combine(source, "One.sln"), sln.Replace("SampleLib", "OneLib"));
+        string items = "";
+        for (int i = 0; i < files.Length; i += 2)
+        {
+            File.WriteAllText(Path.Combine(project, files[i]), files[i + 1]);
+            items += "<Compile Include=\"" + files[i] + "\" />";
+        }
+        string csproj = File.ReadAllText(Path.Combine(sample, "SampleLib", "SampleLib.csproj")).Replace("SampleLib", "OneLib");
+        int start = csproj.IndexOf("<Compile "), end = csproj.LastIndexOf("/>", csproj.IndexOf("</ItemGroup>", start)) + 2;
+        File.WriteAllText(Path.Combine(project, "OneLib.csproj"), csproj.Substring(0, start) + items + csproj.Substring(end));
+        MutationManager me = MutationManager.Me;
+        string oldTarget = me.TargetDirectory;
+        me.TargetDirectory = Path.Combine(folder, "target");
+        try
+        {
+            using (Process build = Process.Start(new ProcessStartInfo("xbuild", "/nologo /v:quiet \"" + Path.Combine(source, "One.sln") + "\"") { UseShellExecute = false }))
+            {
+                build.WaitForExit();
+                Assert.Equal(0, build.ExitCode);
+            }
+            me.CompilationFlag = false;
+            me.loadBuiltInOperators();
+            me.frame = new GenMutantsFrame();
+            IntPtr handle = me.frame.Handle;
+            me.addAction(Path.Combine(source, "One.sln"));
+            MutatedSolution ms = (MutatedSolution)me.MutatedObjectList.Last();
+            me.Session.Runs.Add(new DiagnosticRun());
+            string root = Path.Combine(me.OriginalCodePath, ms.Name);
+            try
+            {
+                Directory.CreateDirectory(me.MutatedCodePath);
+                AbstractOperator op = me.getStandardOperatorByName(opName) ?? me.getClassOperatorByName(opName);
+                return Apply(op, ms, root, Printed(ms, root), "One");
+            }
+            finally
+            {
+                me.MutatedObjectList.Remove(ms);
+                me.frame.Dispose();
+                me.frame = null;
+            }
+        }
+        finally
+        {
+            me.TargetDirectory = oldTarget;
+            Directory.Delete(folder, true);
+        }
     }
 
     public void Dispose()
