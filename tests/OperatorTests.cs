@@ -140,7 +140,9 @@ public class OperatorRun : IDisposable
             File.WriteAllText(Path.Combine(project, files[i]), files[i + 1]);
             items += "<Compile Include=\"" + files[i] + "\" />";
         }
-        string csproj = File.ReadAllText(Path.Combine(sample, "SampleLib", "SampleLib.csproj")).Replace("SampleLib", "OneLib");
+        // each call builds an assembly of its own name, since one already loaded is not loaded again
+        string csproj = File.ReadAllText(Path.Combine(sample, "SampleLib", "SampleLib.csproj")).Replace("SampleLib", "OneLib")
+            .Replace("<AssemblyName>OneLib", "<AssemblyName>" + Path.GetFileName(folder));
         int start = csproj.IndexOf("<Compile "), end = csproj.LastIndexOf("/>", csproj.IndexOf("</ItemGroup>", start)) + 2;
         File.WriteAllText(Path.Combine(project, "OneLib.csproj"), csproj.Substring(0, start) + items + csproj.Substring(end));
         MutationManager me = MutationManager.Me;
@@ -216,7 +218,7 @@ public class OperatorTests : IClassFixture<OperatorRun>
     [InlineData("EOA", 4, "previous = last; => previous = (Shape)last.Clone();", "first = shape; => first = (Shape)shape.Clone();")]
     [InlineData("EOC", 4, "if (shape.Equals(last)) => if (shape == last)", "return previous == first; => return previous.Equals(first);")]
     [InlineData("IHD", 2, "new protected int sides = 4; => ", "new protected string label = \"square\"; => ")]
-    [InlineData("IHI", 2, " => new protected String label;", " => new protected Int32 sides;")]
+    [InlineData("IHI", 2, " => new protected string label;", " => new protected int sides;")]
     [InlineData("IOD", 4, "public override int Corners() { return sides; } => ", "public override void Reset() { base.Reset(); sides = 3; } => ")]
     [InlineData("IOK", 4, "public override int Corners() => new public int Corners()", "public override void Reset() => new public void Reset()", "public override void Reset() => new public void Reset()")]
     [InlineData("IOP", 2, "base.Reset(); sides = 4; => sides = 4; base.Reset();", "base.Reset(); sides = 3; => sides = 3; base.Reset();")]
@@ -247,5 +249,82 @@ public class OperatorTests : IClassFixture<OperatorRun>
         foreach (string op in run.Limited.Keys)
             Assert.Equal(run.Mutants[op].GroupBy(m => m[0]).SelectMany(g => g.Take(2)).Select(m => string.Join(" | ", m)),
                 run.Limited[op].Select(m => string.Join(" | ", m)));
+    }
+}
+
+public class ObjectOperatorCaseTests
+{
+    const string Painter = @"namespace OneLib
+{
+    public class Shape { }
+    public partial class Painter
+    {
+        public delegate int Paint(Shape s);
+        public delegate int Step(int n);
+        public delegate string Name(string s);
+        public int Fill(Shape s) { return 1; }
+        public string Same(string s) { return s; }
+        public int Next(int n) { return n + 1; }
+        public int Back(int n) { return n - 1; }
+        public int Draw(Shape s, int n)
+        {
+            FIRST
+            Step q = Next;
+            return q(n);
+        }
+    }
+}";
+
+    /// <summary>
+    /// DMC steps over a candidate it has no other method for (a delegate parameter type it cannot
+    /// resolve, no compatible method but the current one, a delegate declared in another file) and
+    /// still mutates the next candidate.
+    /// </summary>
+    [Theory]
+    [InlineData("Paint p = Fill;")]
+    [InlineData("Name m = Same;")]
+    [InlineData("Far f = Next;")]
+    [InlineData("Far f = null; f = Next;")]
+    public void DmcGoesOnPastACandidateWithoutAlternatives(string first)
+    {
+        List<string[]> mutants = OperatorRun.Mutate("DMC", "Painter.cs", Painter.Replace("FIRST", first),
+            "Far.cs", "namespace OneLib { public partial class Painter { public delegate int Far(int n); } }");
+        Assert.Equal(new[] { "Step q = Next; => Step q = Back;" }, mutants.Select(m => m[1] + " => " + m[2]));
+    }
+
+    /// <summary>
+    /// IHI hides the inherited fields of the first type of a file and the internal and protected
+    /// internal ones of its own assembly (not those of System.Exception), and writes a field's type
+    /// as a declaration that compiles without the file's usings.
+    /// </summary>
+    [Theory]
+    [InlineData("public class Derived : Base { } public class Base { protected int a; }", " => new protected int a;")]
+    [InlineData("public class Base { internal int b; protected internal int c; } public class Derived : Base { } public class Failure : System.Exception { }",
+        " => new internal int b;", " => new protected internal int c;")]
+    [InlineData("public class Base { protected System.Collections.Generic.List<System.Text.StringBuilder> d; } public class Derived : Base { }",
+        " => new protected System.Collections.Generic.List<System.Text.StringBuilder> d;")]
+    public void IhiHidesEachAccessibleInheritedField(string types, params string[] changes)
+    {
+        List<string[]> mutants = OperatorRun.Mutate("IHI", "Types.cs", "namespace OneLib { " + types + " }");
+        Assert.Equal(changes, mutants.Select(m => m[1] + " => " + m[2]));
+    }
+
+    /// <summary>IOK turns new into override only where a base method can be overridden.</summary>
+    [Fact]
+    public void IokOverridesOnlyAnOverridableBaseMethod()
+    {
+        List<string[]> mutants = OperatorRun.Mutate("IOK", "Types.cs", @"namespace OneLib
+{
+    public class Base { public virtual int Size() { return 1; } public virtual int Fixed() { return 2; } public virtual int Other() { return 3; } }
+    public class Mid : Base { public sealed override int Fixed() { return 4; } }
+    public class Derived : Mid
+    {
+        public new int Size() { return 5; }
+        public new int Count() { return 6; }
+        public new int Fixed() { return 7; }
+        public new virtual int Other() { return 8; }
+    }
+}");
+        Assert.Equal(new[] { "new public int Size() => public override int Size()" }, mutants.Select(m => m[1] + " => " + m[2]));
     }
 }

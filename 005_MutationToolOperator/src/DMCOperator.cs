@@ -74,7 +74,7 @@ namespace MutationTool.Operator
 
                 Boolean compatible = true;
                 for (Int32 i = 0; i < parameters.Length && compatible; i++)
-                    if (!parameters[i].Equals(paramTab[i].ParameterType))
+                    if (!Object.Equals(parameters[i], paramTab[i].ParameterType))
                         compatible = false;
 
                 if (compatible)
@@ -281,6 +281,13 @@ namespace MutationTool.Operator
                         candidateCounter++;
                     }
                 }
+                else
+                {
+                    // A candidate with no other compatible method gives no mutant; this pass goes
+                    // on to the next candidate.
+                    candidateCounter++;
+                    return VisitCompilationUnit(compilationUnit, data);
+                }
 
             }
             else if (candidateCounter < (Candidates.Count + assignmentExpressionCandidates.Count))
@@ -336,11 +343,11 @@ namespace MutationTool.Operator
                     }
                     index++;
                 }
-                // For assignments the stored type is the delegate type found by findDelegate; if a
-                // matching declaration exists its recorded enclosing type replaces it as the
-                // method scope.
+                // For assignments the stored type is the delegate type found by findDelegate; the
+                // method scope is the recorded enclosing type of a matching declaration in this
+                // file, and without one there is none.
                 string type = scopeType0.Name;
-                Type scopeType = scopeType0;
+                Type scopeType = null;
                 List<Type> paramList = new List<Type>();
 
                 foreach (DelegateDeclaration dd in allDelegatesDict.Keys)
@@ -384,6 +391,11 @@ namespace MutationTool.Operator
                         mutantsForCandidates = 0;
                         candidateCounter++;
                     }
+                }
+                else
+                {
+                    candidateCounter++;
+                    return VisitCompilationUnit(compilationUnit, data);
                 }
             }
 

@@ -29,9 +29,7 @@ namespace MutationTool.Operator
                 if (toHide == null || toHide.Count == 0)
                 {
                     toHide = new Dictionary<TypeDeclaration, List<FieldInfo>>();
-                    // Indexing starts at 1, so the entry at index 0 of Candidates is never
-                    // checked.
-                    for (int id = 1; id < Candidates.Count; id++)
+                    for (int id = 0; id < Candidates.Count; id++)
                     {
                         currentType = mutatedFile.project.findType((Candidates[id] as TypeDeclaration).Name, currentNamespace);
 
@@ -49,8 +47,9 @@ namespace MutationTool.Operator
                             FieldInfo[] baseTypeFields = currentType.BaseType.GetFields(BindingFlags.FlattenHierarchy | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
                             for (int i = 0; i < baseTypeFields.Length; i++)
                             {
-                                // if base class type field is private not add field
-                                if ((baseTypeFields[i].Attributes & FieldAttributes.Private) == FieldAttributes.Private)
+                                // if base class type field is private, or internal to another
+                                // assembly, not add field
+                                if (baseTypeFields[i].IsPrivate || ((baseTypeFields[i].IsAssembly || baseTypeFields[i].IsFamilyAndAssembly) && baseTypeFields[i].DeclaringType.Assembly != currentType.Assembly))
                                     continue;
 
                                 bool flag = true;
@@ -201,9 +200,9 @@ namespace MutationTool.Operator
             {
                 m |= Modifiers.New;
             }
-            // Only the short type name is used, e.g. a field of type System.Int32 becomes a
-            // declaration of type "Int32".
-            added = new FieldDeclaration(new List<AttributeSection>(), new TypeReference(ToHide[itor.Current as TypeDeclaration][FieldCounter].FieldType.Name), m.Value);
+            // The type is written as C# names it in full, e.g. int or
+            // System.Collections.Generic.List<int>, so it needs no using of the file.
+            added = new FieldDeclaration(new List<AttributeSection>(), new TypeReference(new Microsoft.CSharp.CSharpCodeProvider().GetTypeOutput(new System.CodeDom.CodeTypeReference(ToHide[itor.Current as TypeDeclaration][FieldCounter].FieldType))), m.Value);
             added.Fields.Add(vd);
             TypeKey.AddChild(added);
             mutatedLineBegin = getRecursiveParentLineBegin(TypeKey);

@@ -129,15 +129,15 @@ namespace MutationTool.Operator
             }
             else
             {
-                // A method marked new is taken only when the type has no virtual method with the
-                // same signature.
+                // A method marked new is taken only when it is not virtual itself and the base
+                // type has a virtual, not sealed method with the same signature.
                 if ((methodDeclaration.Modifier & Modifiers.New) != 0)
                 {
                     // find other method with same signature
                     //      if found no non-virtual
                     MethodInfo notVirtual = findMethod(base.currentType, methodDeclaration.Name, tParameters.ToArray(), false);
-                    MethodInfo virtualMethodInfo = findMethod(base.currentType, methodDeclaration.Name, tParameters.ToArray(), true);
-                    if (virtualMethodInfo == null)
+                    MethodInfo virtualMethodInfo = notVirtual == null ? null : findMethod(base.currentType.BaseType, methodDeclaration.Name, tParameters.ToArray(), true);
+                    if (virtualMethodInfo != null && !virtualMethodInfo.IsFinal)
                         return true; // we can change new to override
                     else
                         return false;
