@@ -40,9 +40,9 @@ namespace MutationTool.TreeAnalizer
                         List<ConstructorDeclaration> constructorsInner = nodes.Constructors;
                         foreach (ConstructorDeclaration constructorInner in constructorsInner)
                         {
-                            // Private members and members with no modifier (which default to
-                            // private) are not inherited.
-                            if (!(constructorInner.Modifier == Modifiers.Private || constructorInner.Modifier == Modifiers.None))
+                            // Private members and members with no access modifier (which default
+                            // to private) are not inherited.
+                            if ((constructorInner.Modifier & (Modifiers.Public | Modifiers.Protected | Modifiers.Internal)) != Modifiers.None)
                                 constructors.Add(constructorInner);
                         }
                     }
@@ -66,7 +66,7 @@ namespace MutationTool.TreeAnalizer
                         List<MethodDeclaration> methodsInner = nodes.Methods;
                         foreach (MethodDeclaration methodInner in methodsInner)
                         {
-                            if (!(methodInner.Modifier == Modifiers.Private || methodInner.Modifier == Modifiers.None))
+                            if ((methodInner.Modifier & (Modifiers.Public | Modifiers.Protected | Modifiers.Internal)) != Modifiers.None)
                                 methods.Add(methodInner);
                         }
                     }
@@ -91,7 +91,7 @@ namespace MutationTool.TreeAnalizer
                         List<FieldDeclaration> fieldsInner = nodes.Fields;
                         foreach (FieldDeclaration fieldInner in fieldsInner)
                         {
-                            if (!(fieldInner.Modifier == Modifiers.Private || fieldInner.Modifier == Modifiers.None))
+                            if ((fieldInner.Modifier & (Modifiers.Public | Modifiers.Protected | Modifiers.Internal)) != Modifiers.None)
                                 fields.Add(fieldInner);
                         }
                     }
@@ -117,7 +117,7 @@ namespace MutationTool.TreeAnalizer
                         {
                             // Tested with a bit mask because property modifiers can combine flags
                             // such as Public | Override.
-                            if (!((propertyInner.Modifier & Modifiers.Private) == Modifiers.Private || (propertyInner.Modifier == Modifiers.None)))
+                            if ((propertyInner.Modifier & (Modifiers.Public | Modifiers.Protected | Modifiers.Internal)) != Modifiers.None)
                             {
                                 // An override or new property replaces any inherited property of
                                 // the same name collected so far.
@@ -152,9 +152,7 @@ namespace MutationTool.TreeAnalizer
         {
             foreach (ConstructorDeclaration node in this.Constructors)
             {
-                // Compares the number of arguments passed to the base or this initializer, not the
-                // constructor's own parameter count.
-                if (node.ConstructorInitializer.Arguments.Count == n)
+                if (node.Parameters.Count == n)
                 {
                     return true;
                 }
@@ -165,7 +163,7 @@ namespace MutationTool.TreeAnalizer
         {
             foreach (ConstructorDeclaration node in this.Constructors)
             {
-                if (node.ConstructorInitializer.Arguments.Count == d.ConstructorInitializer.Arguments.Count)
+                if (node.Parameters.Count == d.Parameters.Count)
                 {
                     return true;
                 }

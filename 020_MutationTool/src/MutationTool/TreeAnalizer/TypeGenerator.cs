@@ -2,6 +2,7 @@ using System;
 using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using Microsoft.CSharp;
@@ -43,9 +44,8 @@ namespace MutationTool.TreeAnalizer
                     {
                         
                         n++;
-                        l.Add(asf.Location);
+                        childAssemblies(asf);
                     }
-                    childAssemblies(asf);
                 }
                 catch (Exception e)
                 { 
@@ -62,6 +62,7 @@ namespace MutationTool.TreeAnalizer
         public static Type generateType(string name, List<Type> parents, bool hasNew)
         {
             List<string> nameSpaces = new List<string>();
+            List<MemberInfo> members = new List<MemberInfo>();
             // r names the same list as l, not a copy, so Clear empties both.
             List<string> r = l;
             // Reset so references from an earlier generated type do not carry over into this
@@ -92,26 +93,31 @@ namespace MutationTool.TreeAnalizer
             sb.AppendLine(" public class " + name + " : ");
             for (int i = 0; i < parents.Count; i++)
             {
-                sb.Append(parents[i].FullName);
+                sb.Append(typeName(parents[i]));
                 if (i < parents.Count - 1) sb.Append(", ");
                 // Only interfaces get stub members; a class parent contributes only its name to
                 // the base list.
                 if (parents[i].IsInterface)
                 {
-                    MemberInfo[] mai = parents[i].GetMembers();
+                    // Members of inherited interfaces are stubbed too, each member once.
+                    MemberInfo[] mai = parents[i].GetMembers().Concat(parents[i].GetInterfaces().SelectMany(t => t.GetMembers())).Except(members).ToArray();
+                    members.AddRange(mai);
 
                     foreach ( MemberInfo m in mai)
                     {
-                        if (m is MethodInfo)
+                        // Property and event accessors are written with their property or event.
+                        if (m is MethodInfo && !(m as MethodInfo).IsSpecialName)
                         {
-                            point.Append("public "+(m as MethodInfo).ReturnType.FullName+" "+m.Name+"(");
+                            point.Append("public "+typeName((m as MethodInfo).ReturnType)+" "+m.Name);
+                            if ((m as MethodInfo).IsGenericMethod) point.Append("<" + string.Join(",", (m as MethodInfo).GetGenericArguments().Select(typeName)) + ">");
+                            point.Append("(");
                             
                             ParameterInfo[] pi=(m as MethodInfo).GetParameters();
                             int ppp = 0;
                             foreach (ParameterInfo p in pi)
                             {
 
-                                if (p.IsOptional)
+                                if (p.IsDefined(typeof(ParamArrayAttribute), false))
                                 {
                                     point.AppendLine("params ");
                                 
@@ -121,15 +127,13 @@ namespace MutationTool.TreeAnalizer
                                     point.Append("out ");
                                 
                                 }
-                                if (p.IsRetval)
+                                if (p.ParameterType.IsByRef && !p.IsOut)
                                 {
-                                    point.Append("ref");
+                                    point.Append("ref ");
                                 
                                 }
-                                string fullName = p.ParameterType.FullName;
-                                // FullName is null for generic parameters and some constructed
-                                // types, so the base type's name is used instead.
-                                if (fullName == null) fullName = p.ParameterType.BaseType.FullName;
+                                // A by-ref parameter is written as its element type after ref or out.
+                                string fullName = typeName(p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType);
                                 point.Append(fullName + " ");
                                 point.Append(p.Name);
                                 if (ppp < pi.Length -1) point.Append(",");
@@ -137,22 +141,22 @@ namespace MutationTool.TreeAnalizer
                             }
                             // Every generated method body throws, so the stub satisfies the
                             // interface but does nothing when called.
-                            point.AppendLine("){throw new Exception();}");
+                            point.AppendLine("){throw new System.Exception();}");
                         }
                         else if (m is PropertyInfo)
                         {
                             PropertyInfo p = m as PropertyInfo;
                             point.Append("public ");
-                            point.Append( p.PropertyType.FullName);
+                            point.Append(typeName(p.PropertyType));
                             point.Append(" ");
                             point.Append(p.Name);
                             point.Append("{");
                             MethodInfo[] methodNames = p.GetAccessors();
                             foreach (MethodInfo pm in methodNames)
                             {
-                                // Accessor names come from reflection, so a property P yields
-                                // get_P and set_P here.
-                                point.AppendLine(pm.Name+"{ throw new Exception();}");
+                                // Accessor names come from reflection (get_P, set_P); their first
+                                // three letters are the accessor keyword.
+                                point.AppendLine(pm.Name.Substring(0, 3)+"{ throw new System.Exception();}");
                             }
                             point.Append("}");
                         }
@@ -160,7 +164,7 @@ namespace MutationTool.TreeAnalizer
                         {
                             EventInfo e = m as EventInfo;
                             point.Append("public event ");
-                            point.Append(e.EventHandlerType.FullName);
+                            point.Append(typeName(e.EventHandlerType));
                             point.Append(" ");
                             point.Append(e.Name);
                             point.AppendLine(";");
@@ -198,8 +202,6 @@ namespace MutationTool.TreeAnalizer
             // The tick count makes each output file name unique across calls.
             parameters1.OutputAssembly = MutationTool.MutationManager.MutationManager.Me.ProgramPath + "\\tmp" + DateTime.Now.Ticks.ToString() + ".dll";
             parameters1.ReferencedAssemblies.AddRange(referencedAssemblies.ToArray());
-            // Removes the arity suffix that reflection adds to generic type names, e.g. "List`1".
-            code = code.Replace("`1", " ");
             CodeDomProvider provider1 = new Microsoft.CSharp.CSharpCodeProvider();
             results1 = provider1.CompileAssemblyFromSource(parameters1, code);
 
@@ -211,9 +213,10 @@ namespace MutationTool.TreeAnalizer
             else
             {string path=MutationTool.MutationManager.MutationManager.Me.ProgramPath;
                 // Copies each referenced assembly next to the program, replacing any older copy,
-                // so the generated DLL can be loaded from there.
+                // so the generated DLL can be loaded from there; those already there stay.
                 foreach (string al in referencedAssemblies)
                 {
+                    if (new System.IO.FileInfo(al).DirectoryName == path) continue;
                     if (System.IO.File.Exists(path +"\\"+ new System.IO.FileInfo(al).Name)) System.IO.File.Delete(path +"\\"+ new System.IO.FileInfo(al).Name);
                     System.IO.File.Copy(al, path + "\\" + new System.IO.FileInfo(al).Name);
                 }
@@ -224,6 +227,15 @@ namespace MutationTool.TreeAnalizer
 
 
 
+        }
+
+        /// <summary>
+        /// A type's name as written in C# source: void, generic arguments and generic parameters
+        /// included.
+        /// </summary>
+        private static string typeName(Type t)
+        {
+            return new CSharpCodeProvider().GetTypeOutput(new CodeTypeReference(t));
         }
 
     }

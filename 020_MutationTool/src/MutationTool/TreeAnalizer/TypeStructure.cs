@@ -64,9 +64,8 @@ namespace MutationTool.TreeAnalizer
         public TypeNode findNodeFast(string name)
         {
             Type type = Type.GetType(name);
-            // Substring match on the short name, so "Node" can return "TypeNode"; null when
-            // nothing matches.
-            TypeNode ret = allTypes.Find(tn => tn.CurrentType.Name.Contains(name));
+            // Same match as findNode; null when nothing matches.
+            TypeNode ret = allTypes.Find(tn => tn.CurrentType.Name == name || type != null && tn.CurrentType == type);
             return ret;
         }
     }
