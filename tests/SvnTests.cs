@@ -4,10 +4,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using MutationTool.MutationManager;
 using MutationTool.MutationManager.Properties;
 using MutationTool.MutationManager.Repository;
+using MutationTool.MutationManager.Visualisation;
 using MutationTool.Visualisation;
 using svnLib.Repository;
 using Xunit;
@@ -122,6 +124,73 @@ public class SvnTests
         Assert.Equal(File.ReadAllText(Path.Combine(original, "SampleLib", "Calculator.cs")),
             File.ReadAllText(Path.Combine(copy, "SampleLib", "Calculator.cs")));
         Assert.Contains("URL: " + url + "/Sample", Svn("info", copy));
+        Directory.Delete(tmp, true);
+    }
+
+    // Tools > SVN Repository Creator: the form's creator runs the configured svn, so Load finds an existing repository.
+    [Fact]
+    public void RepositoryCreatorFormLoadsAnExistingRepository()
+    {
+        string tmp = Temp();
+        CreateAndUpload(tmp);
+        FormSVNReposCreator form = new FormSVNReposCreator();
+        RepositoryCreator creator = (RepositoryCreator)typeof(FormSVNReposCreator)
+            .GetField("repoCreator", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        creator.RepositoryPath = Path.Combine(tmp, "repo");
+        Assert.True(creator.canUploadProject());
+        Directory.Delete(tmp, true);
+    }
+
+    // Add from repository by hand: url and Enter, double-click a folder, select a file, add it to the
+    // selection through the tree's context menu.
+    [Fact]
+    public void BrowsingByHandSelectsTheFileAndAddsItThroughTheContextMenu()
+    {
+        string tmp = Temp();
+        string url = CreateAndUpload(tmp) + "/Sample";
+        RepositoryBrowser browser = new RepositoryBrowser(false);
+        TreeView tree = (TreeView)browser.Controls.Find("repoTreeView", true)[0];
+        browser.Controls.Find("urlTextBox", true)[0].Text = url;
+        Invoke(browser, "urlTextBox_KeyDown", new KeyEventArgs(Keys.Return));
+        tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == "SampleLib/");
+        Invoke(browser, "repoTreeView_DoubleClick", EventArgs.Empty);
+        tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().Single(n => n.Text == "Calculator.cs");
+        Assert.Equal("SampleLib/", browser.RelativePath);
+        Assert.Equal("Calculator.cs", browser.FileName);
+        tree.ContextMenuStrip.Items["addToSelectedToolStripMenuItem"].PerformClick();
+        Assert.Equal(new[] { "1| " + url + "/SampleLib/Calculator.cs" }, browser.getSelectedProjects());
+        Directory.Delete(tmp, true);
+    }
+
+    static void Invoke(RepositoryBrowser browser, string handler, EventArgs e)
+    {
+        typeof(RepositoryBrowser).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(browser, new object[] { null, e });
+    }
+
+    // The revisions-displayed spinner regroups the revisions: at 0, its minimum, and on a working
+    // copy's path, which has no scheme (on its own thread, which a hang would keep).
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheSpinnerRegroupsTheRevisions(bool workingCopy)
+    {
+        string tmp = Temp();
+        string url = CreateAndUpload(tmp) + "/Sample";
+        if (workingCopy)
+        {
+            Svn("checkout", url, Path.Combine(tmp, "wc"));
+            url = Path.Combine(tmp, "wc");
+        }
+        Task<string[]> regroup = Task.Run(() =>
+        {
+            RepositoryBrowser browser = new RepositoryBrowser(url);
+            NumericUpDown spinner = (NumericUpDown)browser.Controls.Find("numericUpDown1", true)[0];
+            spinner.Value = 1;
+            spinner.Value = 0;
+            return ((ComboBox)browser.Controls.Find("revisionCombo", true)[0]).Items.Cast<object>().Select(i => i.ToString()).ToArray();
+        });
+        Assert.True(regroup.Wait(60000));
+        Assert.Equal(new[] { "All revisions", "1 - 1" }, regroup.Result);
         Directory.Delete(tmp, true);
     }
 

@@ -135,6 +135,7 @@ namespace svnLib.Repository.Visualisation
             this.repoTreeView.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
+            this.repoTreeView.ContextMenuStrip = this.treeViewContext;
             this.repoTreeView.Font = new System.Drawing.Font("Courier New", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
             this.repoTreeView.FullRowSelect = true;
             this.repoTreeView.Location = new System.Drawing.Point(12, 103);
@@ -377,14 +378,12 @@ namespace svnLib.Repository.Visualisation
 		}
 
         /// <summary>
-        /// With showTools the folder tools (tool bar and the tree's context menu) are offered.
+        /// With showTools the folder tool bar is offered (the tree's context menu always is).
         /// </summary>
         public RepoBrowser(bool showTools) : this()
         {
             RepoPath = urlTextBox.Text;
             repoBrowserTools.Visible = showTools;
-            if (showTools)
-                repoTreeView.ContextMenuStrip = treeViewContext;
         }
 
         public RepoBrowser(string url) : this()
@@ -487,7 +486,7 @@ namespace svnLib.Repository.Visualisation
                 Regex schemeDelim=new Regex("[^/]*//[^/]*/");
                 string scheme = schemeDelim.Match(repoPath).Value;
                 
-                return repoPath.Replace(scheme, "");
+                return scheme.Length > 0 ? repoPath.Replace(scheme, "") : repoPath;
                 
             }
         }
