@@ -140,7 +140,9 @@ public class OperatorRun : IDisposable
             File.WriteAllText(Path.Combine(project, files[i]), files[i + 1]);
             items += "<Compile Include=\"" + files[i] + "\" />";
         }
-        string csproj = File.ReadAllText(Path.Combine(sample, "SampleLib", "SampleLib.csproj")).Replace("SampleLib", "OneLib");
+        // each build gets its own assembly name: one of a name already loaded would be taken again, with its types
+        string csproj = File.ReadAllText(Path.Combine(sample, "SampleLib", "SampleLib.csproj")).Replace("SampleLib", "OneLib")
+            .Replace("<AssemblyName>OneLib", "<AssemblyName>" + Path.GetFileName(folder));
         int start = csproj.IndexOf("<Compile "), end = csproj.LastIndexOf("/>", csproj.IndexOf("</ItemGroup>", start)) + 2;
         File.WriteAllText(Path.Combine(project, "OneLib.csproj"), csproj.Substring(0, start) + items + csproj.Substring(end));
         MutationManager me = MutationManager.Me;
