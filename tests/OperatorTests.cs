@@ -251,3 +251,60 @@ public class OperatorTests : IClassFixture<OperatorRun>
                 run.Limited[op].Select(m => string.Join(" | ", m)));
     }
 }
+
+/// <summary>
+/// Cases of PRM, PRV and UOI on small sources of their own.
+/// </summary>
+public class OperatorSourceTests
+{
+    /// <summary>The changes (old lines => new lines) of the operator's mutants of A.cs holding the source.</summary>
+    static List<string> Changes(string op, string source)
+    {
+        return OperatorRun.Mutate(op, "A.cs", source).Select(m => m[1] + " => " + m[2]).ToList();
+    }
+
+    /// <summary>The operator's mutants make these changes, in this order, and no others.</summary>
+    [Theory]
+    // UOI negates a && nested in || as a whole too, not only its operands
+    [InlineData("UOI", "public class A { public bool F(int a, int b, int c) { if (a < 0 || b > 0 && c > 0) return true; return false; } }",
+        "if (a < 0 || b > 0 && c > 0) => if (!(a < 0) || b > 0 && c > 0)", "if (a < 0 || b > 0 && c > 0) => if (a < 0 || !(b > 0) && c > 0)",
+        "if (a < 0 || b > 0 && c > 0) => if (a < 0 || b > 0 && !(c > 0))", "if (a < 0 || b > 0 && c > 0) => if (a < 0 || !(b > 0 && c > 0))")]
+    // UOI passes over an initialiser that is already unary and a for without condition, and goes on after them
+    [InlineData("UOI", "public class A { public int F(int y, bool c) { int w = y; int x = -y; int v = y; if (c) return x; for (;;) { if (c) break; } return w + v; } }",
+        "int w = y; => int w = -y;", "int w = y; => int w = +y;", "int w = y; => int w = ~y;",
+        "int v = y; => int v = -y;", "int v = y; => int v = +y;", "int v = y; => int v = ~y;", "if (c) => if (!(c))", "if (c) => if (!(c))")]
+    // UOI puts no ~ before a double leaf
+    [InlineData("UOI", "public class A { public double F(double y, int i) { double x = y * i; return x; } }",
+        "double x = y * i; => double x = -y * i;", "double x = y * i; => double x = +y * i;",
+        "double x = y * i; => double x = y * -i;", "double x = y * i; => double x = y * +i;", "double x = y * i; => double x = y * ~i;")]
+    // PRM mutates members after a static method, and names of several words both ways
+    [InlineData("PRM", "public class A { string firstName; static A Make() { return new A(); } public A() { firstName = \"x\"; } public string FirstName { get { return firstName; } set { firstName = value; } } public void Set() { FirstName = \"y\"; } }",
+        "firstName = \"x\"; => FirstName = \"x\";", "firstName = value; => FirstName = value;", "FirstName = \"y\"; => firstName = \"y\";")]
+    // PRV does not offer the right side itself when it is of a derived type
+    [InlineData("PRV", "public class B { } public class D : B { } public class A { public void F() { B b; D d = new D(); D e = new D(); b = d; } }",
+        "b = d; => b = e;")]
+    public void OperatorMakesTheseChanges(string op, string source, params string[] changes)
+    {
+        Assert.Equal(changes, Changes(op, source));
+    }
+
+    /// <summary>PRM records the method of each mutant's own assignment, also of one above its property.</summary>
+    [Fact]
+    public void PrmRecordsTheMethodOfEachMutant()
+    {
+        Changes("PRM", "public class A { string name; public A() { name = \"x\"; } public string Name { get { return name; } set { name = value; } } public void Set() { name = \"y\"; } }");
+        Assert.Equal(new[] { "A()", "", "Set()" }, MutationManager.Me.Session.Runs.Last().Mutants.Select(m => m.MutMethod));
+    }
+
+    /// <summary>PRV's findDecl takes the mutant number just past the first list to the start of the next.</summary>
+    [Fact]
+    public void PrvFindDeclStartsTheNextList()
+    {
+        object prv = Activator.CreateInstance(Type.GetType("MutationTool.Operator.PRVOperator, MutationToolOperator"), true);
+        prv.GetType().GetField("identCandidates", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(prv, new List<List<string>> { new List<string> { "a", "b" }, new List<string> { "c" } });
+        object[] args = { 2, 0, 0 };
+        Assert.True((bool)prv.GetType().GetMethod("findDecl").Invoke(prv, args));
+        Assert.Equal(new object[] { 2, 1, 0 }, args);
+    }
+}

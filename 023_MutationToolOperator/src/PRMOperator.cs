@@ -19,8 +19,8 @@ namespace MutationTool.Operator
         private bool isFirstCharLower = false;
         private string actualPropert = "";
         /// <summary>
-        /// Keys are the lower-cased property names; when names repeat, only the first declaration
-        /// seen is kept.
+        /// Keys are the property names with the first letter lowered (FirstName gives firstName);
+        /// when names repeat, only the first declaration seen is kept.
         /// </summary>
         private Dictionary<string, PropertyDeclaration> allPropertyDict = new Dictionary<string, PropertyDeclaration>();
         /// <summary>
@@ -53,19 +53,20 @@ namespace MutationTool.Operator
                 return null;
 
             object o;
+            string key = Char.ToLower(propertyDeclaration.Name[0]) + propertyDeclaration.Name.Substring(1);
             
             #region set region recognition
             if (propertyDeclaration.HasSetRegion)                       // go through all property with set region for point out usefull
-                if (!allPropertyDictWithSetRegion.ContainsKey(propertyDeclaration.Name.ToLower()))
+                if (!allPropertyDictWithSetRegion.ContainsKey(key))
                 {
-                    allPropertyDictWithSetRegion.Add(propertyDeclaration.Name.ToLower(), propertyDeclaration);
+                    allPropertyDictWithSetRegion.Add(key, propertyDeclaration);
                 }
             #endregion
 
             #region  all property list
-            if (!allPropertyDict.ContainsKey(propertyDeclaration.Name.ToLower()))
+            if (!allPropertyDict.ContainsKey(key))
             {
-                allPropertyDict.Add(propertyDeclaration.Name.ToLower(), propertyDeclaration);
+                allPropertyDict.Add(key, propertyDeclaration);
             }
             #endregion
 
@@ -85,8 +86,8 @@ namespace MutationTool.Operator
             if (application)
                 return null;
 
-            // Candidates are checked while walking, so only properties already visited are in the
-            // dictionaries at this point.
+            // Candidates are checked while walking; on the first pass the unit is visited twice,
+            // so every property of the unit is in the dictionaries when candidates are kept.
             if (checkNode(assignmentExpression))                            //add allowed AE as mutation candidat
                 base.Candidates.Add(assignmentExpression);
 
@@ -132,14 +133,14 @@ namespace MutationTool.Operator
         public bool checkNode(Node ex)              // its allowed node for mutation if it is not in static method
         {                                           // so first check wheter it is (conrete) AE
 
-            // isCurrentMethodStatic changes only when a method declaration itself is passed in;
-            // for an assignment it keeps the last value set.
-            if(ex is MethodDeclaration)
+            // isCurrentMethodStatic tells whether an assignment lies in a static method, found by
+            // going up from the assignment, so it holds in the visit and in the automatic walk.
+            isCurrentMethodStatic = false;
+            for (INode node = ex as AssignmentExpression; node != null; node = node.Parent)
             {
-                isCurrentMethodStatic = false;
                 foreach(MethodDeclaration mDecl in staticMethodList)
                 {
-                    if(mDecl == ex)
+                    if(mDecl == node)
                         isCurrentMethodStatic = true;
                 }
 
@@ -165,9 +166,8 @@ namespace MutationTool.Operator
                 string rest = identifier.Substring(1);
                 string des = upper + rest;
 
-                // Keys are fully lower-cased, but only the first character is lowered here, so
-                // this matches only an all-lowercase identifier. For example, "name" matches
-                // property Name, and "firstName" does not match FirstName.
+                // Keys have only their first letter lowered, so "name" matches property Name and
+                // "firstName" matches FirstName.
                 if (allPropertyDictWithSetRegion.ContainsKey(des))
                     return true;                  // ok i gerneratin candidat
                 return false;
@@ -253,7 +253,13 @@ namespace MutationTool.Operator
         public override object VisitCompilationUnit(CompilationUnit compilationUnit, object data)
         {
             // The full visit must come first so the candidates and dictionaries are filled before
-            // mutants are produced.
+            // mutants are produced. The first pass visits twice: the first visit fills the property
+            // dictionaries, so the second also takes assignments written above their property.
+            if (appliedMutants == 0)
+            {
+                base.VisitCompilationUnit(compilationUnit, data);
+                Candidates.Clear();
+            }
             base.VisitCompilationUnit(compilationUnit, data);
 
             mutateAutomatically(checkNode, transform);

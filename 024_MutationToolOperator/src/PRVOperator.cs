@@ -135,9 +135,9 @@ namespace MutationTool.Operator
                     Stack<TypeReference> deklarations = identDec.Value;
                     Type iType = mutatedFile.project.findType(deklarations.Peek().ToString(), currentNamespace);
 
-                    // Accepts variables of a derived type, or of the same type when they are
-                    // neither side of the assignment, so the mutant differs from the source.
-                    if (iType != null && (derived.Contains(iType) || (iType.Equals(leftType) && ident != leftIdentifier && ident != rightIdentifier)))
+                    // Accepts variables of the same or a derived type that are neither side of
+                    // the assignment, so the mutant differs from the source.
+                    if (iType != null && ident != leftIdentifier && ident != rightIdentifier && (derived.Contains(iType) || iType.Equals(leftType)))
                     {
                         bool flag = false;
                         foreach (string str in uninitializedVariables)
@@ -165,15 +165,15 @@ namespace MutationTool.Operator
         }
 
         /// <summary>
-        /// Maps a flat mutant number to a candidate index and an offset, e.g. list sizes 2 and 3
-        /// with mut 4 give index 1, remaining 2.
+        /// Maps a flat mutant number (from 0) to a candidate index and an offset, e.g. list sizes
+        /// 2 and 3 with mut 4 give index 1, remaining 2, and with mut 2 index 1, remaining 0.
         /// </summary>
         public bool findDecl(int mut, out int index, out int remaining)
         {
             index = 0;
             int sum = 0;
             bool result = true;
-            while (index < identCandidates.Count && sum + identCandidates[index].Count < mut)
+            while (index < identCandidates.Count && sum + identCandidates[index].Count <= mut)
             {
                 sum += identCandidates[index].Count;
                 index++;

@@ -235,7 +235,8 @@ namespace UOIOperator {
 
         /// <summary>
         /// This is the same walk as the collection above. It replaces by reference, so from must be
-        /// the very node that was collected or inserted earlier.
+        /// the very node that was collected or inserted earlier. A nested &amp;&amp;/|| node is
+        /// compared before the walk goes into it, since the collection can add it as a candidate.
         /// </summary>
         private void replaceInBinaryOperatorExpressionForConditionalCandidates(Expression expression, Expression from, Expression to) {
             if (expression is ParenthesizedExpression) {
@@ -252,7 +253,10 @@ namespace UOIOperator {
                     || (binExpr.Left is BinaryOperatorExpression 
                         && ((binExpr.Left as BinaryOperatorExpression).Op == BinaryOperatorType.LogicalAnd 
                         || (binExpr.Left as BinaryOperatorExpression).Op == BinaryOperatorType.LogicalOr)))
-                    replaceInBinaryOperatorExpressionForConditionalCandidates(binExpr.Left, from, to);
+                {
+                    if (binExpr.Left == from) binExpr.Left = to;
+                    else replaceInBinaryOperatorExpressionForConditionalCandidates(binExpr.Left, from, to);
+                }
                 else
                 {
                     isLeftConditionalExpr = true;
@@ -265,7 +269,10 @@ namespace UOIOperator {
                     || (binExpr.Right is BinaryOperatorExpression 
                         && ((binExpr.Right as BinaryOperatorExpression).Op == BinaryOperatorType.LogicalAnd 
                         || (binExpr.Right as BinaryOperatorExpression).Op == BinaryOperatorType.LogicalOr)))
-                    replaceInBinaryOperatorExpressionForConditionalCandidates(binExpr.Right, from, to);
+                {
+                    if (binExpr.Right == from) binExpr.Right = to;
+                    else replaceInBinaryOperatorExpressionForConditionalCandidates(binExpr.Right, from, to);
+                }
                 else
                 {
                     isRightConditionalExpr = true;
@@ -360,8 +367,9 @@ namespace UOIOperator {
                 }
                 // All operators have been applied to every leaf of this candidate. The last mutant
                 // is undone before candidateCounter moves on, so that two mutants are never live
-                // together.
-                if (currentMutation == getCurrentArithmMutationCandidateCandCount(candidateCounter)) { // check if all mutation for current candidate 
+                // together. A candidate without leaves (an initialiser that is already unary) is
+                // passed over the same way.
+                while (currentMutation == getCurrentArithmMutationCandidateCandCount(candidateCounter)) { // check if all mutation for current candidate 
                     if (prevChangedExprFrom != null && prevChangedExprTo != null) { // change back to primar state
                         if (isArithmMutation) {
                             Expression isAssignmentExpr;
@@ -455,6 +463,14 @@ namespace UOIOperator {
 
                 currentMutation++;
                 appliedMutants++;
+                // The complement queued after + does not compile on a float, double or decimal
+                // leaf, so for such a leaf that mutant is passed over.
+                System.Type leafType = findType(currentExpression);
+                if (unaryExpr.Op == UnaryOperatorType.Plus && (leafType == typeof(float) || leafType == typeof(Double) || leafType == typeof(Decimal))) {
+                    opArithQueue.Dequeue();
+                    currentMutation++;
+                    appliedMutants++;
+                }
                 // application tells the visitor methods to skip collection, so the candidate lists
                 // keep their order for the next pass.
                 application = true;
@@ -502,7 +518,8 @@ namespace UOIOperator {
 
                     // This is checked before the next mutant is built. The last mutant of the
                     // finished statement is reverted against that statement's own condition slot.
-                    if (currentMutation == getCurrentConditionMutationCandidateCandCount(candidateCounter)) { // check if all mutation for current candidate 
+                    // A loop without a condition has nothing to negate and is passed over.
+                    while (currentMutation == getCurrentConditionMutationCandidateCandCount(candidateCounter)) { // check if all mutation for current candidate 
                         if (prevChangedExprFrom != null && prevChangedExprTo != null) { // change back to primar state
                             Statement changedStatement = getCurrentConditionMutationCandidat(candidateCounter);
                             Expression changeExpr = replaceInStatement(changedStatement, prevChangedExprTo, prevChangedExprFrom);
