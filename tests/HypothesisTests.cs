@@ -53,6 +53,17 @@ public class HypothesisTests
         return hipo;
     }
 
+    // LoadProjectPage's load refuses saved data that holds a type such a file never holds (here a comparer).
+    [Fact]
+    public void LoadRefusesDataOfAnotherType()
+    {
+        var total = new Dictionary<DiagnosticMutant, Dictionary<string, bool>> { { new DiagnosticMutant { Name = "Calc.sln" }, new Dictionary<string, bool>() } };
+        string file = Path.GetTempFileName();
+        using (FileStream fs = new FileStream(file, FileMode.Create))
+            new BinaryFormatter().Serialize(fs, new MutFileContentClass(new Dictionary<string, TimeSpan>(StringComparer.OrdinalIgnoreCase), total));
+        Assert.False(new MinTestSetFinder().LoadData(file));
+    }
+
     // ReportPage: generate, save through the spreadsheet stand-in, read the saved text back.
     static Dictionary<string, Dictionary<string, string>> Overall(Hypothesis hipo)
     {

@@ -26,7 +26,7 @@ namespace TestingDataViewer
             // deserialize dictionary and fies containing test execution durations.
             using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
-                BinaryFormatter bf = new BinaryFormatter();
+                BinaryFormatter bf = new BinaryFormatter { Binder = new MutFileBinder() };
                 object loadedObj = bf.Deserialize(fs);
 
                 if (loadedObj is MutFileContentClass)
@@ -250,7 +250,7 @@ namespace TestingDataViewer
 
         internal List<string> getOperatorsList()
         {
-            List<string> result = totalDict.Select(k => k.Key.Name).Where(k => k.Length == 3).Distinct().ToList();
+            List<string> result = totalDict.Select(k => k.Key.Name).Where(k => k != null && k.Length == 3).Distinct().ToList();
             return result;
         }
 

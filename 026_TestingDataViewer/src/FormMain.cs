@@ -187,9 +187,6 @@ namespace TestingDataViewer
             catch (Exception)
             {
                 MessageBox.Show("Error while file loading", "File loading", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // The exception is rethrown after the message, so callers such as FormMain_Load
-                // still receive it.
-                throw;
             }
         }
 

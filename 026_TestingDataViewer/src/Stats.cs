@@ -33,14 +33,19 @@ namespace TestingDataViewer
 		internal void calculate(DataWrapper dataWrapper)
 		{
 			dw = dataWrapper;
-			// Only some dictionaries are reset here; invalid, covered, killed-uncovered and the
-			// killed valid counts keep accumulating across repeated calls on the same instance.
+			// Every count is reset here, so a repeated call on the same instance starts afresh.
 			allMutsCountDict = new Dictionary<string, List<int>>();
 			missingMutsDict = new Dictionary<string, List<int>>();
 			killedMutsCountDict = new Dictionary<string, int>();
 			allMutsDM = new Dictionary<string, List<DiagnosticMutant>>();
 			killedMutantsDM = new Dictionary<string, List<DiagnosticMutant>>();
 			equivValidMutsCountDict = new Dictionary<string, int>();
+			invalidMutsDict = new Dictionary<string, int>();
+			coveredMutsDict = new Dictionary<string, int>();
+			coveredValidNonEqMutsDict = new Dictionary<string, int>();
+			killedUncovMutsCountDict = new Dictionary<string, int>();
+			killedValidCoveredMutsCountDict = new Dictionary<string, int>();
+			killedValidUncoveredMutsCountDict = new Dictionary<string, int>();
 
 			Dictionary<string, bool> modelRes = new Dictionary<string, bool>();
 			int counterTmp = 0;
@@ -53,7 +58,7 @@ namespace TestingDataViewer
 				{
 					modelRes = itemTotal.Value;
 				}
-				else
+				else if (itemTotal.Key.Name != null)
 				{
 					processMut(modelRes, itemTotal);
 				}
@@ -113,9 +118,9 @@ namespace TestingDataViewer
 
 				var tmp = killedMutsCountDict;
 				tmp[disMutType] = tmp[disMutType] + 1;
-				// IsAlive marks a valid mutant; killed valid mutants are split by coverage for the
-				// overview columns.
-				if (itemTotal.Key.IsAlive)
+				// IsAlive marks a valid mutant; killed valid non-equivalent mutants are split by
+				// coverage for the overview columns.
+				if (itemTotal.Key.IsAlive && !itemTotal.Key.IsEquivalent)
 				{
 					if (itemTotal.Key.IsCovered)
 					{
@@ -192,8 +197,7 @@ namespace TestingDataViewer
 				int allCount = this.allMutsCountDict[group].Count - this.invalidMutsDict[group] - this.equivValidMutsCountDict[group];
 				int coveredCount = this.coveredValidNonEqMutsDict[group];
 				int notCoveredCount = allCount - coveredCount;
-				// These killed counts only include valid mutants, but equivalent ones are not
-				// excluded, so killed counts can include mutants left out of allCount.
+				// These killed counts only include valid non-equivalent mutants, as allCount does.
 				int killedCount = this.killedValidCoveredMutsCountDict[group];
 				int killedNotCoveredCount = killedValidUncoveredMutsCountDict[group];
 				int killedTotalCount = killedCount + killedNotCoveredCount;
@@ -314,7 +318,7 @@ namespace TestingDataViewer
 			// Only valid, covered, non-equivalent mutants with three-character names are timed;
 			// MutantCreationTime and CodeCreationTime are read with .Value, so each must be set.
 			var timeValues = dataWrapper.totalDict.Keys
-				.Where(m => m.Name.Length == 3 && m.IsAlive && m.IsCovered && !m.IsEquivalent)
+				.Where(m => m.Name != null && m.Name.Length == 3 && m.IsAlive && m.IsCovered && !m.IsEquivalent)
 				.OrderBy(m => m.Name)
 				.GroupBy(m => new
 				{
@@ -334,7 +338,7 @@ namespace TestingDataViewer
 
 			// Totals per storage kind across all operators, labelled "All" as the operator.
 			var timeValuesTypeSum = dataWrapper.totalDict.Keys
-				.Where(m => m.Name.Length == 3 && m.IsAlive && m.IsCovered && !m.IsEquivalent)
+				.Where(m => m.Name != null && m.Name.Length == 3 && m.IsAlive && m.IsCovered && !m.IsEquivalent)
 				.GroupBy(m => m.Storage)
 				.Select(g => new
 				{
@@ -348,7 +352,7 @@ namespace TestingDataViewer
 				});
 
 			var timeValuesOSum = dataWrapper.totalDict.Keys
-				.Where(m => m.Name.Length == 3 && m.IsAlive && m.IsCovered && !m.IsEquivalent)
+				.Where(m => m.Name != null && m.Name.Length == 3 && m.IsAlive && m.IsCovered && !m.IsEquivalent)
 				.GroupBy(m => m.Name.Length)
 				.Select(g => new
 				{

@@ -359,7 +359,7 @@ namespace MutationTool.MutationManager.Hypothesis
             {
                 using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
-                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new MutFileBinder() };
 
                     MutFileContentClass loadData = bf.Deserialize(fs) as MutFileContentClass;
 
