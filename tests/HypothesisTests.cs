@@ -2,13 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
 using MutationTool.Hypothesis;
 using MutationTool.Hypothesis.H1;
 using MutationTool.Hypothesis.H2;
 using MutationTool.Hypothesis.H3;
 using MutationTool.MutationManager;
 using MutationTool.MutationManager.Hypothesis;
+using TestWizard;
 using Xunit;
 
 
@@ -18,10 +21,10 @@ public class HypothesisTests
 {
     // Tests T.A..T.D pass on Calc.sln. AOR1, AOR2, ROR1, ABS1 are killed; AOR3 survives, ROR2 is
     // equivalent, ABS2 is not covered, UOI1 does not compile: 4 of 8 killed.
-    static string WriteMut()
+    static string WriteMut(string sln = "Calc.sln")
     {
         var total = new Dictionary<DiagnosticMutant, Dictionary<string, bool>>();
-        total.Add(new DiagnosticMutant { Name = "Calc.sln" }, new[] { "T.A", "T.B", "T.C", "T.D" }.ToDictionary(t => t, t => true));
+        total.Add(new DiagnosticMutant { Name = sln }, new[] { "T.A", "T.B", "T.C", "T.D" }.ToDictionary(t => t, t => true));
         Action<string, int, bool, bool, bool, string[]> add = (op, n, covered, valid, eq, killing) =>
         {
             DateTime t = new DateTime(2024, 1, 1).AddMinutes(total.Count);
@@ -46,9 +49,9 @@ public class HypothesisTests
         return file;
     }
 
-    static T Load<T>(T hipo) where T : Hypothesis
+    static T Load<T>(T hipo, string sln = "Calc.sln") where T : Hypothesis
     {
-        Assert.True(hipo.Mtsf.LoadData(WriteMut()));
+        Assert.True(hipo.Mtsf.LoadData(WriteMut(sln)));
         hipo.Mtsf.recalculateTotalDict();
         return hipo;
     }
@@ -93,6 +96,40 @@ public class HypothesisTests
         Assert.Equal(4.0 / 7, h1.TestAllWithAllTestSet(out tests, out all, out killed), 6);
         Assert.Equal(1.0 / 7, h1.TestAllWithAnyTestSet(new List<string> { "T.A" }), 6);
         Assert.Equal(new[] { "AOR2", "ROR1", "ABS1" }, h1.KilledMutantsWithAllTests.Except(h1.KilledMutantsWithMinTestsSet));
+    }
+
+    // A solution named after operators is no mutant of theirs: the same 8 mutants are analysed.
+    [Fact]
+    public void SelectiveMutationOfASolutionNamedAfterOperators()
+    {
+        MutationManager.Me.loadBuiltInOperators();
+        H1 h1 = Load(new H1(), "AOR_ROR.sln");
+        h1.StandardOperators = MutationManager.Me.StandardOperators;
+        h1.ObjectOperators = MutationManager.Me.ObjectOperators;
+        int used;
+        h1.GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out used);
+        Assert.Equal(8, used);
+    }
+
+    // Leaving the custom operator choice omits none again, whatever count was chosen before it.
+    [Fact]
+    public void ChooseOperatorsPageLeavingTheCustomChoiceOmitsNone()
+    {
+        MutationManager.Me.loadBuiltInOperators();
+        H1 h1 = TestWizardSheetHipo1.Hipo = Load(new H1());
+        var page = new ChooseOperatorsPage();
+        page.GetType().GetMethod("MiddlePage_SetActive", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, new System.ComponentModel.CancelEventArgs() });
+        Field<ComboBox>(page, "mutansOmmitedComboBox").SelectedIndex = 1;   // AOR omitted
+        CheckBox custom = Field<CheckBox>(page, "checkBoxCustomOpsSelect");
+        custom.Checked = true;
+        custom.Checked = false;
+        Assert.Contains("AOR", h1.ToAnalyseOperators);
+        Assert.Equal(8, Field<CheckedListBox>(page, "standardOpers").CheckedItems.Count);
+    }
+
+    static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
     }
 
     [Fact]
@@ -148,6 +185,8 @@ public class HypothesisTests
             Assert.Equal(new[] { "100", "1", "0.5", "3", "8" }, new[] { "A22", "B22", "D22", "G22", "L22" }.Select(c => r[sheet][c]));
             Assert.Equal("5", r[sheet]["A3"]);
         }
+        // at 50 % each sheet samples by its own method: 4 of all 8, or 3 when each operator's half is rounded down
+        Assert.Equal(new[] { "4", "3", "4" }, new[] { "FullyRandom", "PerMutationOperator", "PerNamespace" }.Select(s => r[s]["L12"]));
     }
 
     [Fact]
@@ -165,6 +204,10 @@ public class HypothesisTests
         Assert.Equal(new[] { "T.A,T.B", "T.A,T.C" }, sets.Select(s => string.Join(",", s.Keys.OrderBy(k => k))).OrderBy(s => s));
         h3.SelectedMinTestSetIdx = 1;
         Assert.Equal(0.375, h3.TestAllWithSelectedMinTestSet(out tests, out all, out killed));
+        // the same with the chosen set over all mutants; none generated yet scores 0
+        h3.TestAllWithMinTestSet();
+        Assert.Equal(new[] { "AOR1", "AOR2", sets[1].ContainsKey("T.C") ? "ROR1" : "ABS1" }, h3.KilledMutantsWithMinTestsSet);
+        Assert.Equal(0, Load(new H3()).TestAllWithMinTestSet());
     }
 
     [Fact]

@@ -136,6 +136,29 @@ public class RunTestsJobTests : IClassFixture<SampleMutants>
         Assert.Equal(sample.Tests, saved.testsDurationTimeSpanDictionary.Keys.Select(k => k.Substring(k.LastIndexOf('.') + 1)).OrderBy(t => t));
     }
 
+    // Two test files: the list of all tests and the saved durations hold the tests of both.
+    [Fact]
+    public void TestsOfEveryTestFileAreKept()
+    {
+        // a second test file beside the sample's, with one passing test
+        string dir = Path.GetDirectoryName(sample.TestDll), source = Path.Combine(sample.Target, "ExtraTests.cs");
+        File.WriteAllText(source, "namespace Extra { [NUnit.Framework.TestFixture] public class ExtraTests { [NUnit.Framework.Test] public void Passes() { } } }");
+        Run("mcs", "-t:library", "-r:" + Path.Combine(dir, "nunit.framework.dll"), "-out:" + Path.Combine(dir, "Extra.Tests.dll"), source);
+        TestingDataPreparer tdp = new TestingDataPreparer();
+        tdp.ActProjectSlnPath = sample.Sln;
+        tdp.MutantsDirectory = sample.Mutants;
+        tdp.TestFiles.Add(sample.TestDll);
+        tdp.TestFiles.Add(Path.Combine(dir, "Extra.Tests.dll"));
+        tdp.TestingTool = "NUNIT";
+        tdp.HasSelectedMutantsLocal = true;   // no mutant chosen: the original only
+        tdp.SelectedMutantsLocal = new Dictionary<string, string>();
+        MutFileContentClass saved = RunAndSave(tdp);
+
+        string[] all = sample.Tests.Concat(new[] { "Passes" }).OrderBy(t => t).ToArray();
+        Assert.Equal(all, tdp.AllTestsList.Select(k => k.Substring(k.LastIndexOf('.') + 1)).OrderBy(t => t));
+        Assert.Equal(all, saved.testsDurationTimeSpanDictionary.Keys.Select(k => k.Substring(k.LastIndexOf('.') + 1)).OrderBy(t => t));
+    }
+
     static void Run(string program, params string[] args)
     {
         using (Process p = Process.Start(new ProcessStartInfo(program, string.Join(" ", args.Select(a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardOutput = true }))

@@ -287,6 +287,9 @@ namespace TestWizard
             }
             markAllItems(false);
             mutansOmmitedComboBox.SelectedIndex = 0;
+            // Also when the index already was 0: leaving the custom choice checks the operators
+            // kept with none omitted and stores that count.
+            mutansOmmitedComboBox_SelectedIndexChanged(mutansOmmitedComboBox, EventArgs.Empty);
         }
 
         private void markAllItems(bool check)

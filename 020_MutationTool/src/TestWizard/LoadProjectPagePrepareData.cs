@@ -504,6 +504,8 @@ namespace TestWizard
                 TestWizardSheetPrepareData.tdp.TestFiles.Remove(selectedItem.Tag.ToString());
                 listViewTestFiles.Items.Remove(selectedItem);
             }
+            testsFileLoaded = TestWizardSheetPrepareData.tdp.TestFiles.Count > 0;
+            checkForNextButtonEnable();
         }
 
         private void actProjectTextBox_MouseEnter(object sender, EventArgs e)

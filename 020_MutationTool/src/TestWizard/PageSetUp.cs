@@ -160,9 +160,8 @@ namespace TestWizard {
                 try
                 {
                     System.Diagnostics.Process testPro = new System.Diagnostics.Process();
-                    // The viewer is looked up in the current working directory, so it is not found
-                    // if that directory has been changed.
-                    System.Diagnostics.ProcessStartInfo progInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(Environment.CurrentDirectory, "TestingDataViewer.exe"), "\"" + openFileDialogPreviewData.FileName + "\"");
+                    // The viewer is shipped beside the program, whatever the working directory.
+                    System.Diagnostics.ProcessStartInfo progInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(Application.StartupPath, "TestingDataViewer.exe"), "\"" + openFileDialogPreviewData.FileName + "\"");
                     testPro.StartInfo = progInfo;
                     testPro.Start();
                 }

@@ -209,8 +209,9 @@ namespace TestWizard
             
             // A false result is treated as cancelled only if a cancel was requested; any other
             // false result is shown as an error. These message boxes open from the worker thread,
-            // not the UI thread.
-            if(!hipo.GenerateCompleteReport(worker))
+            // not the UI thread. The result tells the completed handler whether to save.
+            e.Result = hipo.GenerateCompleteReport(worker);
+            if(!(bool)e.Result)
                 if(worker.CancellationPending)
                     MessageBox.Show("Report generating cancelled!", "Information",
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -224,9 +225,8 @@ namespace TestWizard
             try
             {
 
-                // The save dialog opens even after a cancel or a failed run, because neither of
-                // those sets e.Error.
-                if (e.Error == null)
+                // The save dialog opens only after a complete report.
+                if (e.Error == null && (bool)e.Result)
                 {
                     SaveFileDialog saveWindow = new SaveFileDialog();
                     saveWindow.Filter = "Excel file|*.xlsx";

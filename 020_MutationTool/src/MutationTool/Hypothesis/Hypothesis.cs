@@ -296,6 +296,8 @@ namespace MutationTool.Hypothesis
             var killableMutantsNames = new Dictionary<string, List<string>>(); //mutants killable by some tests
             killedMutantsWithMinTestsSet = new List<string>(); 
 
+            if (minTestSet.Count == 0)
+                return 0;
             foreach (var mut1 in mtsf.TotalDict)
             {
                 if (mut1.Key.Name.Length > 3) continue;
@@ -306,9 +308,7 @@ namespace MutationTool.Hypothesis
                 killableMutantsCount++;
                 if (mut1.Value.Count > 0)
                 {
-                    // Always uses the first set and ignores selectedMinTestSetIdx. Unlike the
-                    // methods above, there is no empty check, so an empty minTestSet throws here.
-                    foreach (string testName in minTestSet[0].Keys)
+                    foreach (string testName in minTestSet[selectedMinTestSetIdx].Keys)
                     {
                         if (mut1.Value.Contains(testName))
                         {

@@ -779,8 +779,8 @@ namespace MutationTool.Hypothesis
                 }
 
 
-                // Replaced for each test file, so only the last file's tests are listed.
-                AllTestsList = testResDict.Keys.ToList<string>();
+                // The project's entry holds the tests of every test file processed so far.
+                AllTestsList = totalDict[dm].Keys.ToList<string>();
                 return true;
             }
             catch (TestsExecutionException tEx)

@@ -215,10 +215,9 @@ namespace MutationTool.Hypothesis.H1
                 int tmpCount = 0;
                 foreach (DiagnosticMutant mut in allMutants)
                 {
-                    // Counting uses substring containment on the mutant's text. An operator whose
-                    // name is contained in another operator's name or text is also counted for
-                    // those mutants.
-                    if (mut.ToString().Contains(op.Name))
+                    // A mutant is counted for the operator it is named after; the original
+                    // project's entry (named after the solution) is no operator's.
+                    if (mut.Name == op.Name)
                     {
                         tmpCount++;
                     }
@@ -233,7 +232,7 @@ namespace MutationTool.Hypothesis.H1
                 int tmpCount = 0;
                 foreach (DiagnosticMutant mut in allMutants)
                 {
-                    if (mut.ToString().Contains(op.Name))
+                    if (mut.Name == op.Name)
                     {
                         tmpCount++;
                     }
@@ -318,9 +317,8 @@ namespace MutationTool.Hypothesis.H1
             {
                 foreach (String op in activeOperatosrs)
                 {
-                    // A mutant is added once per matching operator. If two active operator names
-                    // both occur in its text, Add throws on the duplicate key.
-                    if (mut.ToString().Contains(op))
+                    // A mutant is added for the operator it is named after, so at most once.
+                    if (mut.Name == op)
                     {
                         mutants.Add(mut, mtsf.TotalDict[mut]);
                     }
@@ -462,7 +460,7 @@ namespace MutationTool.Hypothesis.H1
                 Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / (double)numOfActiveOp * 100.0);
 
                 // Operators that produced no mutants are skipped, so no row is written for them.
-                // The match is on Name equality here, while selection uses substring matching.
+                // The match is on Name equality, as in selection.
                 if (mtsf.TotalDict.Where(k => k.Key.Name == opList[i]).Count() == 0)
                     continue;
                 // Every operator except opList[i] becomes active. Report 2 therefore measures the
@@ -850,8 +848,7 @@ namespace MutationTool.Hypothesis.H1
             {
                 if (mtsf.UseOnlyCoveredMutants)
                 {
-                    // Name equality is used here, while GenerateMinTestSet uses substring
-                    // matching, so the two counts can differ.
+                    // Name equality, as GenerateMinTestSet matches mutants to operators.
                     mutCountTmp += mtsf.TotalDict.Where(m => m.Key.Name == op && m.Key.IsAlive && m.Key.IsCovered).Count();
                 }
                 else

@@ -93,7 +93,7 @@ namespace MutationTool.Hypothesis.H2
         /// backup text. As in the other reports, column M holds the code creation time and N the
         /// mutant creation time.
         /// </summary>
-        internal void writeRowToXls(int randPercent, double minTestSetsCount, double mutationScoreMin, double mutationScoreAvg, double mutationScoreMax, int testCaseCountMin, int testCaseCountAvg, int testCaseCountMax, TimeSpan testExecutionTimeMin, TimeSpan testExecutionTimeAvg, TimeSpan testExecutionTimeMax, double sampledMutantsCount, TimeSpan tsCreateMutant, TimeSpan tsCreateCode)
+        internal void writeRowToXls(int randPercent, double minTestSetsCount, double mutationScoreMin, double mutationScoreAvg, double mutationScoreMax, int testCaseCountMin, int testCaseCountAvg, int testCaseCountMax, TimeSpan testExecutionTimeMin, TimeSpan testExecutionTimeAvg, TimeSpan testExecutionTimeMax, double sampledMutantsCount, TimeSpan tsCreateCode, TimeSpan tsCreateMutant)
         {
             string backupString = randPercent + ";" + minTestSetsCount + ";" + mutationScoreMin + ";" + mutationScoreAvg + ";" + mutationScoreMax + ";" + testCaseCountMin + ";" + testCaseCountAvg + ";" + testCaseCountMax + ";" + testExecutionTimeMin.ToString() + ";" + testExecutionTimeAvg.ToString() + ";" + testExecutionTimeMax.ToString() + ";" + sampledMutantsCount + ";" + tsCreateCode.ToString() + ";" + tsCreateMutant.ToString() + ";";
             writeToSb(backupString);

@@ -317,7 +317,7 @@ namespace MutationTool.Hypothesis.H2
                                 }
 
                                 //get mutants and display generation time
-                                calculateTime(mutantsDisp, out mutantsDisplayTime, out mutantsGenerationTime);
+                                calculateTime(mutantsDisp, out mutantsGenerationTime, out mutantsDisplayTime);
 
                                 mutGenTimeSum = mutGenTimeSum.Add(mutantsGenerationTime);
                                 if (mutantsGenerationTime.Ticks < minMutantGenTime_inner.Ticks)

@@ -201,7 +201,7 @@ namespace MutationTool.MutationManager.Hypothesis
             {
                 List<string> testsKeyToRemoveList = new List<string>();
                 List<string> mutToRemoveList = new List<string>();
-                KeyValuePair<string, HashSet<string>> actualKVPTest = sortedTestStrenghtDictionary.First();
+                KeyValuePair<string, HashSet<string>> actualKVPTest = sortedTestStrenghtDictionary.OrderByDescending(k => k.Value.Count).First();
                 results.Add(actualKVPTest.Key, new List<string>());
                 foreach (string mut in actualKVPTest.Value)
                 {
