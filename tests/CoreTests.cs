@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using ICSharpCode.NRefactory.Ast;
 using ICSharpCode.NRefactory.Visitors;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using MutationTool.MutationManager;
 using Xunit;
 
@@ -90,5 +92,70 @@ public class CoreTests
         Assert.Same(root, mf.Root);
         mf.IsParsed = false;
         Assert.NotSame(root, mf.Root);
+    }
+
+    /// <summary>A temporary file name can be written to at once, before anything else made the data folder.</summary>
+    [Fact]
+    public void TemporaryFileNameLiesInAnExistingFolder()
+    {
+        string old = Utilities.ApplicationDataFolder;
+        Utilities.ApplicationDataFolder = Path.Combine(Path.GetTempPath(), "cream-data-" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            File.WriteAllText(Utilities.TmpFileName, "results");
+        }
+        finally
+        {
+            if (Directory.Exists(Utilities.ApplicationDataFolder))
+                Directory.Delete(Utilities.ApplicationDataFolder, true);
+            Utilities.ApplicationDataFolder = old;
+        }
+    }
+
+    /// <summary>Generic types named with their namespace, with spaces after commas or with nested generic arguments are found.</summary>
+    [Theory]
+    [InlineData("System.Collections.Generic.List<int>", typeof(List<int>))]
+    [InlineData("Dictionary<string, int>", typeof(Dictionary<string, int>))]
+    [InlineData("Dictionary<string,Dictionary<int,int>>", typeof(Dictionary<string, Dictionary<int, int>>))]
+    public void GenericTypesAreFoundByTheirWrittenName(string name, Type expected)
+    {
+        Assert.Equal(expected, new MutatedProject().findType(name, "System.Collections.Generic"));
+    }
+
+    /// <summary>A reference to an assembly whose types cannot all be loaded leaves the project's other items read.</summary>
+    [Theory]
+    [InlineData("<ItemGroup><Reference Include=\"CreamBroken\" /></ItemGroup>")]
+    [InlineData("<References><Reference HintPath=\"BROKEN\" /></References>")]
+    public void AReferenceWithUnloadableTypesDoesNotStopTheProjectBeingRead(string reference)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "cream-ref-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        string broken = Path.Combine(dir, "CreamBroken.dll");
+        // CreamBroken derives a type from CreamMissing, which is not there
+        MetadataReference corlib = MetadataReference.CreateFromFile(typeof(object).Assembly.Location);
+        CSharpCompilationOptions library = new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary);
+        CSharpCompilation missing = CSharpCompilation.Create("CreamMissing", new[] { CSharpSyntaxTree.ParseText("public class Base { }") }, new[] { corlib }, library);
+        Assert.True(CSharpCompilation.Create("CreamBroken", new[] { CSharpSyntaxTree.ParseText("public class Derived : Base { }") },
+            new[] { corlib, missing.ToMetadataReference() }, library).Emit(broken).Success);
+        System.Reflection.Assembly.LoadFrom(broken);   // as a referenced assembly the program has loaded
+        string csproj = Path.Combine(dir, "Lib.csproj");
+        File.WriteAllText(csproj, "<Project>" + reference.Replace("BROKEN", broken) + "<ItemGroup><Compile Include=\"A.cs\" /></ItemGroup></Project>");
+
+        MutatedProject project = new MutatedProject(new FileInfo(csproj), "Lib.csproj");
+
+        Directory.Delete(dir, true);
+        Assert.Equal(new[] { "A.cs" }, project.ListFiles().Select(f => f.Name));
+    }
+
+    /// <summary>A list member inside a generic class is mutated, beside a same-named test class.</summary>
+    [Fact]
+    public void MembersOfAGenericClassAreMutated()
+    {
+        List<string[]> mutants = OperatorRun.Mutate("JTD", "Box.cs",
+            "namespace Microsoft.VisualStudio.TestTools.UnitTesting { public class TestClassAttribute : System.Attribute { } }\n" +
+            "namespace OneLib {\n public class Box<T> { T held; public void Set(T v) { this.held = v; } }\n" +
+            " [Microsoft.VisualStudio.TestTools.UnitTesting.TestClass] public class Box { int item; public void Set(int v) { this.item = v; } }\n" +
+            " public class Cell { int item; public void Set(int v) { this.item = v; } }\n}\n");
+        Assert.Equal(new[] { "this.held = v; => held = v;", "this.item = v; => item = v;" }, mutants.Select(m => m[1] + " => " + m[2]));
     }
 }

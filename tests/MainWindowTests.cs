@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using MutationTool.MutationManager;
 using MutationTool.TreeAnalizer;
@@ -374,5 +375,65 @@ public class MainWindowTests : IClassFixture<MainWindowRun>
         string first = File.ReadAllText(Path.Combine(me.MutatedCodePath, "Ranges_ROR1.cs"));
         Assert.Contains("return x < 0;", first);
         Assert.DoesNotContain("return x > 9;", first);
+    }
+
+    /// <summary>
+    /// The leaf animation of Start changes the picture on the window's thread only, and ends
+    /// quietly when the window is closed while generation still runs.
+    /// </summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheAnimationTouchesTheWindowOnlyOnItsThread(bool closeDuringGeneration)
+    {
+        bool check = Control.CheckForIllegalCrossThreadCalls;
+        Control.CheckForIllegalCrossThreadCalls = true;
+        Exception error = null;
+        try
+        {
+            GenMutantsFrame frame = new GenMutantsFrame();
+            frame.Show();
+            Thread generation = new Thread(() => Thread.Sleep(1500));
+            typeof(GenMutantsFrame).GetField("mainThread", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(frame, generation);
+            generation.Start();
+            Thread animation = new Thread(() => { try { frame.changePicture(); } catch (Exception e) { error = e; } });
+            animation.Start();
+            DateTime started = DateTime.Now;
+            while (animation.IsAlive)
+            {
+                Application.DoEvents();
+                if (closeDuringGeneration && !frame.IsDisposed && DateTime.Now - started > TimeSpan.FromMilliseconds(700))
+                    frame.Dispose();
+            }
+            frame.Dispose();
+        }
+        finally
+        {
+            Control.CheckForIllegalCrossThreadCalls = check;
+        }
+        Assert.Null(error);
+    }
+
+    /// <summary>Add of several files where a later one is no solution or fails lists the ones added, in step with the manager's list.</summary>
+    [Fact]
+    public void AddWhereALaterSolutionFailsListsTheSolutionsAdded()
+    {
+        int before = me.MutatedObjectList.Count;
+        using (GenMutantsFrame frame = new GenMutantsFrame())
+        using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 })
+        {
+            // the error message of the failed load is answered with OK
+            ok.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) f.Close(); };
+            ok.Start();
+            System.ComponentModel.DoWorkEventArgs work = new System.ComponentModel.DoWorkEventArgs(new[] { Sample("Sample.sln"), Path.Combine(run.Target, "notes.txt"), Path.Combine(run.Target, "Missing.sln") });
+            typeof(GenMutantsFrame).GetMethod("backgroundWorkerLoadProject_DoWork", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frame, new object[] { null, work });
+            typeof(GenMutantsFrame).GetMethod("backgroundWorkerLoadProject_RunWorkerCompleted", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(frame, new object[] { null, new System.ComponentModel.RunWorkerCompletedEventArgs(work.Result, null, false) });
+
+            List<MutatedObject> added = me.MutatedObjectList.Skip(before).ToList();
+            me.MutatedObjectList.RemoveRange(before, added.Count);
+            Assert.Single(added);
+            Assert.Equal(new[] { Sample("Sample.sln") }, Field<ListBox>(frame, "files").Items.Cast<string>());
+        }
     }
 }

@@ -166,9 +166,10 @@ namespace MutationTool.MutationManager
                             if (generic_arguments != "")
                             {
                                 // The outer angle brackets are removed and the rest is split on
-                                // commas. For example, "<string,int>" gives "string" and "int",
-                                // each resolved recursively.
-                                string[] ga = generic_arguments.Substring(1, generic_arguments.Length - 2).Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                                // the commas outside nested brackets. For example,
+                                // "<string, List<int>>" gives "string" and "List<int>", each
+                                // resolved recursively.
+                                string[] ga = Regex.Split(generic_arguments.Substring(1, generic_arguments.Length - 2), ",(?=(?:[^<>]|<(?<open>)|>(?<-open>))*$)");
                                 List<Type> gat = new List<Type>();
                                 foreach (string cg in ga)
                                 {
@@ -176,7 +177,7 @@ namespace MutationTool.MutationManager
                                         return null;
                                     // If any argument cannot be resolved, the whole lookup returns
                                     // null instead of a partly closed generic type.
-                                    Type temp = findType(cg, namespaceName);
+                                    Type temp = findType(cg.Trim(), namespaceName);
                                     if (temp != null)
                                         gat.Add(temp);
                                     else
@@ -258,13 +259,13 @@ namespace MutationTool.MutationManager
         private bool predicate(Type t)
         {
             // A match is either "namespace+name" as a nested-type FullName, namespace plus name,
-            // or a full name. Generic definitions are matched by the prefix up to the apostrophe.
+            // or a full name. Generic definitions are matched by the prefix up to the backtick.
             if (t.FullName == searchNamespaceName + "+" + searchName)
                 return true;
             else if ((t.Namespace == searchNamespaceName && t.Name == searchName) || t.FullName == searchName)
                 return true;
             else if (t.IsGenericTypeDefinition && 
-                    ((t.Namespace == searchNamespaceName && t.Name.StartsWith(searchName + "'")) || t.FullName.StartsWith(searchName + "'")))
+                    ((t.Namespace == searchNamespaceName && t.Name.StartsWith(searchName + "`")) || t.FullName.StartsWith(searchName + "`")))
                 return true;
             else
                 return false;
@@ -452,8 +453,15 @@ namespace MutationTool.MutationManager
                                             Assembly ass = Assembly.LoadWithPartialName(xmlr.Value);
                                             if (ass != null)
                                             {
-                                                Type[] types = ass.GetTypes();
-                                                availableTypes.AddRange(types);
+                                                try
+                                                {
+                                                    Type[] types = ass.GetTypes();
+                                                    availableTypes.AddRange(types);
+                                                }
+                                                catch (Exception e)
+                                                {
+                                                    Utilities.LogException(e);
+                                                }
                                             }
                                             xmlr.MoveToElement();
                                             ass = null;
@@ -469,10 +477,17 @@ namespace MutationTool.MutationManager
 
                                             if (File.Exists(hintPath))
                                             {
-                                                Assembly ass = Assembly.LoadFrom(hintPath);
-                                                Type[] types = ass.GetTypes();
-                                                if (ass != null)
-                                                    availableTypes.AddRange(types);
+                                                try
+                                                {
+                                                    Assembly ass = Assembly.LoadFrom(hintPath);
+                                                    Type[] types = ass.GetTypes();
+                                                    if (ass != null)
+                                                        availableTypes.AddRange(types);
+                                                }
+                                                catch (Exception e)
+                                                {
+                                                    Utilities.LogException(e);
+                                                }
                                             }
                                         }
                                         if (xmlr.MoveToAttribute("Name"))

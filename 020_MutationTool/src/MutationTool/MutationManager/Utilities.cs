@@ -44,9 +44,8 @@ namespace MutationTool.MutationManager
             get
             {
                 string fileName = Path.GetRandomFileName();
-                // This reads the field directly and not the property, so the folder is not created
-                // here. A caller must read ApplicationDataFolder first or file creation may fail.
-                string tmpFile = applicationDataFolder + "\\" + fileName;
+                // Reading the property creates the folder if it is missing.
+                string tmpFile = ApplicationDataFolder + "\\" + fileName;
 
                 // An existing file with the same random name is deleted, so the returned path
                 // never points to an existing file.

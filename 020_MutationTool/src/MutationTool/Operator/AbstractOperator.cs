@@ -227,9 +227,12 @@ namespace MutationTool.Operator
 
                                 auxType = currentType;
 
+                                // a generic type by its reflection name, for example Box`1
                                 currentType =
                                     this.mutatedFile.project.findType(
-                                      (node as TypeDeclaration).Name,
+                                      (node as TypeDeclaration).Templates.Count > 0
+                                        ? (node as TypeDeclaration).Name + "`" + (node as TypeDeclaration).Templates.Count
+                                        : (node as TypeDeclaration).Name,
                                       this.currentNamespace);
                             }
                             // Nodes inside a type carrying an NUnit or MSTest fixture attribute
@@ -330,7 +333,9 @@ namespace MutationTool.Operator
 
                             currentType =
                                 this.mutatedFile.project.findType(
-                                  (aux as TypeDeclaration).Name,
+                                  (aux as TypeDeclaration).Templates.Count > 0
+                                    ? (aux as TypeDeclaration).Name + "`" + (aux as TypeDeclaration).Templates.Count
+                                    : (aux as TypeDeclaration).Name,
                                   this.currentNamespace);
                         }
                         bool isATestClass = false;

@@ -849,23 +849,31 @@ namespace MutationTool.Visualisation
             // Runs on its own thread and cycles the images every picInterval milliseconds,
             // wrapping around at the end of the array, until the generation thread ends. The image
             // is changed through Invoke because the control belongs to the UI thread.
-            while (mainThread.IsAlive)
+            try
             {
+                while (mainThread.IsAlive)
+                {
+                    lock (this)
+                    {
+                        picIndex++;
+                        if (picIndex >= pictures.Length)
+                            picIndex = 0;
+                        this.Invoke(new MutationManager.MutationManager.ControlHandler(changePic));
+                    }
+                    Thread.Sleep(picInterval);
+                }
+                // After the loop the image goes back to pictures[1], the same image the constructor
+                // shows.
+                picIndex = 1;
                 lock (this)
                 {
-                    picIndex++;
-                    if (picIndex >= pictures.Length)
-                        picIndex = 0;
                     this.Invoke(new MutationManager.MutationManager.ControlHandler(changePic));
                 }
-                Thread.Sleep(picInterval);
             }
-            // After the loop the image goes back to pictures[1], the same image the constructor
-            // shows. This assignment does not go through Invoke.
-            picIndex = 1;
-            lock (this)
+            catch (Exception ex)
             {
-                lisc.Image = (Image)resources.GetObject(pictures[picIndex]);
+                // The window was closed while generation still ran: the animation just ends.
+                Utilities.LogException(ex);
             }
         }
         #endregion
@@ -928,10 +936,10 @@ namespace MutationTool.Visualisation
                         this.backgroundWorkerLoadProject.RunWorkerAsync(dodajPlik.FileNames);
                     }
 
-                    // This runs right after the worker is started, before loading ends. It
-                    // reflects only objects already in the list. The completed handler enables the
-                    // controls again when loading finishes.
-                    checkButtonAdvancedAndStartEnabled();
+                    // While the worker loads, the controls stay disabled; the completed handler
+                    // enables them again when loading finishes.
+                    if (!this.backgroundWorkerLoadProject.IsBusy)
+                        checkButtonAdvancedAndStartEnabled();
 
                     this.Refresh();
                 }
@@ -1431,11 +1439,11 @@ namespace MutationTool.Visualisation
             try
             {
                 System.Diagnostics.Process process = new System.Diagnostics.Process();
-                // The viewer is found relative to the current working directory, not the
-                // executable's folder.
+                // The viewer is found in the program's folder (a file dialog may have moved the
+                // current directory).
                 System.Diagnostics.ProcessStartInfo processStartInfo =
                     new System.Diagnostics.ProcessStartInfo(
-                            System.IO.Path.Combine(Environment.CurrentDirectory, "TestingDataViewer.exe"));
+                            System.IO.Path.Combine(Application.StartupPath, "TestingDataViewer.exe"));
 
                 process.StartInfo = processStartInfo;
                 process.Start();
@@ -1462,15 +1470,18 @@ namespace MutationTool.Visualisation
                 // The argument is the FileNames array from the open dialog, so it holds at least
                 // one path when the dialog returned OK.
                 string[] argument = e.Argument as string[];
+                // The result names the files that made an object in the manager's list, also when
+                // a later one fails, so the UI list stays in step with it.
+                List<string> loaded = new List<string>();
+                e.Result = loaded;
 
                 foreach (var fileName in argument)
                 {
+                    int count = MutationManager.MutationManager.Me.MutatedObjectList.Count;
                     MutationManager.MutationManager.Me.addAction(fileName);
+                    if (MutationManager.MutationManager.Me.MutatedObjectList.Count > count)
+                        loaded.Add(fileName);
                 }
-                // The result is set only after every file was added. If one add throws, the result
-                // stays null and no names are added to the list, even for solutions added before
-                // the failure.
-                e.Result = argument;
             }
             catch(Exception ex)
             {
@@ -1486,9 +1497,7 @@ namespace MutationTool.Visualisation
             toolStripStatusLabelMainOperations.Text = "";
             enableControls();
 
-            // A null result means loading failed partway. The UI list then stays shorter than the
-            // manager's object list for any solutions added before the failure.
-            string[] projectsLoaded = e.Result as string[];
+            List<string> projectsLoaded = e.Result as List<string>;
             if (projectsLoaded != null)
             {
                 foreach(var loadedProject in projectsLoaded)

@@ -593,6 +593,9 @@ namespace MutationTool.Visualisation
                             });
                         }));
 
+                    // Set before the worker starts, which then records whether the file was read
+                    // correctly.
+                    MutationManager.MutationManager.Me.HasAssigneCoveredFile = true;
                     tr.Start();
 
                     // This runs on the UI thread right after the worker starts, without waiting
@@ -620,7 +623,6 @@ namespace MutationTool.Visualisation
                             mf.TreatUnknownCovLinesAsCov = false;
                         }
                     }
-                    MutationManager.MutationManager.Me.HasAssigneCoveredFile = true;
                 }
                 
                 // This is read without waiting for the worker started above.
