@@ -122,8 +122,7 @@ namespace MutationTool.Operator
 			for (INode n = typeDeclaration.Parent; n != null && namespaceName == null; n = (n as AbstractNode) == null ? null : (n as AbstractNode).Parent)
 				if (n is NamespaceDeclaration)
 					namespaceName = (n as NamespaceDeclaration).Name;
-			System.Type type = mutatedFile.project.findType(typeDeclaration.Templates.Count > 0 ?
-				typeDeclaration.Name + "`" + typeDeclaration.Templates.Count : typeDeclaration.Name, namespaceName);
+			System.Type type = mutatedFile.project.findType(reflectionName(typeDeclaration), namespaceName);
 			if (type == null || type.BaseType == null)
 				return;
 			foreach (INode child in typeDeclaration.Children)

@@ -202,7 +202,7 @@ namespace MutationTool.Operator
             }
             // The type is written as C# names it in full, e.g. int or
             // System.Collections.Generic.List<int>, so it needs no using of the file.
-            added = new FieldDeclaration(new List<AttributeSection>(), new TypeReference(new Microsoft.CSharp.CSharpCodeProvider().GetTypeOutput(new System.CodeDom.CodeTypeReference(ToHide[itor.Current as TypeDeclaration][FieldCounter].FieldType))), m.Value);
+            added = new FieldDeclaration(new List<AttributeSection>(), new TypeReference(MutationTool.TreeAnalizer.TypeGenerator.typeName(ToHide[itor.Current as TypeDeclaration][FieldCounter].FieldType)), m.Value);
             added.Fields.Add(vd);
             TypeKey.AddChild(added);
             mutatedLineBegin = getRecursiveParentLineBegin(TypeKey);

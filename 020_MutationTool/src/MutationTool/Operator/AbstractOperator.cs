@@ -227,12 +227,9 @@ namespace MutationTool.Operator
 
                                 auxType = currentType;
 
-                                // a generic type by its reflection name, for example Box`1
                                 currentType =
                                     this.mutatedFile.project.findType(
-                                      (node as TypeDeclaration).Templates.Count > 0
-                                        ? (node as TypeDeclaration).Name + "`" + (node as TypeDeclaration).Templates.Count
-                                        : (node as TypeDeclaration).Name,
+                                      reflectionName(node as TypeDeclaration),
                                       this.currentNamespace);
                             }
                             // Nodes inside a type carrying an NUnit or MSTest fixture attribute
@@ -333,9 +330,7 @@ namespace MutationTool.Operator
 
                             currentType =
                                 this.mutatedFile.project.findType(
-                                  (aux as TypeDeclaration).Templates.Count > 0
-                                    ? (aux as TypeDeclaration).Name + "`" + (aux as TypeDeclaration).Templates.Count
-                                    : (aux as TypeDeclaration).Name,
+                                  reflectionName(aux as TypeDeclaration),
                                   this.currentNamespace);
                         }
                         bool isATestClass = false;
@@ -412,6 +407,17 @@ namespace MutationTool.Operator
             candidateCounter = 0;
 
             currentCompilationUnit = null;
+        }
+
+        /// <summary>
+        /// The name reflection gives the declared type: a generic one carries a backquote and the
+        /// count of its type parameters, for example Box`1.
+        /// </summary>
+        protected static string reflectionName(TypeDeclaration typeDeclaration)
+        {
+            return typeDeclaration.Templates.Count > 0
+                ? typeDeclaration.Name + "`" + typeDeclaration.Templates.Count
+                : typeDeclaration.Name;
         }
 
         public override object VisitTypeDeclaration(

@@ -396,8 +396,7 @@ namespace MutationTool.Operator
                 TypeDeclaration td = n as TypeDeclaration;
                 if (td != null && mutatedFile != null && mutatedFile.project != null)
                 {
-                    string name = td.Templates.Count > 0 ? td.Name + "`" + td.Templates.Count : td.Name;
-                    return mutatedFile.project.findType(name, namespaceOf(td));
+                    return mutatedFile.project.findType(reflectionName(td), namespaceOf(td));
                 }
             }
             return null;

@@ -233,7 +233,7 @@ namespace MutationTool.TreeAnalizer
         /// A type's name as written in C# source: void, generic arguments and generic parameters
         /// included.
         /// </summary>
-        private static string typeName(Type t)
+        public static string typeName(Type t)
         {
             return new CSharpCodeProvider().GetTypeOutput(new CodeTypeReference(t));
         }
