@@ -887,16 +887,14 @@ namespace MutationTool.Visualisation
             standardOpers.Items.Clear();
             foreach (AbstractOperator op in MutationTool.MutationManager.MutationManager.Me.StandardOperators)
             {
-                AbstractOperator o = op as AbstractOperator;
-                standardOpers.Items.Add(o.Name);
+                standardOpers.Items.Add(op.Name);
             }
 
             // operatory klasowe
             classOpers.Items.Clear();
             foreach (AbstractOperator op in MutationTool.MutationManager.MutationManager.Me.ObjectOperators)
             {
-                AbstractOperator o = op as AbstractOperator;
-                classOpers.Items.Add(o.Name);
+                classOpers.Items.Add(op.Name);
             }
 
             // kompilacja
