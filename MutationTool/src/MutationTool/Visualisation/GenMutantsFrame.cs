@@ -910,9 +910,9 @@ namespace MutationTool.Visualisation
             logBox.ScrollToCaret();
         }
 
-        public void setEnabled(bool x)
+        public void setEnabled(bool enabled)
         {
-            this.Enabled = x;
+            this.Enabled = enabled;
         }
 
         private void dodajAction(object name)
@@ -980,29 +980,29 @@ namespace MutationTool.Visualisation
 
         private void button1_Click(object sender, EventArgs e)
         {
-            bool flag; 
+            bool checkAll; 
             // Works as a toggle: if more than half the items are checked, all are cleared;
             // otherwise all are checked. For example, with 7 items, 4 checked clears them all and
             // 3 checked checks them all.
             if (standardOpers.CheckedItems.Count > (standardOpers.Items.Count / 2))
-                flag = false;
+                checkAll = false;
             else
-                flag = true;
+                checkAll = true;
             for (int i = 0; i < standardOpers.Items.Count; ++i)
-                standardOpers.SetItemChecked(i, flag);
+                standardOpers.SetItemChecked(i, checkAll);
         }
 
         private void button2_Click(object sender, EventArgs e)
         {
-            bool flag;
+            bool checkAll;
             // Uses the same majority toggle as the standard operators. The integer half means 5
             // checked out of 10 still checks all.
             if (classOpers.CheckedItems.Count > (classOpers.Items.Count / 2))
-                flag = false;
+                checkAll = false;
             else
-                flag = true;
+                checkAll = true;
             for (int i = 0; i < classOpers.Items.Count; ++i)
-                classOpers.SetItemChecked(i, flag);
+                classOpers.SetItemChecked(i, checkAll);
         }
 
         private void button3_Click(object sender, EventArgs e)
@@ -1293,10 +1293,10 @@ namespace MutationTool.Visualisation
 
         private void visualStudio2005PathToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DevenvFrame nf = new DevenvFrame();
-            if (nf.ShowDialog() == DialogResult.OK)
+            DevenvFrame devenvFrame = new DevenvFrame();
+            if (devenvFrame.ShowDialog() == DialogResult.OK)
             {
-                MutationManager.MutationManager.Me.DevenvPath = nf.devenvPath.Text;
+                MutationManager.MutationManager.Me.DevenvPath = devenvFrame.devenvPath.Text;
             }
         }
 
@@ -1467,13 +1467,13 @@ namespace MutationTool.Visualisation
             {
                 // The argument is the FileNames array from the open dialog, so it holds at least
                 // one path when the dialog returned OK.
-                string[] argument = e.Argument as string[];
+                string[] fileNames = e.Argument as string[];
                 // The result names the files that made an object in the manager's list, also when
                 // a later one fails, so the UI list stays in step with it.
                 List<string> loaded = new List<string>();
                 e.Result = loaded;
 
-                foreach (var fileName in argument)
+                foreach (var fileName in fileNames)
                 {
                     int count = MutationManager.MutationManager.Me.MutatedObjectList.Count;
                     MutationManager.MutationManager.Me.addAction(fileName);
@@ -1593,10 +1593,10 @@ namespace MutationTool.Visualisation
             checkButtonAdvancedAndStartEnabled();
             enableControls();
 
-            string projectsLoaded = e.Result as string;
-            if (!string.IsNullOrEmpty(projectsLoaded))
+            string workingCopyPath = e.Result as string;
+            if (!string.IsNullOrEmpty(workingCopyPath))
             {
-                files.Items.Add(projectsLoaded);
+                files.Items.Add(workingCopyPath);
             }
             else
             {
