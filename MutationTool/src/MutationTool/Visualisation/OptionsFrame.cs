@@ -104,18 +104,16 @@ namespace MutationTool.Visualisation
                     projectList.SelectedIndex = 0;
                     foreach (MutatedFile mf in mp.files)
                     {
-                        MutatedFile f = mf;
-
-                        filesList.Items.Add(f.Name, f.Mutable);
+                        filesList.Items.Add(mf.Name, mf.Mutable);
                         if (CurrentFile == null)
                         {
                             // This raises filesList_SelectedIndexChanged while CurrentFile is
                             // still null, and that handler reads files[0] of CurrentProject. So
                             // CurrentProject must already be set on line 618.
                             filesList.SelectedIndex = 0;
-                            CurrentFile = f;
+                            CurrentFile = mf;
 
-                            curFileName.Text = f.Name;
+                            curFileName.Text = mf.Name;
                         }
                     }
                 }
@@ -242,21 +240,18 @@ namespace MutationTool.Visualisation
         //zaznacz/odznacz wszystko
         private void button4_Click(object sender, EventArgs e)
         {
-            int x;
             if (filesList.CheckedItems.Count > filesList.Items.Count / 2)
             {
                 foreach (int i in filesList.CheckedIndices)
                 {
-                    x = (int)i;
-                    filesList.SetItemCheckState(x, CheckState.Unchecked);
+                    filesList.SetItemCheckState(i, CheckState.Unchecked);
                 }
             }
             else
             {
                 foreach (int i in filesList.CheckedIndices)
                 {
-                    x = (int)i;
-                    filesList.SetItemCheckState(x, CheckState.Checked);
+                    filesList.SetItemCheckState(i, CheckState.Checked);
                 }
             }
         }
@@ -406,9 +401,7 @@ namespace MutationTool.Visualisation
                
                 
                 // Every file in the solution is reset, not just the ones in the visible project.
-                List<MutatedFile> allfiles = CurrentSolution.ListFiles();
-
-                foreach (MutatedFile mf in allfiles)
+                foreach (MutatedFile mf in CurrentSolution.ListFiles())
                 {
                     mf.Mutable = true;
                     mf.LimitForCurrentFileFlag = false;
