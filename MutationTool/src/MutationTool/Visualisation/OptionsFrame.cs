@@ -417,41 +417,41 @@ namespace MutationTool.Visualisation
             // Indexes are saved first because rebuilding the lists selects row 0. After restoring
             // them, the user stays on the same project and file. A value of -1 means nothing was
             // selected.
-            int p = -1;
-            int f = -1;
+            int projectIndex = -1;
+            int fileIndex = -1;
 
             if (filesList.SelectedItem != null)
-                f = filesList.SelectedIndex;
+                fileIndex = filesList.SelectedIndex;
 
             if (projectList.SelectedItem != null)
-                p = projectList.SelectedIndex;
+                projectIndex = projectList.SelectedIndex;
             // The sender is ignored by the handler, so passing the selected item is harmless.
             allObjectList_SelectedIndexChanged(allObjectList.SelectedItem, EventArgs.Empty);
 
-            if (p > -1)
-                projectList.SelectedIndex = p;
+            if (projectIndex > -1)
+                projectList.SelectedIndex = projectIndex;
 
-            if (f > -1)
-                filesList.SelectedIndex = f;
+            if (fileIndex > -1)
+                filesList.SelectedIndex = fileIndex;
         }
 
         private void filesList_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             // ItemCheck fires before the check state changes, so the new state comes from NewValue
             // and not from CheckedItems.
-            bool b = (e.NewValue == CheckState.Checked);
+            bool isChecked = (e.NewValue == CheckState.Checked);
 
             if (CurrentProject != null)
             {
                 // e.Index is a filesList row, which equals the file's position in
                 // CurrentProject.files.
-                CurrentProject.files[e.Index].Mutable = b;
+                CurrentProject.files[e.Index].Mutable = isChecked;
             }
             else
             {
                 if (CurrentFile != null)
                 {
-                    CurrentFile.Mutable = b;
+                    CurrentFile.Mutable = isChecked;
                 }
             }
         }
@@ -480,13 +480,13 @@ namespace MutationTool.Visualisation
                 // Everything is checked when fewer than half are checked, and unchecked otherwise.
                 // With 5 items, 5/2 is 2, so 1 checked item gives check all, and 2 checked gives
                 // uncheck all.
-                bool flag = (filesList.CheckedItems.Count < filesList.Items.Count / 2);
+                bool checkAll = (filesList.CheckedItems.Count < filesList.Items.Count / 2);
                 for (int i = 0; i < filesList.Items.Count; i++)
                 {
                     // SetItemChecked also raises ItemCheck, which sets Mutable too. The explicit
                     // assignment sets the same value.
-                    filesList.SetItemChecked(i, flag);
-                    CurrentProject.files[i].Mutable = flag;
+                    filesList.SetItemChecked(i, checkAll);
+                    CurrentProject.files[i].Mutable = checkAll;
                 }
             }
             else
@@ -495,24 +495,24 @@ namespace MutationTool.Visualisation
                 // toggle just flips row 0.
                 if (CurrentFile != null && filesList.Items.Count == 1)
                 {
-                    CheckState c = CheckState.Checked;
-                    bool b =true;
+                    CheckState newState = CheckState.Checked;
+                    bool isChecked =true;
 
                     if (filesList.GetItemCheckState(0) == CheckState.Checked)
                     {
-                        c = CheckState.Unchecked;
-                        b = false;
+                        newState = CheckState.Unchecked;
+                        isChecked = false;
                     }
                     else
                     {
-                        c = CheckState.Checked;
-                        b = true;
+                        newState = CheckState.Checked;
+                        isChecked = true;
                     }
 
                    
 
-                    filesList.SetItemCheckState(0, c);
-                    CurrentFile.Mutable = b;
+                    filesList.SetItemCheckState(0, newState);
+                    CurrentFile.Mutable = isChecked;
                 }
             }
         }
