@@ -109,7 +109,7 @@ namespace MutationTool.Visualisation
                         {
                             // This raises filesList_SelectedIndexChanged while CurrentFile is
                             // still null, and that handler reads files[0] of CurrentProject. So
-                            // CurrentProject must already be set on line 618.
+                            // CurrentProject must already be set above.
                             filesList.SelectedIndex = 0;
                             CurrentFile = mf;
 
@@ -568,7 +568,7 @@ namespace MutationTool.Visualisation
                             CurrentSolution.MutateOnlyCoveredCode = true;
 
                             // This reflects the solution's real result once loading finishes,
-                            // replacing the value set on line 1062.
+                            // replacing the value set below on the UI thread.
                             checkBoxHasCorrectCovFile.Invoke((MutationManager.MutationManager.ControlHandler)delegate()
                             {
                                 checkBoxHasCorrectCovFile.Checked = CurrentSolution.HasCorrectCovFile;
