@@ -9,11 +9,11 @@ namespace Cream
         {
             // With 4 steps, opacity goes 1, 0.75, 0.5, 0.25. It never reaches 0. With zero steps,
             // nothing is drawn.
-            float bySteps = (float)(100f / NumberOfSteps);
+            float bySteps = 100f / NumberOfSteps;
             float t = 100F;
             for (byte i = 0; i < NumberOfSteps; i++)
             {
-                f.Opacity = (double)(t / 100f);
+                f.Opacity = t / 100f;
                 f.Refresh();
                 t -= bySteps;
             }
