@@ -37,8 +37,7 @@ namespace TestingDataViewer
                 }
                 else if (loadedObj is Dictionary<DiagnosticMutant, Dictionary<string, bool>>)
                 {
-                    Dictionary<DiagnosticMutant, Dictionary<string, bool>> tempDict = loadedObj as Dictionary<DiagnosticMutant, Dictionary<string, bool>>;
-                    totalDict = tempDict;
+                    totalDict = loadedObj as Dictionary<DiagnosticMutant, Dictionary<string, bool>>;
                 }
                 else
                 {
@@ -47,11 +46,11 @@ namespace TestingDataViewer
             }
         }
 
-        internal object getBindingList(string p)
+        internal object getBindingList(string mutantName)
         {
             List<KeyValuePair<string, string>> resultList = new List<KeyValuePair<string, string>>(); ;
             
-            Dictionary<string, bool> testsForMutant = totalDict.Where(n => n.Key.ToString() == p).Select(n => n.Value).First();
+            Dictionary<string, bool> testsForMutant = totalDict.Where(n => n.Key.ToString() == mutantName).Select(n => n.Value).First();
 
             foreach (KeyValuePair<string,bool> kp in testsForMutant)
             {
@@ -250,15 +249,13 @@ namespace TestingDataViewer
 
         internal List<string> getOperatorsList()
         {
-            List<string> result = totalDict.Select(k => k.Key.Name).Where(k => k != null && k.Length == 3).Distinct().ToList();
-            return result;
+            return totalDict.Select(k => k.Key.Name).Where(k => k != null && k.Length == 3).Distinct().ToList();
         }
 
         internal Dictionary<DiagnosticMutant, Dictionary<string, bool>> getMutantsForOperator(string operatorName)
         {
 
-            Dictionary<DiagnosticMutant, Dictionary<string, bool>> result = totalDict.Select(p => p).Where(p => p.Key.Name == operatorName).ToDictionary(n => n.Key, n => n.Value);        
-            return result;
+            return totalDict.Select(p => p).Where(p => p.Key.Name == operatorName).ToDictionary(n => n.Key, n => n.Value);
         }
 
         internal void clearInvalid()
