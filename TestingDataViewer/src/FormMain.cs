@@ -15,7 +15,7 @@ namespace TestingDataViewer
         private string fileToLoad;
         public DataWrapper dw;
         private MutationDataManager man;
-        private DiagnosticMutant currentDiagnoticMutant;
+        private DiagnosticMutant currentDiagnosticMutant;
         private TreeNode lastNode;
         #endregion
 
@@ -79,29 +79,27 @@ namespace TestingDataViewer
                 }
             }
         }
-        public void PrepareMainFormView(DataWrapper man)
+        public void PrepareMainFormView(DataWrapper dataWrapper)
         {
-            dw = man;
+            dw = dataWrapper;
             tabControlMutants.TabPages.Clear();
             treeViewMutants.Nodes.Clear();
             // With no data the tree and tabs are left empty.
-            if (man.totalDict.Count > 0)
+            if (dataWrapper.totalDict.Count > 0)
             {
-                List<string> operatorsName = man.getOperatorsList();
-                foreach (var item in operatorsName)
+                foreach (var item in dataWrapper.getOperatorsList())
                 {
                     // Each operator node gets an empty placeholder child so the expand glyph
                     // appears; expandTreeView replaces it with the real mutants when the node is
                     // first expanded.
-                    TreeNode tn = new TreeNode(item, new[] { new TreeNode("") });
-                    treeViewMutants.Nodes.Add(tn);
+                    treeViewMutants.Nodes.Add(new TreeNode(item, new[] { new TreeNode("") }));
                 }
                 // Assigning the sorter re-sorts the existing nodes.
                 treeViewMutants.TreeViewNodeSorter = new NodeSorter();
                 
                 
                 // Opens a tab for the first entry of totalDict.
-                addTabWithOryginalTestsResult(man.totalDict.First().Key, man.totalDict.First().Value);
+                addTabWithOriginalTestsResult(dataWrapper.totalDict.First().Key, dataWrapper.totalDict.First().Value);
             }
         }
 
@@ -166,8 +164,7 @@ namespace TestingDataViewer
         {
             if (openFileDialogMutFile.ShowDialog() == DialogResult.OK)
             {
-                string filename = openFileDialogMutFile.FileName;
-                loadDataFromFile(filename);
+                loadDataFromFile(openFileDialogMutFile.FileName);
                 
             }
             
@@ -211,8 +208,7 @@ namespace TestingDataViewer
         {
             if (saveFileDialogMutFile.ShowDialog() == DialogResult.OK)
             {
-                string filename = saveFileDialogMutFile.FileName;
-                man.SaveAs(filename);
+                man.SaveAs(saveFileDialogMutFile.FileName);
             }
         }
 
@@ -240,8 +236,7 @@ namespace TestingDataViewer
 
         private void statisticsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Stats s = man.calculateStats();
-            FormStatistics fs = new FormStatistics(s);
+            FormStatistics fs = new FormStatistics(man.calculateStats());
             fs.ShowDialog();
         }
 
@@ -274,8 +269,7 @@ namespace TestingDataViewer
             // Clearing removes the placeholder and any earlier children, so each expansion
             // rebuilds from current data without duplicates.
             lastNode.Nodes.Clear();
-            var d = man.Dw.getMutantsForOperator(lastNode.Text); ;
-            foreach (var item in d)
+            foreach (var item in man.Dw.getMutantsForOperator(lastNode.Text))
             {
                 TreeNode tn;
                  // Mutants whose StartLine and EndLine are both zero are flagged with a "!!! "
@@ -335,27 +329,25 @@ namespace TestingDataViewer
             {
             }
         }
-        private void addTabWithOryginalTestsResult(DiagnosticMutant dm, Dictionary<string, bool> dictionary)
+        private void addTabWithOriginalTestsResult(DiagnosticMutant dm, Dictionary<string, bool> dictionary)
         {
             // The first entry's tab is titled by Name alone, while mutant tabs append Number.
-            TabPage tp = new TabPage(dm.Name);
-            fillTabPage(tp);
+            fillTabPage(new TabPage(dm.Name));
         }
         private void addTabWithTestsResult(DiagnosticMutant dm, Dictionary<string, bool> dictionary)
         {
-            TabPage tp = new TabPage(dm.Name + dm.Number);
-            fillTabPage(tp);
+            fillTabPage(new TabPage(dm.Name + dm.Number));
         }
 
         private void toolStripMenuItemProperties_Click(object sender, EventArgs e)
         {
             
-            // currentDiagnoticMutant is set by NodeMouseClick; when it is null the context menu
+            // currentDiagnosticMutant is set by NodeMouseClick; when it is null the context menu
             // items are disabled.
-            FormPropertyView fpv = new FormPropertyView(currentDiagnoticMutant, man);
+            FormPropertyView fpv = new FormPropertyView(currentDiagnosticMutant, man);
             if (fpv.ShowDialog() == DialogResult.OK)
             {
-                updateNodeWithDM(lastNode, currentDiagnoticMutant);
+                updateNodeWithDM(lastNode, currentDiagnosticMutant);
             }
         }
         /// <summary>
@@ -409,21 +401,19 @@ namespace TestingDataViewer
             {
                 KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> DM_Dict = (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>>)e.Node.Tag;
                 lastNode = e.Node;
-                currentDiagnoticMutant = DM_Dict.Key;
+                currentDiagnosticMutant = DM_Dict.Key;
                 foreach (var item in contextMenuStripMutantsProperties.Items)
                 {
-                    ToolStripItem ts = (ToolStripItem)item;
-                    ts.Enabled = true;
+                    ((ToolStripItem)item).Enabled = true;
                 }
                 
             }
             else
             {
-                currentDiagnoticMutant = null;
+                currentDiagnosticMutant = null;
                 foreach (var item in contextMenuStripMutantsProperties.Items)
                 {
-                    ToolStripItem ts = (ToolStripItem)item;
-                    ts.Enabled = false;
+                    ((ToolStripItem)item).Enabled = false;
                 }
             }
         }
@@ -442,8 +432,8 @@ namespace TestingDataViewer
             if (man.CanSava)
             {
                 // No is the default button, so pressing Enter keeps changes unsaved.
-                var v = MessageBox.Show("Do you want to save changes?", "Saving changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
-                if (v == DialogResult.Yes)
+                var answer = MessageBox.Show("Do you want to save changes?", "Saving changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+                if (answer == DialogResult.Yes)
                 {
                     if (man.Save())
                     {
@@ -459,15 +449,15 @@ namespace TestingDataViewer
         }
         private void checkForUncoverdAndKilledToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var v = man.Dw.getUncoveredAndKilled();
-            if (v.Count==0)
+            var mutants = man.Dw.getUncoveredAndKilled();
+            if (mutants.Count==0)
             {
                 
                 MessageBox.Show("There are no uncovered and killed mutants", "Uncovered and killed mutants", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             else
             {
-                FormUncoveredAndKilled fak = new FormUncoveredAndKilled(v, man);
+                FormUncoveredAndKilled fak = new FormUncoveredAndKilled(mutants, man);
                 fak.ShowDialog();
             }
         }
@@ -505,8 +495,7 @@ namespace TestingDataViewer
 
         private void timeStatisticsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Stats s = man.calculateTimeStats();
-            FormTimeStats fs = new FormTimeStats(s);
+            FormTimeStats fs = new FormTimeStats(man.calculateTimeStats());
             fs.ShowDialog();
         }
 
