@@ -116,44 +116,37 @@ namespace TestingDataViewer
 			{
 				killedMutantsDM[disMutType].Add(itemTotal.Key);
 
-				var tmp = killedMutsCountDict;
-				tmp[disMutType] = tmp[disMutType] + 1;
+				killedMutsCountDict[disMutType] = killedMutsCountDict[disMutType] + 1;
 				// IsAlive marks a valid mutant; killed valid non-equivalent mutants are split by
 				// coverage for the overview columns.
 				if (itemTotal.Key.IsAlive && !itemTotal.Key.IsEquivalent)
 				{
 					if (itemTotal.Key.IsCovered)
 					{
-						var tmp2 = killedValidCoveredMutsCountDict;
-						tmp2[disMutType] = tmp2[disMutType] + 1;
+						killedValidCoveredMutsCountDict[disMutType] = killedValidCoveredMutsCountDict[disMutType] + 1;
 					}
 					else
 					{
-						var tmp2 = killedValidUncoveredMutsCountDict;
-						tmp2[disMutType] = tmp2[disMutType] + 1;
+						killedValidUncoveredMutsCountDict[disMutType] = killedValidUncoveredMutsCountDict[disMutType] + 1;
 					}
 				}
 			}
 			if (itemTotal.Key.IsCovered)
 			{
-				var tmp = coveredMutsDict;
-				tmp[disMutType] = tmp[disMutType] + 1;
+				coveredMutsDict[disMutType] = coveredMutsDict[disMutType] + 1;
 			}
 			// Covered valid non-equivalent mutants form the denominator of mutation coverage.
 			if (!itemTotal.Key.IsEquivalent && itemTotal.Key.IsCovered && itemTotal.Key.IsAlive)
 			{
-				var tmp = coveredValidNonEqMutsDict;
-				tmp[disMutType] = tmp[disMutType] + 1;
+				coveredValidNonEqMutsDict[disMutType] = coveredValidNonEqMutsDict[disMutType] + 1;
 			}
 			if (!itemTotal.Key.IsAlive)
 			{
-				var tmp = invalidMutsDict;
-				tmp[disMutType] = tmp[disMutType] + 1;
+				invalidMutsDict[disMutType] = invalidMutsDict[disMutType] + 1;
 			}
 			if (itemTotal.Key.IsEquivalent && itemTotal.Key.IsAlive)
 			{
-				var tmp = equivValidMutsCountDict;
-				tmp[disMutType] = tmp[disMutType] + 1;
+				equivValidMutsCountDict[disMutType] = equivValidMutsCountDict[disMutType] + 1;
 			}
 		}
 
@@ -198,9 +191,9 @@ namespace TestingDataViewer
 				int coveredCount = this.coveredValidNonEqMutsDict[group];
 				int notCoveredCount = allCount - coveredCount;
 				// These killed counts only include valid non-equivalent mutants, as allCount does.
-				int killedCount = this.killedValidCoveredMutsCountDict[group];
+				int killedCoveredCount = this.killedValidCoveredMutsCountDict[group];
 				int killedNotCoveredCount = killedValidUncoveredMutsCountDict[group];
-				int killedTotalCount = killedCount + killedNotCoveredCount;
+				int killedTotalCount = killedCoveredCount + killedNotCoveredCount;
 				double mutationScore = 0;
 				if (allCount > 0)
 				{
@@ -213,11 +206,10 @@ namespace TestingDataViewer
 				{
 					// Coverage divides only covered kills by covered valid non-equivalent mutants,
 					// so uncovered kills raise the score but never this value.
-					mutationCoverage = (double)killedCount / coveredCount;
+					mutationCoverage = (double)killedCoveredCount / coveredCount;
 				}
 
-				var tmp = new BindRowOverview(group, allCount, coveredCount, notCoveredCount, killedTotalCount, killedCount, killedNotCoveredCount, mutationScore, mutationCoverage);
-				bindingListOverview.Add(tmp);
+				bindingListOverview.Add(new BindRowOverview(group, allCount, coveredCount, notCoveredCount, killedTotalCount, killedCoveredCount, killedNotCoveredCount, mutationScore, mutationCoverage));
 			}
 			return bindingListOverview;
 		}
@@ -305,8 +297,7 @@ namespace TestingDataViewer
 					mutationScore = (double)killedCount / allCount;
 				}
 
-				var tmp = new BindRowDetails(group, allCount, killedCount, mutationScore);
-				bindingListDetails.Add(tmp);
+				bindingListDetails.Add(new BindRowDetails(group, allCount, killedCount, mutationScore));
 			}
 			return bindingListDetails;
 		}
