@@ -6,14 +6,14 @@ namespace TestingDataViewer
 {
     public partial class FormTimeStats : Form
     {
-        private Stats ST;
+        private Stats stats;
 
         public FormTimeStats(Stats stats)
         {
             InitializeComponent();
-            ST = stats;
+            this.stats = stats;
             // timeRes is a lazy query; a grid binds only to a list.
-            dataGridViewTime.DataSource = ((IEnumerable<object>)ST.timeRes).ToList();
+            dataGridViewTime.DataSource = ((IEnumerable<object>)stats.timeRes).ToList();
         }
     }
 }
