@@ -140,8 +140,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -168,8 +167,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -193,8 +191,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -222,8 +219,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -247,9 +243,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -279,8 +273,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -306,8 +299,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -328,8 +320,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -359,8 +350,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string output = process.StandardOutput.ReadToEnd();
-                return output;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -386,8 +376,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string output = process.StandardOutput.ReadToEnd();
-                return output;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -413,8 +402,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string output = process.StandardOutput.ReadToEnd();
-                return output;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -447,8 +435,7 @@ namespace svnLib.Repository.Svn
                 info.WorkingDirectory = projectLocalPath;
                 process.StartInfo = info;
                 process.Start();
-                string output = process.StandardOutput.ReadToEnd();
-                return output;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -506,8 +493,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string output = process.StandardOutput.ReadToEnd();
-                return output;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -533,8 +519,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string result = process.StandardOutput.ReadToEnd();
-                return result;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -564,8 +549,7 @@ namespace svnLib.Repository.Svn
                 process.StartInfo = info;
 
                 process.Start();
-                string output = process.StandardOutput.ReadToEnd();
-                return output;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -592,8 +576,7 @@ namespace svnLib.Repository.Svn
                 process.StartInfo = info;
 
                 process.Start();
-                string output = process.StandardOutput.ReadToEnd();
-                return output;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -619,8 +602,7 @@ namespace svnLib.Repository.Svn
                 info.UseShellExecute = false;
                 process.StartInfo = info;
                 process.Start();
-                string output = process.StandardOutput.ReadToEnd();
-                return output;
+                return process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
