@@ -69,7 +69,7 @@ namespace svnLib.Repository
 
         public void add(string fileName)
         {
-            String message = client.add(fileName);
+            client.add(fileName);
         }
 
         public void AddFolder(string url)
@@ -92,10 +92,10 @@ namespace svnLib.Repository
             string outp = client.commit(source, SvnAuthenticationManager.getDefaultUserName(), SvnAuthenticationManager.getDefaultPassword());
             if (outp != null)
             {
-                string[] splited = outp.Split(new char[2] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-                if (splited.Length == 0)
+                string[] lines = outp.Split(new char[2] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                if (lines.Length == 0)
                     return null;
-                string last = splited[splited.Length - 1];
+                string last = lines[lines.Length - 1];
                 Regex numPattern = new Regex(@"[0-9]+");
                 if (!numPattern.IsMatch(last))
                     return null;
@@ -152,10 +152,10 @@ namespace svnLib.Repository
                 p.Items.Add(items[i].Trim());
             p.Revision = r;
             p.Name = projectRepoPath;
-            string tmp = projectRepoPath;
+            string pathWithoutSlash = projectRepoPath;
             if(projectRepoPath[projectRepoPath.Length-1]=='/')
-                tmp = projectRepoPath.Substring(0, projectRepoPath.Length-1);
-            p.ShortName = tmp.Substring(tmp.LastIndexOf('/')+1) + '/';
+                pathWithoutSlash = projectRepoPath.Substring(0, projectRepoPath.Length-1);
+            p.ShortName = pathWithoutSlash.Substring(pathWithoutSlash.LastIndexOf('/')+1) + '/';
 
             p.Items.Sort(new StringComparer());
             return p;
@@ -170,12 +170,12 @@ namespace svnLib.Repository
         {
             string outp = client.log(repoPath, SvnAuthenticationManager.getDefaultUserName(), SvnAuthenticationManager.getDefaultPassword(), limit);
 
-            List<string> revs = new List<string>(outp.Split('\n'));
+            List<string> lines = new List<string>(outp.Split('\n'));
             List<Revision> revList = new List<Revision>();
-            foreach(string r in revs)
-                if (r.StartsWith("r"))
+            foreach(string line in lines)
+                if (line.StartsWith("r"))
                 {
-                    string[] elements = r.Split(new char[1] { '|' });
+                    string[] elements = line.Split(new char[1] { '|' });
                     if (elements.Length < 4)
                         continue;
                     Revision rev = new Revision();
@@ -239,11 +239,11 @@ namespace svnLib.Repository
         public SvnBlameResponse blame(string item)
         {
             string outp = client.blame(item);
-            Regex rej = new Regex(@"[\s]*[\d]+[\s]+-[^\r]+\r\n");
+            Regex blameLinePattern = new Regex(@"[\s]*[\d]+[\s]+-[^\r]+\r\n");
 
             if (outp != null)
             {
-                MatchCollection m = rej.Matches(outp);
+                MatchCollection m = blameLinePattern.Matches(outp);
                 if (m.Count == 3)
                 {
                     return new SvnBlameResponse(outp);
@@ -258,11 +258,11 @@ namespace svnLib.Repository
         public SvnBlameResponse blame(string item, int revision)
         {
             string outp = client.blame(item, revision);
-            Regex rej = new Regex(@"[\s]*[\d]+[\s]+-[^\r]+\r\n");
+            Regex blameLinePattern = new Regex(@"[\s]*[\d]+[\s]+-[^\r]+\r\n");
 
             if (outp != null)
             {
-                MatchCollection m = rej.Matches(outp);
+                MatchCollection m = blameLinePattern.Matches(outp);
                 if (m.Count == 3)
                 {
                     return new SvnBlameResponse(outp);
@@ -279,9 +279,9 @@ namespace svnLib.Repository
             return client.cat(item,revision);            
         }
 
-        internal void update(string workinfCopy, string revNum)
+        internal void update(string workingCopy, string revNum)
         {
-            client.update(workinfCopy, revNum, SvnAuthenticationManager.getDefaultUserName(), SvnAuthenticationManager.getDefaultPassword());
+            client.update(workingCopy, revNum, SvnAuthenticationManager.getDefaultUserName(), SvnAuthenticationManager.getDefaultPassword());
         }
 
         /// <summary>
