@@ -129,8 +129,7 @@ namespace svnLib.Repository.Svn
 
             if (File.Exists(fileName))
             {
-                RepositoryManager man = RepositoryManager.instance();
-                man.add(fileName);
+                RepositoryManager.instance().add(fileName);
                 
             }
 
