@@ -1029,7 +1029,7 @@ namespace svnLib.Repository.Visualisation
                 return;
             if (folderBrowser.ShowDialog() == DialogResult.OK)
             {
-                string destinateFolder = folderBrowser.SelectedPath;
+                string destinationFolder = folderBrowser.SelectedPath;
                 
                 
                 string url = urlTextBox.Text;
@@ -1041,7 +1041,7 @@ namespace svnLib.Repository.Visualisation
                 
                 string folderName = url.Substring(url.LastIndexOf('/')+1);
                 
-                RepositoryManager.instance().checkout(url, System.IO.Path.Combine(destinateFolder, folderName));
+                RepositoryManager.instance().checkout(url, System.IO.Path.Combine(destinationFolder, folderName));
             }
         }
 
