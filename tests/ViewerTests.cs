@@ -53,7 +53,7 @@ public class ViewerTests
     public void OpenGivesTheTreeByOperator()
     {
         var man = Open();
-        Assert.True(man.HasData && man.CanSaveAs && !man.CanSava);
+        Assert.True(man.HasData && man.CanSaveAs && !man.CanSave);
         Assert.Equal(new[] { "AOR", "ROR" }, man.Dw.getOperatorsList().OrderBy(o => o));
         Assert.Equal(new[] { "AOR1", "AOR2", "AOR3" }, man.Dw.getMutantsForOperator("AOR").Keys.Select(k => k.ToString()));
     }
@@ -71,17 +71,17 @@ public class ViewerTests
         var man = Open();
         var window = new FormMain { Man = man };
         man.Dw.getMutantsForOperator("AOR").Keys.First().IsEquivalent = true;
-        man.CanSava = true;
+        man.CanSave = true;
         Assert.EndsWith(" *", window.Text);   // unsaved changes are marked in the title
         string copy = Path.GetTempFileName();
         man.SaveAs(copy);
-        Assert.False(man.CanSava || window.Text.EndsWith(" *"));
+        Assert.False(man.CanSave || window.Text.EndsWith(" *"));
         Assert.True(First(copy, "AOR").IsEquivalent);
 
         man.Dw.getMutantsForOperator("ROR").Keys.First().IsCovered = false;
-        man.CanSava = true;
+        man.CanSave = true;
         Assert.True(man.Save());
-        Assert.False(man.CanSava);
+        Assert.False(man.CanSave);
         Assert.False(First(copy, "ROR").IsCovered);
     }
 
@@ -91,7 +91,7 @@ public class ViewerTests
         var man = Open();
         string other = Write(E(M("AOR", 1, true, true, false), "T.A", "T.B"), E(M("LCR", 1, true, true, false), "T.A"));
         Assert.True(new MergeManager(man).merge(other));
-        Assert.True(man.CanSava);
+        Assert.True(man.CanSave);
         Assert.Equal(new[] { "AOR", "LCR", "ROR" }, man.Dw.getOperatorsList().OrderBy(o => o));
         Assert.Equal(new[] { "T.A", "T.B" }, man.Dw.getMutantsForOperator("AOR").Values.First().Keys);
     }

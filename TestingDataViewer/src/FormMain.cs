@@ -62,7 +62,7 @@ namespace TestingDataViewer
             // changes and is added or removed at most once.
             if (e.PropertyName == "CanSave")
             {
-                if (Man.CanSava)
+                if (Man.CanSave)
                 {
                     if (!Text.EndsWith(" *"))
                     {
@@ -196,7 +196,7 @@ namespace TestingDataViewer
         {
             // Menu states are refreshed only when the menu is activated, from the manager's
             // current flags.
-            saveToolStripMenuItem.Enabled = man.CanSava;
+            saveToolStripMenuItem.Enabled = man.CanSave;
             saveAsToolStripMenuItem.Enabled = man.CanSaveAs;
             mergeFilesToolStripMenuItem.Enabled = man.HasData;
             statisticsToolStripMenuItem.Enabled = man.HasData;
@@ -429,7 +429,7 @@ namespace TestingDataViewer
         }
         private void saveData()
         {
-            if (man.CanSava)
+            if (man.CanSave)
             {
                 // No is the default button, so pressing Enter keeps changes unsaved.
                 var answer = MessageBox.Show("Do you want to save changes?", "Saving changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);

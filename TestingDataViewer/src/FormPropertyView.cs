@@ -37,7 +37,7 @@ namespace TestingDataViewer
                 dm.IsEquivalent = checkBoxEquivalent.Checked;
                 dm.IsCovered = checkBoxCovered.Checked;
                 dm.IsAlive = checkBoxAlive.Checked;
-                man.CanSava = true;
+                man.CanSave = true;
             }
             DialogResult = DialogResult.OK;
         }

@@ -49,7 +49,7 @@ namespace TestingDataViewer
                 if (!OryginalDw.testDurationDictionary.ContainsKey(kp.Key))
                     OryginalDw.testDurationDictionary.Add(kp.Key, kp.Value);
             }
-            man.CanSava = true;
+            man.CanSave = true;
             return true;
         }
     }

@@ -10,7 +10,7 @@ namespace TestingDataViewer
     {
         private DataWrapper dw = new DataWrapper();
         private string fileName;
-        private bool canSava;
+        private bool canSave;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -22,12 +22,12 @@ namespace TestingDataViewer
         /// <summary>
         /// True when the data was changed after it was opened or saved.
         /// </summary>
-        public bool CanSava
+        public bool CanSave
         {
-            get { return canSava; }
+            get { return canSave; }
             internal set
             {
-                canSava = value;
+                canSave = value;
                 OnPropertyChanged("CanSave");
             }
         }
@@ -52,7 +52,7 @@ namespace TestingDataViewer
         {
             dw = new DataWrapper(fileName);
             this.fileName = fileName;
-            CanSava = false;
+            CanSave = false;
         }
 
         public bool Save()
@@ -65,7 +65,7 @@ namespace TestingDataViewer
             {
                 return false;
             }
-            CanSava = false;
+            CanSave = false;
             return true;
         }
 
@@ -73,7 +73,7 @@ namespace TestingDataViewer
         {
             dw.saveAs(fileName);
             this.fileName = fileName;
-            CanSava = false;
+            CanSave = false;
         }
 
         public Stats calculateStats()
