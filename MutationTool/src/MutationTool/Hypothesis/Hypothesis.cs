@@ -192,9 +192,9 @@ namespace MutationTool.Hypothesis
                 return 0;
             // Keeps only the TotalDict entries whose key Name equals muOpName exactly. The scan
             // below therefore scores a single mutation operator.
-            var onlyMuOpTotalDick = mtsf.TotalDict.Where(k => k.Key.Name == muOpName).ToDictionary(k => k.Key, k => k.Value);
+            var onlyMuOpTotalDict = mtsf.TotalDict.Where(k => k.Key.Name == muOpName).ToDictionary(k => k.Key, k => k.Value);
 
-            foreach (var mut1 in onlyMuOpTotalDick)
+            foreach (var mut1 in onlyMuOpTotalDict)
             {
                 // Only mutants whose Name has at most three characters are counted. Longer names
                 // are left out of both the killable count and the killed count, so they never
@@ -429,14 +429,11 @@ namespace MutationTool.Hypothesis
         {
             tsCreateMutant = new TimeSpan();
             tsCreateCode = new TimeSpan();
-            // This local hides the field of the same name. Only the passed list is used for
-            // matching, and the field is left untouched.
-            List<String> killedMutantsWithAllTests = list;
             foreach (var mut1 in mtsf.TotalDict.Keys)
             {
                 // Matching uses ToString() of each TotalDict key, the same text used as keys in
                 // the scoring dictionaries, so lists produced by those methods can be passed in.
-                if (killedMutantsWithAllTests.Contains(mut1.ToString()))
+                if (list.Contains(mut1.ToString()))
                 {
                     // A mutant is summed only when CodeCreationTime has a value.
                     // MutantCreationTime is then cast unchecked, so it must also be set whenever
