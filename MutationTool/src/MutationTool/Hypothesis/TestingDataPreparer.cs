@@ -118,14 +118,14 @@ namespace MutationTool.Hypothesis
                 serverRelativeProjectSlnPath = value;
                 // Builds the folder part of the server path with '/' separators, dropping the file
                 // name; e.g. "Trunk\rozwiazania\MutationTool.sln" gives "Trunk/rozwiazania/".
-                String[] e = serverRelativeProjectSlnPath.Split('\\');
-                StringBuilder ss= new StringBuilder();
-                for (int i = 0; i < e.Length - 1; i++)
+                String[] segments = serverRelativeProjectSlnPath.Split('\\');
+                StringBuilder folderPath= new StringBuilder();
+                for (int i = 0; i < segments.Length - 1; i++)
                 {
-                    ss.Append(e[i]);
-                    ss.Append('/');
+                    folderPath.Append(segments[i]);
+                    folderPath.Append('/');
                 }
-                serverRelativeProjectPath = ss.ToString();
+                serverRelativeProjectPath = folderPath.ToString();
             }
         }
 
@@ -231,7 +231,7 @@ namespace MutationTool.Hypothesis
         #region Public members
         internal void createAnalisysData(System.ComponentModel.BackgroundWorker worker)
         {
-            int pd = 0;
+            int doneSteps = 0;
 
 
             for (int i = 0; i < testFiles.Count; i++)
@@ -270,9 +270,9 @@ namespace MutationTool.Hypothesis
                 
                 List<String> mutantsWithError = new List<String>();
                 var stepsCount = getStepsCount();
-                pd = 0;
+                doneSteps = 0;
                 // Progress is a percentage of steps; e.g. 3 of 5 steps reports 60.
-                worker.ReportProgress((int)(((double)pd / (double)stepsCount) * 100), "Testing oryginal project...");
+                worker.ReportProgress((int)(((double)doneSteps / stepsCount) * 100), "Testing oryginal project...");
                 if (generateModelTests())
                 {
                     if (worker.CancellationPending) return;
@@ -287,12 +287,10 @@ namespace MutationTool.Hypothesis
                                 break;
                             }
                             String newMutantDict;
-                            var ok = preProcessMutant(mutantDict, out dm, out newMutantDict);
-                            if (!ok) continue;
-                            pd++;
-                            worker.ReportProgress((int)(((double)pd / (double)stepsCount) * 100), "Testing: " + dm.ToString());
-                            var processOk = processMutant(newMutantDict, dm);
-                            if (!processOk)
+                            if (!preProcessMutant(mutantDict, out dm, out newMutantDict)) continue;
+                            doneSteps++;
+                            worker.ReportProgress((int)(((double)doneSteps / stepsCount) * 100), "Testing: " + dm.ToString());
+                            if (!processMutant(newMutantDict, dm))
                             {
                                 mutantsWithError.Add("Error while mutant processing: " + dm.ToString());                                    
                             }
@@ -398,11 +396,8 @@ namespace MutationTool.Hypothesis
 
         private bool FindAndKillProcess(string name)
         {
-            Process currentProc;
-            foreach (var procName in System.Diagnostics.Process.GetProcesses())
+            foreach (var currentProc in System.Diagnostics.Process.GetProcesses())
             {
-                currentProc = procName;
-
                 // Kills only the first process whose name starts with the given text.
                 if (currentProc.ProcessName.StartsWith(name))
                 {
@@ -434,9 +429,9 @@ namespace MutationTool.Hypothesis
             if (StorageType == StorageType.Local)
             {
 
-                var diractoryList = Directory.GetDirectories(mutantsDirectory);
+                var directoryList = Directory.GetDirectories(mutantsDirectory);
 
-                foreach (var directory in diractoryList)
+                foreach (var directory in directoryList)
                 {
                     var directoryName = Path.GetFileName(directory);
                     if (directoryName != "output" && directoryName != "statistics")
@@ -529,8 +524,7 @@ namespace MutationTool.Hypothesis
                         Dictionary<String, bool> testsResDict = new Dictionary<string, bool>();
                         try
                         {
-                            bool ok = tr.ProcessResultFile(dm.ToString(), tmpResFilename, out testsResDict);
-                            if (!ok)
+                            if (!tr.ProcessResultFile(dm.ToString(), tmpResFilename, out testsResDict))
                             {
                                 throw new TestsExecutionException("Error while unit testng execution!\nCheck unit testin tool settings.");
                             }
@@ -571,14 +565,10 @@ namespace MutationTool.Hypothesis
             Dictionary<string, bool> modelTestResDict = totalDict.First().Value;
             Dictionary<string, bool> currentMutDict = new Dictionary<string, bool>();
 
-            KeyValuePair<string, bool> kvp;
-           
             if (currentMutTestsResDict.Count > 0)
             {
-                foreach (var f in currentMutTestsResDict)
+                foreach (var kvp in currentMutTestsResDict)
                 {
-                    kvp = f;
-
                     // Only tests whose outcome differs from the original run, or that the original
                     // run did not report, are kept for a mutant; an unchanged mutant ends up with
                     // an empty entry.
@@ -598,9 +588,8 @@ namespace MutationTool.Hypothesis
 
             if (totalDict.ContainsKey(dm))
             {
-                foreach (var f in currentMutDict)
+                foreach (var kvp in currentMutDict)
                 {
-                    kvp = f;
                     // Add throws on a test name already stored for this mutant, so two test files
                     // reporting the same test name fail the mutant.
                     totalDict[dm].Add(kvp.Key, kvp.Value);
