@@ -25,7 +25,7 @@ namespace MutationTool.Hypothesis.H1
 
         private bool mostPopularDone = false;
         private Dictionary<String, int> mutOpStatistic = new Dictionary<string, int>();
-        private List<String> mostPopulaOperators = new List<string>();
+        private List<String> mostPopularOperators = new List<string>();
 
         private List<String> mutantsDirs = new List<string>();
 
@@ -208,7 +208,7 @@ namespace MutationTool.Hypothesis.H1
         private void fillMostPopularOpList()
         {
             mutOpStatistic.Clear();
-            mostPopulaOperators.Clear();
+            mostPopularOperators.Clear();
             DiagnosticMutant[] allMutants = mtsf.TotalDict.Keys.ToArray();
             foreach (AbstractOperator op in this.StandardOperators)
             {
@@ -264,7 +264,7 @@ namespace MutationTool.Hypothesis.H1
                     done = true;
                 else
                 {
-                    mostPopulaOperators.Add(select);
+                    mostPopularOperators.Add(select);
                 }
             }
             mostPopularDone = true;
@@ -293,16 +293,13 @@ namespace MutationTool.Hypothesis.H1
         internal void updateActiveoperatorsForFreeMode(CheckedListBox.CheckedItemCollection checkedItemCollection, CheckedListBox.CheckedItemCollection checkedItemCollection2)
         {
             activeOperatorsForFreeMode.Clear();
-            object item;
 
-            foreach (var i in checkedItemCollection)
+            foreach (var item in checkedItemCollection)
             {
-                item = i;
                 activeOperatorsForFreeMode.Add(item.ToString());
             }
-            foreach (var i in checkedItemCollection2)
+            foreach (var item in checkedItemCollection2)
             {
-                item = i;
                 activeOperatorsForFreeMode.Add(item.ToString());
             }
         }
@@ -312,10 +309,10 @@ namespace MutationTool.Hypothesis.H1
             minTestSet = new List<Dictionary<string, List<string>>>();
             Dictionary<String, List<String>> tests = new Dictionary<string, List<string>>();
             Dictionary<DiagnosticMutant, Dictionary<String, Boolean>> mutants = new Dictionary<DiagnosticMutant, Dictionary<string, bool>>();
-            List<String> activeOperatosrs = getActiveOperators();
+            List<String> activeOperators = getActiveOperators();
             foreach (DiagnosticMutant mut in mtsf.TotalDict.Keys)
             {
-                foreach (String op in activeOperatosrs)
+                foreach (String op in activeOperators)
                 {
                     // A mutant is added for the operator it is named after, so at most once.
                     if (mut.Name == op)
@@ -324,16 +321,16 @@ namespace MutationTool.Hypothesis.H1
                     }
                 }
             }
-            double full = 0.0;
-            double current = 0.0;
-            // With no matching mutants the finder is skipped, and full stays 0.0. The caller then
-            // sees zero mutants used and an empty list of test sets.
+            double allMutantsCount = 0.0;
+            double killedMutantsCount = 0.0;
+            // With no matching mutants the finder is skipped, and allMutantsCount stays 0.0. The
+            // caller then sees zero mutants used and an empty list of test sets.
             if (mutants.Count > 0)
-                minTestSet = Mtsf.findMinTestSets(mutants, out full, out current, type);
+                minTestSet = Mtsf.findMinTestSets(mutants, out allMutantsCount, out killedMutantsCount, type);
 
             // The finder returns the mutant count as a double, and it is truncated toward zero
             // here.
-            mutantsCountUsedInAnalysis = (int)full;
+            mutantsCountUsedInAnalysis = (int)allMutantsCount;
             return minTestSet;
         }
 
@@ -342,7 +339,7 @@ namespace MutationTool.Hypothesis.H1
             // In most-popular mode the set is recomputed from mtsf on every call. In free mode the
             // caller-owned list is returned as is, not as a copy.
             if (!freeMutantsSelectionMode)
-            { return getActiveOpertorsForMostPopular(); }
+            { return getActiveOperatorsForMostPopular(); }
             else
                 return getActiveOperatorsForFreeMode();
         }
@@ -351,7 +348,7 @@ namespace MutationTool.Hypothesis.H1
         {
             return activeOperatorsForFreeMode;
         }
-        private List<String> getActiveOpertorsForMostPopular()
+        private List<String> getActiveOperatorsForMostPopular()
         {
             List<String> toAnalyse = new List<string>();
             if (Mtsf.TotalDict == null)
@@ -366,9 +363,9 @@ namespace MutationTool.Hypothesis.H1
             // The first mutantsToOmited entries of the ranking are skipped, so the most common
             // operators are dropped. For example, with 10 ranked operators and mutantsToOmited =
             // 3, the last 7 are analysed. A value at or above the count gives an empty list.
-            for (int i = mutantsToOmited; i < mostPopulaOperators.Count; i++)
+            for (int i = mutantsToOmited; i < mostPopularOperators.Count; i++)
             {
-                toAnalyse.Add(mostPopulaOperators[i]);
+                toAnalyse.Add(mostPopularOperators[i]);
             }
             return toAnalyse;
         }
@@ -450,14 +447,14 @@ namespace MutationTool.Hypothesis.H1
                 {
                     if (worker.CancellationPending)
                         return false;
-                    worker.ReportProgress((int)((double)i / (double)numOfActiveOp * 100.0), "Report 2/3");
+                    worker.ReportProgress((int)((double)i / numOfActiveOp * 100.0), "Report 2/3");
                 }
 
                 Mtsf.BakcgroundSupportInerval = true;
                 // Each operator gets an equal slice of the progress bar. For example, 8 operators
                 // give int(100/8) = 12 per slice, and slice i starts at int(i/8·100).
-                Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / (double)numOfActiveOp * 100.0);
-                Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / (double)numOfActiveOp * 100.0);
+                Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / numOfActiveOp * 100.0);
+                Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / numOfActiveOp * 100.0);
 
                 // Operators that produced no mutants are skipped, so no row is written for them.
                 // The match is on Name equality, as in selection.
@@ -467,7 +464,7 @@ namespace MutationTool.Hypothesis.H1
                 // effect of omitting one operator at a time.
                 prepareActiveOperatorsList(opList[i]);
 
-                List<Dictionary<String, List<String>>> tmpMindSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out testSetCount);
+                List<Dictionary<String, List<String>>> tmpMinSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out testSetCount);
                 MutantsCountUsedInAnalysis = testSetCount;
                 Mtsf.BakcgroundSupportInerval = false;
                 List<string> execTimeList = new List<string>();
@@ -475,14 +472,14 @@ namespace MutationTool.Hypothesis.H1
                 // mutantsToOmited is set only after the minimal sets are generated. It has no
                 // effect while free mode is on.
                 mutantsToOmited = i;
-                int alllMutCnt = 0;
+                int meanCases = 0;
                 int tmpCounter = 0;
-                double meanTime = 0.0;
-                double minExecTime = double.MaxValue;
-                double maxExecTime = double.MinValue;
+                double meanScore = 0.0;
+                double minScore = double.MaxValue;
+                double maxScore = double.MinValue;
                 int minCases = int.MaxValue;
                 int maxCases = int.MinValue;
-                TimeSpan tmpMeanEXecTime = new TimeSpan();
+                TimeSpan tmpMeanExecTime = new TimeSpan();
                 TimeSpan minTestTime = TimeSpan.MaxValue;
                 TimeSpan maxTestTime = TimeSpan.MinValue;
                 TimeSpan totalExecTime = new TimeSpan();
@@ -493,16 +490,16 @@ namespace MutationTool.Hypothesis.H1
                 // The out value from GenerateMinTestSet was already stored in
                 // MutantsCountUsedInAnalysis. From here on, testSetCount holds the number of
                 // minimal test sets instead.
-                testSetCount = tmpMindSetList.Count;
-                foreach (Dictionary<String, List<String>> tmpMindSet in tmpMindSetList)
+                testSetCount = tmpMinSetList.Count;
+                foreach (Dictionary<String, List<String>> tmpMinSet in tmpMinSetList)
                 {
                     // Cancellation is checked on Mtsf.ActualBackgroudWorker, which is the worker
                     // assigned in GenerateCompleteReport, not on the parameter.
                     if (Mtsf.ActualBackgroudWorker.CancellationPending)
                         return false;
                     int count = 0;
-                    count = tmpMindSet.Keys.Count;
-                    alllMutCnt += count;
+                    count = tmpMinSet.Keys.Count;
+                    meanCases += count;
                     if (count > maxCases)
                         maxCases = count;
                     if (count < minCases)
@@ -510,17 +507,17 @@ namespace MutationTool.Hypothesis.H1
                     // This index selects which minimal set TestAllWithSelectedMinTestSet runs
                     // against, so it must be set before that call.
                     SelectedMinTestSetIdx = tmpCounter;
-                    int a;
-                    int b;
-                    int c;
-                    double tmpTest = TestAllWithSelectedMinTestSet(out a, out b, out c);
-                    meanTime += tmpTest;
-                    if (tmpTest > maxExecTime)
-                        maxExecTime = tmpTest;
-                    if (tmpTest < minExecTime)
-                        minExecTime = tmpTest;
+                    int testCasesCount;
+                    int allMutantsCount;
+                    int killedMutantsCount;
+                    double score = TestAllWithSelectedMinTestSet(out testCasesCount, out allMutantsCount, out killedMutantsCount);
+                    meanScore += score;
+                    if (score > maxScore)
+                        maxScore = score;
+                    if (score < minScore)
+                        minScore = score;
                     TimeSpan tmpTS;
-                    calculateTestExecutionTimeForTestsList(tmpMindSet.Keys.ToList(), out tmpTS);
+                    calculateTestExecutionTimeForTestsList(tmpMinSet.Keys.ToList(), out tmpTS);
                     totalExecTime = totalExecTime.Add(tmpTS);
                     if (tmpTS > maxTestTime)
                         maxTestTime = tmpTS;
@@ -530,16 +527,16 @@ namespace MutationTool.Hypothesis.H1
                 }
                 if (tmpCounter != 0)
                 {
-                    tmpMeanEXecTime = new TimeSpan(totalExecTime.Ticks / tmpCounter);
-                    meanTime = meanTime / tmpCounter;
+                    tmpMeanExecTime = new TimeSpan(totalExecTime.Ticks / tmpCounter);
+                    meanScore = meanScore / tmpCounter;
                     // Integer division truncates the mean size of a minimal set. For example,
                     // sizes 3, 4 and 4 give 11/3 = 3.
-                    alllMutCnt = alllMutCnt / tmpCounter;
+                    meanCases = meanCases / tmpCounter;
                 }
                 execTimeList = new List<String>();
-                if (tmpMindSetList.Count > 0)
+                if (tmpMinSetList.Count > 0)
                 {
-                    foreach (List<String> tmpList in tmpMindSetList.First().Values)
+                    foreach (List<String> tmpList in tmpMinSetList.First().Values)
                     {
                         execTimeList.AddRange(tmpList);
                     }
@@ -551,19 +548,19 @@ namespace MutationTool.Hypothesis.H1
                 // This checks only the Milliseconds component, not the whole span. A mean of
                 // exactly 2 s also has Milliseconds == 0, so min and max collapse onto the mean in
                 // that case too.
-                if (tmpMeanEXecTime.Milliseconds == 0)
+                if (tmpMeanExecTime.Milliseconds == 0)
                 {
                     // With no sets, min and max still hold TimeSpan.MaxValue and MinValue.
                     // Collapsing them to the mean keeps those sentinels out of the report.
-                    maxTestTime = minTestTime = tmpMeanEXecTime;
+                    maxTestTime = minTestTime = tmpMeanExecTime;
                 }
-                if (meanTime == 0.0)
+                if (meanScore == 0.0)
                 {
                     // Replaces the double.MaxValue and double.MinValue sentinels when nothing was
                     // measured.
-                    maxExecTime = minExecTime = 0.0;
+                    maxScore = minScore = 0.0;
                 }
-                if (alllMutCnt == 0)
+                if (meanCases == 0)
                 {
                     // Replaces the int sentinels when no sets were found, or when the truncated
                     // mean is zero.
@@ -571,9 +568,9 @@ namespace MutationTool.Hypothesis.H1
                 }
                 // This is counted with the same active list used for generation. Only alive
                 // mutants are counted, and only covered ones when UseOnlyCoveredMutants is set.
-                int mutCountTmp = getMutatntsCountForActiveOperators();
-                reportH1.writeRowToXls(opList[i], testSetCount, minExecTime, meanTime, maxExecTime, minCases, alllMutCnt,
-                    maxCases, minTestTime, tmpMeanEXecTime, maxTestTime, mutCountTmp, totalExecTime, totalMutGenTime);
+                int mutCountTmp = getMutantsCountForActiveOperators();
+                reportH1.writeRowToXls(opList[i], testSetCount, minScore, meanScore, maxScore, minCases, meanCases,
+                    maxCases, minTestTime, tmpMeanExecTime, maxTestTime, mutCountTmp, totalExecTime, totalMutGenTime);
 
             }
             freeMutantsSelectionMode = false;
@@ -616,60 +613,60 @@ namespace MutationTool.Hypothesis.H1
                 {
                     if (worker.CancellationPending)
                         return false;
-                    worker.ReportProgress((int)((double)i / (double)numOfActiveOp * 100.0), "Report 3/3");
+                    worker.ReportProgress((int)((double)i / numOfActiveOp * 100.0), "Report 3/3");
                 }
                 Mtsf.BakcgroundSupportInerval = true;
-                Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / (double)numOfActiveOp * 100.0);
-                Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / (double)numOfActiveOp * 100.0);
+                Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / numOfActiveOp * 100.0);
+                Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / numOfActiveOp * 100.0);
 
                 if (mtsf.TotalDict.Where(k => k.Key.Name == opList[i]).Count() == 0)
                     continue;
                 prepareActiveOperatorsList(opList[i]);
 
 
-                List<Dictionary<String, List<String>>> tmpMindSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out testSetCount);
+                List<Dictionary<String, List<String>>> tmpMinSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out testSetCount);
                 MutantsCountUsedInAnalysis = testSetCount;
                 Mtsf.BakcgroundSupportInerval = false;
                 List<string> execTimeList = new List<string>();
 
                 mutantsToOmited = i;
-                int alllMutCnt = 0;
+                int meanCases = 0;
                 int tmpCounter = 0;
-                double meanTime = 0.0;
-                double minExecTime = double.MaxValue;
-                double maxExecTime = double.MinValue;
+                double meanScore = 0.0;
+                double minScore = double.MaxValue;
+                double maxScore = double.MinValue;
                 int minCases = int.MaxValue;
                 int maxCases = int.MinValue;
-                TimeSpan tmpMeanEXecTime = new TimeSpan();
+                TimeSpan tmpMeanExecTime = new TimeSpan();
                 TimeSpan minTestTime = TimeSpan.MaxValue;
                 TimeSpan maxTestTime = TimeSpan.MinValue;
                 TimeSpan totalExecTime = new TimeSpan();
                 TimeSpan totalMutGenTime = new TimeSpan();
                
 
-                testSetCount = tmpMindSetList.Count;
-                foreach (Dictionary<String, List<String>> tmpMindSet in tmpMindSetList)
+                testSetCount = tmpMinSetList.Count;
+                foreach (Dictionary<String, List<String>> tmpMinSet in tmpMinSetList)
                 {
                     if (Mtsf.ActualBackgroudWorker.CancellationPending)
                         return false;
                     int count = 0;
-                    count = tmpMindSet.Keys.Count;
-                    alllMutCnt += count;
+                    count = tmpMinSet.Keys.Count;
+                    meanCases += count;
                     if (count > maxCases)
                         maxCases = count;
                     if (count < minCases)
                         minCases = count;
                     SelectedMinTestSetIdx = tmpCounter;
                     // Runs the selected minimal set against opList[i]'s mutants only.
-                    double tmpTest = TestSelectedOpWithSelectedMinTestSet(opList[i]);
-                    meanTime += tmpTest;
-                    if (tmpTest > maxExecTime)
-                        maxExecTime = tmpTest;
-                    if (tmpTest < minExecTime)
-                        minExecTime = tmpTest;
+                    double score = TestSelectedOpWithSelectedMinTestSet(opList[i]);
+                    meanScore += score;
+                    if (score > maxScore)
+                        maxScore = score;
+                    if (score < minScore)
+                        minScore = score;
                     TimeSpan tmpTS ;
 
-                    calculateTestExecutionTimeForTestsList(tmpMindSet.Keys.ToList(), out tmpTS);
+                    calculateTestExecutionTimeForTestsList(tmpMinSet.Keys.ToList(), out tmpTS);
                     totalExecTime = totalExecTime.Add(tmpTS);
                     if (tmpTS > maxTestTime)
                         maxTestTime = tmpTS;
@@ -679,34 +676,34 @@ namespace MutationTool.Hypothesis.H1
                 }
                 if (tmpCounter != 0)
                 {
-                    tmpMeanEXecTime = new TimeSpan(totalExecTime.Ticks / tmpCounter);
-                    meanTime = meanTime / tmpCounter;
-                    alllMutCnt = alllMutCnt / tmpCounter;
+                    tmpMeanExecTime = new TimeSpan(totalExecTime.Ticks / tmpCounter);
+                    meanScore = meanScore / tmpCounter;
+                    meanCases = meanCases / tmpCounter;
                 }
                 execTimeList = new List<String>();
-                if (tmpMindSetList.Count > 0)
+                if (tmpMinSetList.Count > 0)
                 {
-                    foreach (List<String> tmpList in tmpMindSetList.First().Values)
+                    foreach (List<String> tmpList in tmpMinSetList.First().Values)
                     {
                         execTimeList.AddRange(tmpList);
                     }
                     calculateTime(execTimeList, out totalMutGenTime, out totalExecTime);
                 }
-                if (tmpMeanEXecTime.Milliseconds == 0)
+                if (tmpMeanExecTime.Milliseconds == 0)
                 {
-                    maxTestTime = minTestTime = tmpMeanEXecTime;
+                    maxTestTime = minTestTime = tmpMeanExecTime;
                 }
-                if (meanTime == 0.0)
+                if (meanScore == 0.0)
                 {
-                    maxExecTime = minExecTime = 0.0;
+                    maxScore = minScore = 0.0;
                 }
-                if (alllMutCnt == 0)
+                if (meanCases == 0)
                 {
                     maxCases = minCases = 0;
                 }
-                int mutCountTmp = getMutatntsCountForActiveOperators();
-                reportH1.writeRowToXls(opList[i], testSetCount, minExecTime, meanTime, maxExecTime, minCases, alllMutCnt,
-                    maxCases, minTestTime, tmpMeanEXecTime, maxTestTime, mutCountTmp, totalExecTime, totalMutGenTime);
+                int mutCountTmp = getMutantsCountForActiveOperators();
+                reportH1.writeRowToXls(opList[i], testSetCount, minScore, meanScore, maxScore, minCases, meanCases,
+                    maxCases, minTestTime, tmpMeanExecTime, maxTestTime, mutCountTmp, totalExecTime, totalMutGenTime);
             }
             freeMutantsSelectionMode = false;
             return true;
@@ -743,11 +740,11 @@ namespace MutationTool.Hypothesis.H1
                 {
                     if (worker.CancellationPending)
                         return false;
-                    worker.ReportProgress((int)((double)i / (double)numOfActiveOp * 100.0), "Report 1/3");
+                    worker.ReportProgress((int)((double)i / numOfActiveOp * 100.0), "Report 1/3");
                 }
                 Mtsf.BakcgroundSupportInerval = true;
-                Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / (double)numOfActiveOp * 100.0);
-                Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / (double)numOfActiveOp * 100.0);
+                Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / numOfActiveOp * 100.0);
+                Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / numOfActiveOp * 100.0);
 
                 // In most-popular mode, this drops the i most common operators. Row i of report 1
                 // is therefore the result after omitting the top i operators.
@@ -755,49 +752,49 @@ namespace MutationTool.Hypothesis.H1
                 int count;
                 // Must follow the mutantsToOmited assignment, because GenerateMinTestSet reads the
                 // active list built from it.
-                List<Dictionary<String, List<String>>> tmpMindSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out count);
+                List<Dictionary<String, List<String>>> tmpMinSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out count);
                 MutantsCountUsedInAnalysis = count;
                 Mtsf.BakcgroundSupportInerval = false;
                 List<string> execTimeList = new List<string>();
 
-                int alllMutCnt = 0;
+                int meanCases = 0;
                 int tmpCounter = 0;
-                double meanTime = 0.0;
-                double minExecTime = double.MaxValue;
-                double maxExecTime = double.MinValue;
+                double meanScore = 0.0;
+                double minScore = double.MaxValue;
+                double maxScore = double.MinValue;
                 int minCases = int.MaxValue;
                 int maxCases = int.MinValue;
-                TimeSpan tmpMeanEXecTime = new TimeSpan();
+                TimeSpan tmpMeanExecTime = new TimeSpan();
                 TimeSpan minTestTime = TimeSpan.MaxValue;
                 TimeSpan maxTestTime = TimeSpan.MinValue;
                 TimeSpan totalExecTime = new TimeSpan();
                 TimeSpan totalMutGenTime=new TimeSpan();
 
 
-                int testSetCount = tmpMindSetList.Count;
-                foreach (Dictionary<String, List<String>> tmpMindSet in tmpMindSetList)
+                int testSetCount = tmpMinSetList.Count;
+                foreach (Dictionary<String, List<String>> tmpMinSet in tmpMinSetList)
                 {
                     if (Mtsf.ActualBackgroudWorker.CancellationPending)
                         return false;
                     SelectedMinTestSetIdx = tmpCounter;
-                    int mutCnt = 0;
-                    mutCnt = tmpMindSet.Keys.Count;
-                    alllMutCnt += mutCnt;
-                    if (mutCnt > maxCases)
-                        maxCases = mutCnt;
-                    if (mutCnt < minCases)
-                        minCases = mutCnt;
-                    int a;
-                    int b;
-                    int c;
-                    double tmpTest = TestAllWithSelectedMinTestSet(out a, out b, out c);
-                    meanTime += tmpTest;
-                    if (tmpTest > maxExecTime)
-                        maxExecTime = tmpTest;
-                    if (tmpTest < minExecTime)
-                        minExecTime = tmpTest;
+                    int casesCount = 0;
+                    casesCount = tmpMinSet.Keys.Count;
+                    meanCases += casesCount;
+                    if (casesCount > maxCases)
+                        maxCases = casesCount;
+                    if (casesCount < minCases)
+                        minCases = casesCount;
+                    int testCasesCount;
+                    int allMutantsCount;
+                    int killedMutantsCount;
+                    double score = TestAllWithSelectedMinTestSet(out testCasesCount, out allMutantsCount, out killedMutantsCount);
+                    meanScore += score;
+                    if (score > maxScore)
+                        maxScore = score;
+                    if (score < minScore)
+                        minScore = score;
                     TimeSpan tmpTS;
-                    calculateTestExecutionTimeForTestsList(tmpMindSet.Keys.ToList(), out tmpTS);
+                    calculateTestExecutionTimeForTestsList(tmpMinSet.Keys.ToList(), out tmpTS);
                     totalExecTime = totalExecTime.Add(tmpTS);
                     if (tmpTS > maxTestTime)
                         maxTestTime = tmpTS;
@@ -807,40 +804,40 @@ namespace MutationTool.Hypothesis.H1
                 }
                 if (tmpCounter != 0)
                 {
-                    tmpMeanEXecTime = new TimeSpan(totalExecTime.Ticks / tmpCounter);
-                    meanTime = meanTime / tmpCounter;
-                    alllMutCnt = alllMutCnt / tmpCounter;
+                    tmpMeanExecTime = new TimeSpan(totalExecTime.Ticks / tmpCounter);
+                    meanScore = meanScore / tmpCounter;
+                    meanCases = meanCases / tmpCounter;
                 }
                 execTimeList = new List<String>();
-                if (tmpMindSetList.Count > 0)
+                if (tmpMinSetList.Count > 0)
                 {
-                    foreach(List<String> tmpList in tmpMindSetList.First().Values)
+                    foreach(List<String> tmpList in tmpMinSetList.First().Values)
                     {
                         execTimeList.AddRange(tmpList);
                     }
                     calculateTime(execTimeList, out totalMutGenTime, out totalExecTime);
                 }
-                if (tmpMeanEXecTime.Milliseconds == 0)
+                if (tmpMeanExecTime.Milliseconds == 0)
                 {
-                    maxTestTime = minTestTime = tmpMeanEXecTime;
+                    maxTestTime = minTestTime = tmpMeanExecTime;
                 }
-                if (meanTime == 0.0)
+                if (meanScore == 0.0)
                 {
-                    maxExecTime = minExecTime = 0.0;
+                    maxScore = minScore = 0.0;
                 }
-                if (alllMutCnt == 0)
+                if (meanCases == 0)
                 {
                     maxCases = minCases = 0;
                 }
 
-                int mutCountTmp = getMutatntsCountForActiveOperators();
-                reportH1.writeRowToXls(i, testSetCount, minExecTime, meanTime, maxExecTime, minCases, alllMutCnt,
-                    maxCases, minTestTime, tmpMeanEXecTime, maxTestTime, mutCountTmp, totalExecTime,totalMutGenTime);
+                int mutCountTmp = getMutantsCountForActiveOperators();
+                reportH1.writeRowToXls(i, testSetCount, minScore, meanScore, maxScore, minCases, meanCases,
+                    maxCases, minTestTime, tmpMeanExecTime, maxTestTime, mutCountTmp, totalExecTime,totalMutGenTime);
             }
             return true;
         }
 
-        private int getMutatntsCountForActiveOperators()
+        private int getMutantsCountForActiveOperators()
         {
             int mutCountTmp = 0;
             List<String> activeOperators = getActiveOperators();
@@ -862,7 +859,7 @@ namespace MutationTool.Hypothesis.H1
         private void writeOverviewInformation(CompleteReportH1 reportH1)
         {
             List<String> tmpTimeList = new List<string>();
-            TimeSpan timeSpen, totalGenTime, testDurationTimeSpan;
+            TimeSpan mutantsCreationTime, totalGenTime, testDurationTimeSpan;
             int totalCaseCount, mutantsCount, totalMutantsCount;
             // The full test set is run first, giving the baseline mutation score and counts that
             // the later rows are compared against.
@@ -882,9 +879,9 @@ namespace MutationTool.Hypothesis.H1
             calculateTestExecutionTime(mtsf.TestsDurationTimeSpanDictionary, out testDurationTimeSpan);
             // The first output of calculateTime is written as the mutant creation time and the
             // second as the code creation time.
-            calculateTime(tmpTimeList, out timeSpen, out totalGenTime);
+            calculateTime(tmpTimeList, out mutantsCreationTime, out totalGenTime);
             reportH1.writeCodeCreationTimeToXle(totalGenTime);
-            reportH1.writeMutantsCreationTimeXle(timeSpen);
+            reportH1.writeMutantsCreationTimeXle(mutantsCreationTime);
             reportH1.writeTestsDurationTimeXle(testDurationTimeSpan);
         }
     }
