@@ -176,8 +176,7 @@ namespace MutationTool.Hypothesis.H1
                 double kill = totalDict.Where(k => k.Key.Name == opList[rowi - 2] && k.Value.Count > 0).Count();
                 // If no mutant matches an operator, this is 0/0 on doubles and gives NaN rather
                 // than throwing.
-                double res = (kill / all);
-                ws.Range["B" + rowi, Type.Missing].Value2 = (res).ToString();
+                ws.Range["B" + rowi, Type.Missing].Value2 = (kill / all).ToString();
                 rowi++;
             }
 
