@@ -180,7 +180,7 @@ namespace MutationTool.Hypothesis.H2
 
                     if (worker != null)
                     {
-                        percentage = (int)((double)col / (double)(stepsCount * randomSeeds) * 100);
+                        percentage = (int)((double)col / (stepsCount * randomSeeds) * 100);
                     }
 
                     //iteration 2 (Sampling percentage)
@@ -252,12 +252,12 @@ namespace MutationTool.Hypothesis.H2
 
                             sampledCount = randDict.Keys.Count;
 
-                            int tempVar;
+                            int usedMutantsCount;
 
                             //Minimal suites find
-                            List<Dictionary<string, List<string>>> tsList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out tempVar);
+                            List<Dictionary<string, List<string>>> tsList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out usedMutantsCount);
 
-                            MutantsCountUsedInAnalysis = tempVar;
+                            MutantsCountUsedInAnalysis = usedMutantsCount;
                             minTSsCount = tsList.Count;
 
                             //for each mintestset (calculating MS)
@@ -457,9 +457,9 @@ namespace MutationTool.Hypothesis.H2
                 tempDict.Add(mut, randDict[mut]);
             }
             mutantsCountUsedInAnalysis = randDict.Count;
-            double minFindingTime;
-            double dispTimeSpan;
-            minTestSet = Mtsf.findMinTestSets(tempDict, out minFindingTime, out dispTimeSpan, type);
+            double allMutantsCount;
+            double killedMutantsCount;
+            minTestSet = Mtsf.findMinTestSets(tempDict, out allMutantsCount, out killedMutantsCount, type);
             return minTestSet;
         }
 
@@ -503,13 +503,13 @@ namespace MutationTool.Hypothesis.H2
         private void perNamespaceRand()
         {
             this.randDict.Clear();
-            Dictionary<DiagnosticMutant, Dictionary<string, bool>> Dict = this.mtsf.TotalDict;
-            int randCount = this.randPercentageValue;
+            Dictionary<DiagnosticMutant, Dictionary<string, bool>> totalDict = this.mtsf.TotalDict;
+            int randPercent = this.randPercentageValue;
             Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>> NamespaceDict = new Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>>();
 
             // A failure while grouping one mutant is logged and that mutant is left out of the
             // sample instead of aborting the run.
-            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in Dict)
+            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in totalDict)
             {
                 try
                 {
@@ -524,7 +524,7 @@ namespace MutationTool.Hypothesis.H2
                     Utilities.LogException(ex);
                 }
             }
-            this.randPerGroup(randCount, NamespaceDict);
+            this.randPerGroup(randPercent, NamespaceDict);
         }
 
         /// <summary>
@@ -533,11 +533,11 @@ namespace MutationTool.Hypothesis.H2
         private void perMethodRand()
         {
             this.randDict.Clear();
-            Dictionary<DiagnosticMutant, Dictionary<string, bool>> Dict = this.mtsf.TotalDict;
-            int randCount = this.randPercentageValue;
+            Dictionary<DiagnosticMutant, Dictionary<string, bool>> totalDict = this.mtsf.TotalDict;
+            int randPercent = this.randPercentageValue;
             Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>> MethodDict = new Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>>();
 
-            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in Dict)
+            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in totalDict)
             {
                 try
                 {
@@ -552,7 +552,7 @@ namespace MutationTool.Hypothesis.H2
                     Utilities.LogException(ex);
                 }
             }
-            this.randPerGroup(randCount, MethodDict);
+            this.randPerGroup(randPercent, MethodDict);
         }
 
         /// <summary>
@@ -561,12 +561,12 @@ namespace MutationTool.Hypothesis.H2
         private void perMutantOperatorRand()
         {
             this.randDict.Clear();
-            Dictionary<DiagnosticMutant, Dictionary<string, bool>> Dict = this.mtsf.TotalDict;
-            int randCount = this.randPercentageValue;
+            Dictionary<DiagnosticMutant, Dictionary<string, bool>> totalDict = this.mtsf.TotalDict;
+            int randPercent = this.randPercentageValue;
             Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>> MutantsOperatorDict = new Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>>();
 
             // The first entry is the original project, named after the solution, not a mutant.
-            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in Dict.Skip(1))
+            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in totalDict.Skip(1))
             {
                 try
                 {
@@ -582,7 +582,7 @@ namespace MutationTool.Hypothesis.H2
                 }
             }
 
-            this.randPerGroup(randCount, MutantsOperatorDict);
+            this.randPerGroup(randPercent, MutantsOperatorDict);
         }
 
         /// <summary>
@@ -591,11 +591,11 @@ namespace MutationTool.Hypothesis.H2
         private void perClassRand()
         {
             this.randDict.Clear();
-            Dictionary<DiagnosticMutant, Dictionary<string, bool>> Dict = this.mtsf.TotalDict;
-            int randCount = this.randPercentageValue;
+            Dictionary<DiagnosticMutant, Dictionary<string, bool>> totalDict = this.mtsf.TotalDict;
+            int randPercent = this.randPercentageValue;
             Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>> ClassDict = new Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>>();
 
-            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in Dict)
+            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in totalDict)
             {
                 try
                 {
@@ -610,7 +610,7 @@ namespace MutationTool.Hypothesis.H2
                     Utilities.LogException(ex);
                 }
             }
-            this.randPerGroup(randCount, ClassDict);
+            this.randPerGroup(randPercent, ClassDict);
         }
 
         /// <summary>
@@ -619,11 +619,11 @@ namespace MutationTool.Hypothesis.H2
         private void perFileRand()
         {
             this.randDict.Clear();
-            Dictionary<DiagnosticMutant, Dictionary<string, bool>> Dict = this.mtsf.TotalDict;
-            int randCount = this.randPercentageValue;
+            Dictionary<DiagnosticMutant, Dictionary<string, bool>> totalDict = this.mtsf.TotalDict;
+            int randPercent = this.randPercentageValue;
             Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>> FileDict = new Dictionary<string, Dictionary<DiagnosticMutant, Dictionary<string, bool>>>();
 
-            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in Dict)
+            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in totalDict)
             {
                 try
                 {
@@ -638,7 +638,7 @@ namespace MutationTool.Hypothesis.H2
                     Utilities.LogException(ex);
                 }
             }
-            this.randPerGroup(randCount, FileDict);
+            this.randPerGroup(randPercent, FileDict);
         }
 
         /// <summary>
@@ -657,16 +657,16 @@ namespace MutationTool.Hypothesis.H2
                 // 5% a group of 19 mutants gives (int)(0.05 * 19) = 0 picks, and a group of 40
                 // gives 2.
                 int randLimit = (int)((randPercent / 100.0) * mutantsCount);
-                Random randIdx = new Random();
-                HashSet<int> counter = new HashSet<int>();
+                Random random = new Random();
+                HashSet<int> drawnIndices = new HashSet<int>();
 
                 // Indices are kept in a set so a repeated draw does not count twice; the loop ends
                 // only once randLimit distinct indices in 0..mutantsCount-1 are held, which is
                 // always reachable because randLimit never exceeds mutantsCount.
-                while (counter.Count < randLimit)
+                while (drawnIndices.Count < randLimit)
                 {
-                    int rand = randIdx.Next(mutantsCount);
-                    counter.Add(rand);
+                    int rand = random.Next(mutantsCount);
+                    drawnIndices.Add(rand);
                 }
 
                 int count = 0;
@@ -675,7 +675,7 @@ namespace MutationTool.Hypothesis.H2
                 // between the draw and this pass.
                 foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pMut in MutDict)
                 {
-                    if (counter.Contains(count))
+                    if (drawnIndices.Contains(count))
                     {
                         // randDict is cleared by the caller before grouping, and each mutant sits
                         // in exactly one group, so Add does not meet a duplicate key here.
@@ -692,28 +692,28 @@ namespace MutationTool.Hypothesis.H2
         private void fullyRand()
         {
             this.randDict.Clear();
-            Dictionary<DiagnosticMutant, Dictionary<string, bool>> Dict = this.mtsf.TotalDict;
-            int randCount = this.randPercentageValue;
-            int mutantsCount = Dict.Keys.Count - 1;
+            Dictionary<DiagnosticMutant, Dictionary<string, bool>> totalDict = this.mtsf.TotalDict;
+            int randPercent = this.randPercentageValue;
+            int mutantsCount = totalDict.Keys.Count - 1;
             // Example: with 101 mutants mutantsCount is 100, so 30% gives randLimit = 30 distinct
             // picks.
-            int randLimit = (int)((randCount / 100.0) * mutantsCount);
-            Random randIdx = new Random();
-            HashSet<int> counter = new HashSet<int>();
+            int randLimit = (int)((randPercent / 100.0) * mutantsCount);
+            Random random = new Random();
+            HashSet<int> drawnIndices = new HashSet<int>();
 
             // The loop ends only once randLimit distinct indices are drawn, so randLimit must
             // never exceed the number of values Next can return.
-            while (counter.Count < randLimit)
+            while (drawnIndices.Count < randLimit)
             {
-                int rand = randIdx.Next(mutantsCount);
-                counter.Add(rand + 1);
+                int rand = random.Next(mutantsCount);
+                drawnIndices.Add(rand + 1);
             }
 
             int count = 0;
             // Only entries whose running position is in the drawn set are copied into randDict.
-            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in Dict)
+            foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in totalDict)
             {
-                if (counter.Contains(count))
+                if (drawnIndices.Contains(count))
                 {
                     randDict.Add(pair.Key, pair.Value);
                 }
