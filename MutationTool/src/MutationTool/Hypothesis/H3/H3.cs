@@ -44,27 +44,27 @@ namespace MutationTool.Hypothesis.H3
 
         internal void AddPages(string header, string desc)
         {
-            ClusteringSettingsPage page2 = new ClusteringSettingsPage((Hypothesis)this);
+            ClusteringSettingsPage page2 = new ClusteringSettingsPage(this);
             page2.changeHeader(header, desc);
-            HipoPages.Add((System.Object)page2);
+            HipoPages.Add(page2);
 
-            MinTestSetPage page3 = new MinTestSetPage((Hypothesis)this);
+            MinTestSetPage page3 = new MinTestSetPage(this);
             page3.changeHeader(header, desc);
-            HipoPages.Add((System.Object)page3); 
+            HipoPages.Add(page3); 
             
-            TestAllPage page6 = new TestAllPage((Hypothesis)this);
+            TestAllPage page6 = new TestAllPage(this);
             page6.changeHeader(header, desc);
-            HipoPages.Add((System.Object)page6);
+            HipoPages.Add(page6);
         }
 
         internal void generateClusters()
         {
-            Dictionary<DiagnosticMutant, Dictionary<string, bool>> tmpD;
+            Dictionary<DiagnosticMutant, Dictionary<string, bool>> totalDict;
 
-            tmpD = Mtsf.TotalDict;
+            totalDict = Mtsf.TotalDict;
             // The first entry is read as the original program's results, so an empty TotalDict
             // makes First() throw here.
-            oryginalTestResult = tmpD.First().Value; //pobieramy wyniki testow na oryginale
+            oryginalTestResult = totalDict.First().Value; //pobieramy wyniki testow na oryginale
 
            //tworzenie klastrów oddzielnych klastrów
             int i = 0;
@@ -76,7 +76,7 @@ namespace MutationTool.Hypothesis.H3
             {
                 clusterList = new List<Cluster>();
               
-                foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in tmpD)
+                foreach (KeyValuePair<DiagnosticMutant, Dictionary<string, bool>> pair in totalDict)
                 {
                     // The first entry of TotalDict holds the results on the original program and
                     // is skipped, so only mutants become clusters. This relies on the dictionary
@@ -115,7 +115,7 @@ namespace MutationTool.Hypothesis.H3
                                 // Merging shrinks the list, so indexes m and j are stale after
                                 // this call; the break and restart of the pass are what keep the
                                 // loop from reading a removed or shifted slot.
-                                margeClusters(m, j, clusterList);
+                                mergeClusters(m, j, clusterList);
                                 found = true;
                                 break;
                             }
@@ -136,7 +136,7 @@ namespace MutationTool.Hypothesis.H3
 
      
 
-        private void margeClusters(int i, int j, List<Cluster> clusterList)
+        private void mergeClusters(int i, int j, List<Cluster> clusterList)
         {
             // The merge must happen before RemoveAt; removing first would shift the list and make
             // index i point at another cluster whenever j is less than i.
@@ -199,8 +199,8 @@ namespace MutationTool.Hypothesis.H3
                 // This count equals the number of clusters, not the number of mutants the clusters
                 // contain.
                 mutantsCountUsedInAnalysis = ClusterList.Count;
-                double mutationScore,calculationTime; 
-                minTestSet = Mtsf.findMinTestSets(dict, out mutationScore,out calculationTime,type); //wylicz minimalny test set dla takiego zestawu
+                double allMutantsCount,killedMutantsCount; 
+                minTestSet = Mtsf.findMinTestSets(dict, out allMutantsCount,out killedMutantsCount,type); //wylicz minimalny test set dla takiego zestawu
 
             return minTestSet;
         }
@@ -223,7 +223,7 @@ namespace MutationTool.Hypothesis.H3
             {
                 if (worker != null)
                 {
-                    worker.ReportProgress((int)(((double)t / (double)(maxTreshold)) * 100.0));
+                    worker.ReportProgress((int)(((double)t / maxTreshold) * 100.0));
                 }
                 // The minimums start at their type's maximum and the maximums at their minimum so
                 // that the first test set always replaces both. With no test sets they are written
@@ -265,8 +265,8 @@ namespace MutationTool.Hypothesis.H3
                     // TestAllWithSelectedMinTestSet reads this index, so it must be set before
                     // that call for each set.
                     this.SelectedMinTestSetIdx = tmpCounter;
-                    int tmpTotalCaseCount, tmpMutantsCount, tmpMsAll;
-                    double mutationScore = TestAllWithSelectedMinTestSet(out tmpTotalCaseCount, out tmpMutantsCount, out tmpMsAll);
+                    int tmpTotalCaseCount, tmpMutantsCount, tmpKilledMutantsCount;
+                    double mutationScore = TestAllWithSelectedMinTestSet(out tmpTotalCaseCount, out tmpMutantsCount, out tmpKilledMutantsCount);
                     actMSscore += mutationScore;
 
                     if (mutationScore > maxMSscore)
@@ -317,9 +317,8 @@ namespace MutationTool.Hypothesis.H3
                 }
 
                 maxMinimalTestSetCount = tmpTestCases.Count;   //hack
-                string info = "";
 
-                string clustersInfo = getClustesInfo(clusterList);
+                string clustersInfo = getClustersInfo(clusterList);
                 (report as CompleteReportH3).writeRowToXls(
                 treshold,
                 clusterList.Count,
@@ -354,7 +353,7 @@ namespace MutationTool.Hypothesis.H3
             return true;
         }
 
-        private string getClustesInfo(List<Cluster> list)
+        private string getClustersInfo(List<Cluster> list)
         {
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < list.Count; i++)
@@ -371,9 +370,9 @@ namespace MutationTool.Hypothesis.H3
         private void writeOverviewInformation(CompleteReportH3 report)
         {
             List<string> mutants = new List<string>();
-            TimeSpan codeCreationTime, mutantsCreationTime, testsDurantionTime;
-            int totalCaseCount, mutantsCount, msAll;
-            double mutationScore = TestAllWithAllTestSet(out totalCaseCount, out mutantsCount, out msAll);
+            TimeSpan codeCreationTime, mutantsCreationTime, testsDurationTime;
+            int totalCaseCount, mutantsCount, killedMutantsCount;
+            double mutationScore = TestAllWithAllTestSet(out totalCaseCount, out mutantsCount, out killedMutantsCount);
             
             // The project name comes from the first dictionary key, which is the original
             // program's entry.
@@ -389,11 +388,11 @@ namespace MutationTool.Hypothesis.H3
                 mutants.Add(mutant.ToString());
             }
             //tutaj obliczamy czasy
-            calculateTestExecutionTime(mtsf.TestsDurationTimeSpanDictionary, out testsDurantionTime);
+            calculateTestExecutionTime(mtsf.TestsDurationTimeSpanDictionary, out testsDurationTime);
             calculateTime(mutants, out mutantsCreationTime, out codeCreationTime);
             report.writeCodeCreationTimeToXle(codeCreationTime);
             report.writeMutantsCreationTimeXle(mutantsCreationTime);
-            report.writeTestsDurationTimeXle(testsDurantionTime);
+            report.writeTestsDurationTimeXle(testsDurationTime);
         }
 
         #endregion
