@@ -29,11 +29,11 @@ namespace BooleanValuedFunctionMinimumFinder
             termlList = new List<Term>();
         }
 
-        public Alterm(List<Term> literalList)
+        public Alterm(List<Term> termList)
         {
             termlList = new List<Term>();
-            termlList.AddRange(literalList);
-            // Marked non-empty even when literalList has no items, so IsEmpty reflects how the
+            termlList.AddRange(termList);
+            // Marked non-empty even when termList has no items, so IsEmpty reflects how the
             // instance was built, not Count.
             isEmpty = false;
         }
@@ -78,12 +78,12 @@ namespace BooleanValuedFunctionMinimumFinder
         }
 
         /// <summary>
-        /// Shares the same Term instances with KBis rather than copying them. IsEmpty changes only
-        /// if KBis has at least one term.
+        /// Shares the same Term instances with alterm rather than copying them. IsEmpty changes only
+        /// if alterm has at least one term.
         /// </summary>
-        internal void addAlterm(Alterm KBis)
+        internal void addAlterm(Alterm alterm)
         {
-            foreach (Term t in KBis.TermlList)
+            foreach (Term t in alterm.TermlList)
             {
                 addTerm(t);
             }

@@ -84,18 +84,18 @@ namespace BooleanValuedFunctionMinimumFinder
             List<Literal> xList = getLiteralsList();
             List<Literal> yList = y.getLiteralsList();
 
-            bool f;
+            bool found;
             foreach (Literal ly in yList)
             {
-                f = false;
+                found = false;
                 foreach (Literal lx in xList)
                 {
                     if (ly.Name == lx.Name)
                     {
-                        f = true;
+                        found = true;
                     }
                 }
-                if (f == false)
+                if (found == false)
                 {
                     result = false;
                     break;
@@ -109,21 +109,19 @@ namespace BooleanValuedFunctionMinimumFinder
         /// </summary>
         public static Term operator *(Term x, Term y)
         {
-            Term f = new Term();
+            Term product = new Term();
 
             foreach (Literal xl in x.getLiteralsList())
             {
-                Literal l = xl;
-                f.addLiteral(l);
+                product.addLiteral(xl);
             }
 
             foreach (Literal yl in y.getLiteralsList())
             {
-                Literal l = yl;
-                f.addLiteral(l);
+                product.addLiteral(yl);
             }
 
-            return f;
+            return product;
         }
 
         internal int getLiteralCount()
