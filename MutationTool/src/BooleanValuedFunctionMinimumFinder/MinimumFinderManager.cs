@@ -41,15 +41,14 @@ namespace BooleanValuedFunctionMinimumFinder
                 while (sr.Peek() >= 0)
                 {
                     String line = sr.ReadLine();
-                    List<String> splited = line.Split(',').ToList();
-                    testMutantTab.Add(splited);
+                    testMutantTab.Add(line.Split(',').ToList());
                 }
             }
 
-            int testCount = testMutantTab[0].Count;
+            int mutantCount = testMutantTab[0].Count;
             expr = new BooleanCNFExpression();
 
-            for (int i = 0; i < testCount; i++)
+            for (int i = 0; i < mutantCount; i++)
             {
                 Alterm at = new Alterm();
                 for (int j = 0; j < testMutantTab.Count; j++)
@@ -75,11 +74,11 @@ namespace BooleanValuedFunctionMinimumFinder
             this.canBeKilledMutantsList = canBeKilledMutantsList;
             expr = new BooleanCNFExpression();
             
-            int testCount = 0;
+            int mutantCount = 0;
             if(testMutantTab.Count > 0 )
-                testCount = testMutantTab.First().Value.Count;
+                mutantCount = testMutantTab.First().Value.Count;
 
-            for (int i = 0; i < testCount; i++)
+            for (int i = 0; i < mutantCount; i++)
             {
                 Alterm at = new Alterm();
                 foreach (KeyValuePair<String, List<bool>> elem in testMutantTab)
@@ -99,10 +98,10 @@ namespace BooleanValuedFunctionMinimumFinder
         /// </summary>
         internal List<List<string>> find()
         {
-            Alterm a = expr.findMinSets(MaxTestsSets, actualWorker, BakcgroundSupportInerval, BackgroundValueForIntervalBegin, BackgroundIntervalForSingleTest);
-            if (a == null)
+            Alterm minSets = expr.findMinSets(MaxTestsSets, actualWorker, BakcgroundSupportInerval, BackgroundValueForIntervalBegin, BackgroundIntervalForSingleTest);
+            if (minSets == null)
                 return new List<List<string>>();
-            lastFoundSubsets = a.toList();
+            lastFoundSubsets = minSets.toList();
 
             return this.lastFoundSubsets;
         }
@@ -112,10 +111,10 @@ namespace BooleanValuedFunctionMinimumFinder
         /// </summary>
         internal List<List<string>> find(int maxItemsCount)
         {
-            Alterm a = expr.findMinSets(MaxTestsSets, maxItemsCount, actualWorker, BakcgroundSupportInerval, BackgroundValueForIntervalBegin, BackgroundIntervalForSingleTest);
-            if (a == null)
+            Alterm minSets = expr.findMinSets(MaxTestsSets, maxItemsCount, actualWorker, BakcgroundSupportInerval, BackgroundValueForIntervalBegin, BackgroundIntervalForSingleTest);
+            if (minSets == null)
                 return new List<List<string>>();
-            lastFoundSubsets = a.getOnlyMinimumSets();
+            lastFoundSubsets = minSets.getOnlyMinimumSets();
 
             
             return this.lastFoundSubsets;
