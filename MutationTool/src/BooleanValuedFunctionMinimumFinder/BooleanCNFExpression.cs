@@ -83,13 +83,12 @@ namespace BooleanValuedFunctionMinimumFinder
                 Alterm dPrime = new Alterm();
                 Alterm dBis = new Alterm();
                 this.calculateDPrimeAndBis(ruPrime, d, out dPrime, out dBis);
-                Alterm multDpBisOru = this.mult(ru, dPrime);
+                Alterm multDprimeRu = this.mult(ru, dPrime);
                 Alterm multDbisRu = this.mult(ru, dBis);
                 R = new Alterm();
                 // Drops products that a term of ruPrime absorbs, since those already satisfy the
                 // clause with fewer literals.
-                Alterm AltermDiff = this.debsrel(multDpBisOru, ruPrime);
-                R.addAlterm(AltermDiff);
+                R.addAlterm(this.debsrel(multDprimeRu, ruPrime));
                 R.addAlterm(multDbisRu);
                 R.addAlterm(ruPrime);
                 R.addAlterm(outputRu);
@@ -106,15 +105,15 @@ namespace BooleanValuedFunctionMinimumFinder
                     if (w.WorkerReportsProgress)
                     {
                         // Percent of clauses processed, e.g. 3 of 12 gives 25.
-                        int v = (int)((double)i / (double)this.altermList.Count * 100);
+                        int progress = (int)((double)i / this.altermList.Count * 100);
                         if (this.BakcgroundSupportInerval)
                         {
-                            // Maps 0–100 into a sub-range; e.g. begin 200, interval 100, v 25
+                            // Maps 0–100 into a sub-range; e.g. begin 200, interval 100, progress 25
                             // gives 225.
-                            v = (int)((v / 100.0d) * this.BackgroundIntervalForSingleTest + this.BackgroundValueForIntervalBegin);
+                            progress = (int)((progress / 100.0d) * this.BackgroundIntervalForSingleTest + this.BackgroundValueForIntervalBegin);
                         }
 
-                        w.ReportProgress(v);
+                        w.ReportProgress(progress);
                     }
                 }
             }
@@ -166,11 +165,10 @@ namespace BooleanValuedFunctionMinimumFinder
                 Alterm dPrime = new Alterm();
                 Alterm dBis = new Alterm();
                 this.calculateDPrimeAndBis(ruPrime, d, out dPrime, out dBis);
-                Alterm multDpBisOru = this.mult(ru, dPrime);
+                Alterm multDprimeRu = this.mult(ru, dPrime);
                 Alterm multDbisRu = this.mult(ru, dBis);
                 R = new Alterm();
-                Alterm AltermDiff = this.debsrel(multDpBisOru, ruPrime);
-                R.addAlterm(AltermDiff);
+                R.addAlterm(this.debsrel(multDprimeRu, ruPrime));
                 R.addAlterm(multDbisRu);
                 R.addAlterm(ruPrime);
                 R.addAlterm(outputRu);
@@ -184,13 +182,13 @@ namespace BooleanValuedFunctionMinimumFinder
 
                     if (w.WorkerReportsProgress)
                     {
-                        int v = (int)((double)i / (double)this.altermList.Count * 100);
+                        int progress = (int)((double)i / this.altermList.Count * 100);
                         if (this.BakcgroundSupportInerval)
                         {
-                            v = (int)((v / 100.0d) * this.BackgroundIntervalForSingleTest + this.BackgroundValueForIntervalBegin);
+                            progress = (int)((progress / 100.0d) * this.BackgroundIntervalForSingleTest + this.BackgroundValueForIntervalBegin);
                         }
 
-                        w.ReportProgress(v);
+                        w.ReportProgress(progress);
                     }
                 }
             }
@@ -333,8 +331,7 @@ namespace BooleanValuedFunctionMinimumFinder
         private int findVariableCount(Term t, Alterm d)
         {
             List<Literal> dLiterals = d.getVariableList();
-            int varcount = t.getVariableOccuranceCount(dLiterals);
-            return varcount;
+            return t.getVariableOccuranceCount(dLiterals);
         }
 
         private List<Literal> findCommonLiterals(Term t, Alterm d)
