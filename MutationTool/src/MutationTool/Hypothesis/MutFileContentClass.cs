@@ -18,10 +18,10 @@ namespace MutationTool.Hypothesis
         /// Both dictionaries are stored as given, replacing the empty defaults, so a null argument
         /// leaves that field null.
         /// </summary>
-        public MutFileContentClass(Dictionary<string, TimeSpan> d1, Dictionary<DiagnosticMutant, Dictionary<string, bool>> d2)
+        public MutFileContentClass(Dictionary<string, TimeSpan> testsDurations, Dictionary<DiagnosticMutant, Dictionary<string, bool>> mutantsTestResults)
         {
-            testsDurationTimeSpanDictionary = d1;
-            totalDict = d2;
+            testsDurationTimeSpanDictionary = testsDurations;
+            totalDict = mutantsTestResults;
         }
     }
 }
