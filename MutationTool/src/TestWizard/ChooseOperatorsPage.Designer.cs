@@ -26,7 +26,7 @@ namespace TestWizard
             set { hipo = value; }
         }
 
-        private int prevMutatntsToOmmitSelected = 0;
+        private int prevMutantsToOmitSelected = 0;
 
         /// <summary>
         /// Required designer variable.
@@ -192,14 +192,12 @@ namespace TestWizard
             standardOpers.Items.Clear();
             foreach (AbstractOperator op in MutationManager.Me.StandardOperators)
             {
-                AbstractOperator tmp = op;
-                standardOpers.Items.Add(tmp.Name);
+                standardOpers.Items.Add(op.Name);
             }
             classOpers.Items.Clear();
             foreach (AbstractOperator op in MutationManager.Me.ObjectOperators)
             {
-                AbstractOperator tmp = op;
-                classOpers.Items.Add(tmp.Name);
+                classOpers.Items.Add(op.Name);
             }
             TestWizardSheetHipo1.Hipo.StandardOperators = MutationManager.Me.StandardOperators;
             TestWizardSheetHipo1.Hipo.ObjectOperators = MutationManager.Me.ObjectOperators;
@@ -207,7 +205,7 @@ namespace TestWizard
             mutansOmmitedComboBox.Items.Clear();
             for (int i = 0; i <= opCount; i++)
                 mutansOmmitedComboBox.Items.Add(i);
-            mutansOmmitedComboBox.SelectedIndex = prevMutatntsToOmmitSelected;
+            mutansOmmitedComboBox.SelectedIndex = prevMutantsToOmitSelected;
         }
 
         //zaznacz wszystkie operatory klas
@@ -244,7 +242,7 @@ namespace TestWizard
             if( ! TestWizardSheetHipo1.Hipo.FreeMutantsSelectionMode ){
 
             TestWizardSheetHipo1.Hipo.MutantsToOmited = Convert.ToInt32(mutansOmmitedComboBox.SelectedItem);
-            prevMutatntsToOmmitSelected = Convert.ToInt32(mutansOmmitedComboBox.SelectedItem);
+            prevMutantsToOmitSelected = Convert.ToInt32(mutansOmmitedComboBox.SelectedItem);
             List<String> selectedOps = TestWizardSheetHipo1.Hipo.ToAnalyseOperators;
             for (int i = 0; i < standardOpers.Items.Count; i++)
             {
@@ -271,11 +269,10 @@ namespace TestWizard
 
         private void checkBoxCustomOpsSelect_CheckedChanged(object sender, EventArgs e)
         {
-            var c = (sender as CheckBox);
-            bool flag = c.Checked;
-            TestWizardSheetHipo1.Hipo.FreeMutantsSelectionMode = flag;
-            mutansOmmitedComboBox.Enabled = ! flag;
-            if (flag)
+            bool customSelection = (sender as CheckBox).Checked;
+            TestWizardSheetHipo1.Hipo.FreeMutantsSelectionMode = customSelection;
+            mutansOmmitedComboBox.Enabled = ! customSelection;
+            if (customSelection)
             {
                 standardOpers.SelectionMode = SelectionMode.One;
                 classOpers.SelectionMode = SelectionMode.One;
@@ -307,14 +304,12 @@ namespace TestWizard
 
         private void classOpers_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var list = (sender as CheckedListBox);
-            TestWizardSheetHipo1.Hipo.updateActiveoperatorsForFreeMode(standardOpers.CheckedItems, list.CheckedItems);
+            TestWizardSheetHipo1.Hipo.updateActiveoperatorsForFreeMode(standardOpers.CheckedItems, (sender as CheckedListBox).CheckedItems);
         }
 
         private void standardOpers_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var list = (sender as CheckedListBox);
-            TestWizardSheetHipo1.Hipo.updateActiveoperatorsForFreeMode(classOpers.CheckedItems, list.CheckedItems);
+            TestWizardSheetHipo1.Hipo.updateActiveoperatorsForFreeMode(classOpers.CheckedItems, (sender as CheckedListBox).CheckedItems);
         }
     }
 }
