@@ -261,10 +261,10 @@ namespace TestWizard
             }
         }
 
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
 
         private void checkBoxCustomOpsSelect_CheckedChanged(object sender, EventArgs e)

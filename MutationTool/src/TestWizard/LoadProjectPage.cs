@@ -69,10 +69,10 @@ namespace TestWizard
             hipo.ProjectName = labelLoadedFile.Text;
         }
 
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
         private bool dataLoaded = false;
         private bool analysysTyleSelected = false;

@@ -290,10 +290,10 @@ namespace TestWizard
         /// <summary>
         /// The first argument becomes the banner title and the second becomes the subtitle.
         /// </summary>
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
 
         private void buttonCancelReportGenerating_Click(object sender, System.EventArgs e)

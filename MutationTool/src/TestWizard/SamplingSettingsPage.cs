@@ -37,10 +37,10 @@ namespace TestWizard
             numericUpDownPercentage.Value = hipo.RandPercentageValue > 0 ? hipo.RandPercentageValue : 10;
         }
 
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
 
         protected override void Dispose(bool disposing)
