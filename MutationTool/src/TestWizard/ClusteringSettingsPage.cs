@@ -27,9 +27,9 @@ namespace TestWizard
         private bool clustered = false;
         private System.ComponentModel.IContainer components = null;
 
-        public ClusteringSettingsPage(MutationTool.Hypothesis.Hypothesis h)
+        public ClusteringSettingsPage(MutationTool.Hypothesis.Hypothesis hypothesis)
         {
-            hipo = (MutationTool.Hypothesis.H3.H3)h;
+            hipo = (MutationTool.Hypothesis.H3.H3)hypothesis;
             InitializeComponent();
             numericUpDownTreshold.Value = Math.Min(Math.Max(hipo.Treshold, 0), 1000);
         }

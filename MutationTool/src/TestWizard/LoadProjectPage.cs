@@ -26,10 +26,10 @@ namespace TestWizard
         /// The list is the wizard's own page list; this page edits it in place to swap the pages
         /// that follow the first two.
         /// </summary>
-        public LoadProjectPage(IList iList)
+        public LoadProjectPage(IList pages)
             : base()
         {
-            this.Pages = iList;
+            this.Pages = pages;
             InitializeComponent();
         }
         #endregion

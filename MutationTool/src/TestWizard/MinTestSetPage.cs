@@ -31,9 +31,9 @@ namespace TestWizard
         private MutationTool.Hypothesis.Hypothesis hipo;
         private System.ComponentModel.IContainer components = null;
 
-        public MinTestSetPage(MutationTool.Hypothesis.Hypothesis h)
+        public MinTestSetPage(MutationTool.Hypothesis.Hypothesis hypothesis)
         {
-            hipo = h;
+            hipo = hypothesis;
             InitializeComponent();
             // The items follow the order of MinTestSetFindType, so the index is the value.
             comboBoxSearchType.SelectedIndex = (int)MinTestSetFindType.AllMinSubset;

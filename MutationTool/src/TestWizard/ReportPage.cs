@@ -23,9 +23,9 @@ namespace TestWizard
         private MutationTool.Hypothesis.Hypothesis hipo;
         private System.ComponentModel.IContainer components = null;
 
-        public ReportPage(MutationTool.Hypothesis.Hypothesis h)
+        public ReportPage(MutationTool.Hypothesis.Hypothesis hypothesis)
         {
-            hipo = h;
+            hipo = hypothesis;
             InitializeComponent();
         }
 

@@ -25,9 +25,9 @@ namespace TestWizard
         private bool sampled = false;
         private System.ComponentModel.IContainer components = null;
 
-        public SamplingSettingsPage(MutationTool.Hypothesis.H2.H2 h)
+        public SamplingSettingsPage(MutationTool.Hypothesis.H2.H2 hypothesis)
         {
-            hipo = h;
+            hipo = hypothesis;
             InitializeComponent();
             foreach (string randomType in hipo.randomTypeList)
             {

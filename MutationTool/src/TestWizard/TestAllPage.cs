@@ -24,9 +24,9 @@ namespace TestWizard
         private MutationTool.Hypothesis.Hypothesis hipo;
         private System.ComponentModel.IContainer components = null;
 
-        public TestAllPage(MutationTool.Hypothesis.Hypothesis h)
+        public TestAllPage(MutationTool.Hypothesis.Hypothesis hypothesis)
         {
-            hipo = h;
+            hipo = hypothesis;
             InitializeComponent();
         }
 
