@@ -75,7 +75,7 @@ namespace TestWizard
             Banner.Title = title;
         }
         private bool dataLoaded = false;
-        private bool analysysTyleSelected = false;
+        private bool analysisTypeSelected = false;
         #region Windows Form Designer generated code        
         private System.ComponentModel.IContainer components = null;
 
@@ -376,7 +376,7 @@ namespace TestWizard
         /// </summary>
         private void checkForNextButtonEnable()
         {
-            if (dataLoaded && analysysTyleSelected)
+            if (dataLoaded && analysisTypeSelected)
                 SetWizardButtons(WizardButtons.Back | WizardButtons.Next);
             else
                 SetWizardButtons(WizardButtons.Back);
@@ -398,7 +398,7 @@ namespace TestWizard
                 ReportPage reportPage = new ReportPage(hipo);
                 reportPage.changeHeader(Banner.Title, Banner.Subtitle);
                 Pages.Add(reportPage);
-                analysysTyleSelected = true;
+                analysisTypeSelected = true;
                 checkForNextButtonEnable();
             }
         }
@@ -417,7 +417,7 @@ namespace TestWizard
                 {
                     Pages.Add(page);
                 }                
-                analysysTyleSelected = true;
+                analysisTypeSelected = true;
                 checkForNextButtonEnable();
             }
         }
@@ -431,17 +431,17 @@ namespace TestWizard
             string dataLoadText = "Load data";
             string analyzeSelectText = "Select analysis type";
             StringBuilder sb = new StringBuilder();
-            if (!dataLoaded || !analysysTyleSelected)
+            if (!dataLoaded || !analysisTypeSelected)
             {
-                if (!dataLoaded && !analysysTyleSelected)
+                if (!dataLoaded && !analysisTypeSelected)
                 {
                     sb.AppendLine(dataLoadText + " and " + analyzeSelectText.ToLower() + " first.");
                 }
-                else if (dataLoaded && !analysysTyleSelected)
+                else if (dataLoaded && !analysisTypeSelected)
                 {
                     sb.AppendLine(analyzeSelectText + " first.");
                 }
-                else if (!dataLoaded && analysysTyleSelected)
+                else if (!dataLoaded && analysisTypeSelected)
                 {
                     sb.AppendLine(dataLoadText + " first.");
                 }
