@@ -196,7 +196,7 @@ namespace TestWizard
         {
             // CodeBase is a URI, turned into a plain local path. The report file name is appended
             // directly, so it has to begin with a separator.
-            Process ReportWindow = Process.Start(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + hipo.ReportFileName);
+            Process.Start(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + hipo.ReportFileName);
         }
 
         private void backgroundWorkerReportGenerating_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
