@@ -357,7 +357,7 @@ namespace TestWizard
                 RepositoryBrowser repositoryBrowser = new RepositoryBrowser(textBoxSVNRepo.Text);
                 repositoryBrowser.FileFilter = ".sln";
                 // The tree is filled from revision 1 before the dialog is shown.
-                repositoryBrowser.getOneRevisionAndFillTree((int)1);
+                repositoryBrowser.getOneRevisionAndFillTree(1);
                 if (repositoryBrowser.ShowDialog() == DialogResult.OK)
                 {
                     this.repositoryLoaded = true;
@@ -383,7 +383,7 @@ namespace TestWizard
             try
             {
                 RepositoryBrowser repositoryBrowser = new RepositoryBrowser(textBoxSVNRepo.Text);
-                repositoryBrowser.getRevisionAndFillTree((int)1);
+                repositoryBrowser.getRevisionAndFillTree(1);
                 repositoryBrowser.FileFilter = ".dll";
                 if (repositoryBrowser.ShowDialog() == DialogResult.OK)
                 {
@@ -412,9 +412,9 @@ namespace TestWizard
 
         private void testFileTextBox_TextChanged(object sender, EventArgs e)
         {
-            List<string> lst = new List<string>();
-            lst.Add((sender as TextBox).Text);
-            TestWizardSheetPrepareData.tdp.TestFiles = lst;
+            List<string> testFiles = new List<string>();
+            testFiles.Add((sender as TextBox).Text);
+            TestWizardSheetPrepareData.tdp.TestFiles = testFiles;
         }
 
         /// <summary>
@@ -451,28 +451,28 @@ namespace TestWizard
 
         private void addFileWithTests()
         {
-            bool fileAlredyIn = false;
+            bool fileAlreadyIn = false;
             try
             {
                 RepositoryBrowser repositoryBrowser = new RepositoryBrowser(textBoxSVNRepo.Text);
-                repositoryBrowser.getRevisionAndFillTree((int)1);
+                repositoryBrowser.getRevisionAndFillTree(1);
                 repositoryBrowser.FileFilter = ".dll";
                 if (repositoryBrowser.ShowDialog() == DialogResult.OK)
                 {
                     string path = (MutationManager.Me.RepositoryWorkingCopy + '\\' + repositoryBrowser.RelativePath + repositoryBrowser.FileName).Replace('/', '\\');
                     FileInfo fileInfo = new FileInfo(path);
-                    ListViewItem listViewitem = new ListViewItem(fileInfo.Name);
+                    ListViewItem listViewItem = new ListViewItem(fileInfo.Name);
                     // Tag keeps the full path, which removeTestFiles uses to find the entry in the
                     // shared list; the list view shows only the file name.
-                    listViewitem.Tag = path;
+                    listViewItem.Tag = path;
                     // Duplicates are found by full path in the shared list, which must already
                     // exist. A repeat is neither listed nor stored again, yet it still counts as a
                     // loaded test file.
                     if (TestWizardSheetPrepareData.tdp.TestFiles.Contains(path))
-                        fileAlredyIn = true;
+                        fileAlreadyIn = true;
                     else
                     {
-                        listViewTestFiles.Items.Add(listViewitem);
+                        listViewTestFiles.Items.Add(listViewItem);
                         TestWizardSheetPrepareData.tdp.TestFiles.Add(path);
                     }
                     this.testsFileLoaded = true;
@@ -483,7 +483,7 @@ namespace TestWizard
                 Utilities.LogException(ex);
                 MessageBox.Show("Error while SVN Repository connecting!", "Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            if (fileAlredyIn)
+            if (fileAlreadyIn)
                 MessageBox.Show("You can't add the same file more then once", "File adding", MessageBoxButtons.OK, MessageBoxIcon.Information);
             checkForNextButtonEnable();
         }
@@ -526,12 +526,12 @@ namespace TestWizard
         }
         void removeTestFiles(ListView.SelectedListViewItemCollection selectedListViewItemCollection)
         {
-            foreach (ListViewItem t in selectedListViewItemCollection)
+            foreach (ListViewItem selectedItem in selectedListViewItemCollection)
             {
                 // Tag holds the same path string that was added to the shared list, so this
                 // removes exactly that entry.
-                TestWizardSheetPrepareData.tdp.TestFiles.Remove(t.Tag.ToString());
-                this.listViewTestFiles.Items.Remove(t);
+                TestWizardSheetPrepareData.tdp.TestFiles.Remove(selectedItem.Tag.ToString());
+                this.listViewTestFiles.Items.Remove(selectedItem);
             }
         }
 
