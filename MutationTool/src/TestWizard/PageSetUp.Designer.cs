@@ -246,13 +246,13 @@ namespace TestWizard
 
         }
 
-        private void enabledButtons(bool b)
+        private void enabledButtons(bool enabled)
         {
-            groupBoxPrepareDataForm.Enabled = b;
-            buttonPreview.Enabled = b;
-            buttonCancel.Enabled = !b;
-            buttonSaveData.Enabled = b;
-            buttonProcessMutants.Enabled = b;
+            groupBoxPrepareDataForm.Enabled = enabled;
+            buttonPreview.Enabled = enabled;
+            buttonCancel.Enabled = !enabled;
+            buttonSaveData.Enabled = enabled;
+            buttonProcessMutants.Enabled = enabled;
         }
 
 

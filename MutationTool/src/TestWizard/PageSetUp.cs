@@ -17,7 +17,7 @@ namespace TestWizard {
         /// Kept as a field so the mutant-loading worker can fill the same selector dialog that the
         /// radio button handler opened.
         /// </summary>
-        private FormMutantsSelector f;
+        private FormMutantsSelector mutantsSelector;
 
         public PageSetUp()
             : base() {
@@ -159,11 +159,11 @@ namespace TestWizard {
             {
                 try
                 {
-                    System.Diagnostics.Process testPro = new System.Diagnostics.Process();
+                    System.Diagnostics.Process viewerProcess = new System.Diagnostics.Process();
                     // The viewer is shipped beside the program, whatever the working directory.
-                    System.Diagnostics.ProcessStartInfo progInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(Application.StartupPath, "TestingDataViewer.exe"), "\"" + openFileDialogPreviewData.FileName + "\"");
-                    testPro.StartInfo = progInfo;
-                    testPro.Start();
+                    System.Diagnostics.ProcessStartInfo viewerStartInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(Application.StartupPath, "TestingDataViewer.exe"), "\"" + openFileDialogPreviewData.FileName + "\"");
+                    viewerProcess.StartInfo = viewerStartInfo;
+                    viewerProcess.Start();
                 }
                 catch (Exception ex)
                 {
@@ -181,7 +181,7 @@ namespace TestWizard {
                 {
                     Dictionary<string, int> mutants = new Dictionary<string, int>();
 
-                    f = new FormMutantsSelector();
+                    mutantsSelector = new FormMutantsSelector();
                     // Mutants load in the background while the modal dialog below is open; the
                     // completed handler fills the same dialog when loading ends.
                     if (!backgroundWorkerGetMutants.IsBusy)
@@ -191,11 +191,11 @@ namespace TestWizard {
 
                     // Cancelling the dialog undoes the choice and flags both selection modes
                     // false, so a run falls back to all mutants.
-                    if (f.ShowDialog() == DialogResult.OK)
+                    if (mutantsSelector.ShowDialog() == DialogResult.OK)
                     {
                         TestWizardSheetPrepareData.tdp.HasSelectedMutantsSVN = true;
                         TestWizardSheetPrepareData.tdp.HasSelectedMutantsLocal = false;
-                        TestWizardSheetPrepareData.tdp.SelectedMutantsSVN = f.SelectedMutsDictSVN;
+                        TestWizardSheetPrepareData.tdp.SelectedMutantsSVN = mutantsSelector.SelectedMutsDictSVN;
                         // Only one selection mode is kept at a time: the other storage type's set
                         // is replaced with an empty dictionary.
                         TestWizardSheetPrepareData.tdp.SelectedMutantsLocal = new Dictionary<string, string>();
@@ -211,17 +211,17 @@ namespace TestWizard {
                 else
                 {
                     Dictionary<string, string> mutants = new Dictionary<string, string>();
-                    f = new FormMutantsSelector();
+                    mutantsSelector = new FormMutantsSelector();
                     if (!backgroundWorkerGetMutants.IsBusy)
                     {
                         backgroundWorkerGetMutants.RunWorkerAsync(mutants);
                     }
 
-                    if (f.ShowDialog() == DialogResult.OK)
+                    if (mutantsSelector.ShowDialog() == DialogResult.OK)
                     {
                         TestWizardSheetPrepareData.tdp.HasSelectedMutantsSVN = false;
                         TestWizardSheetPrepareData.tdp.HasSelectedMutantsLocal = true;
-                        TestWizardSheetPrepareData.tdp.SelectedMutantsLocal = f.SelectedMutsDictLocal;
+                        TestWizardSheetPrepareData.tdp.SelectedMutantsLocal = mutantsSelector.SelectedMutsDictLocal;
                         TestWizardSheetPrepareData.tdp.SelectedMutantsSVN = new Dictionary<string, int>();
                     }
                     else
@@ -269,8 +269,8 @@ namespace TestWizard {
                 {
                     //szukanie regexpami dir na podstawie nazwy mutanta
                     string pattern = @"(?<MutName>[^\\/]*_[A-Z]{3}_?[0-9]+)$";
-                    Regex x = new Regex(pattern);
-                    Match m = x.Match(dir);
+                    Regex regex = new Regex(pattern);
+                    Match m = regex.Match(dir);
                     if (m.Success)
                     {
                         mutants.Add(m.Groups["MutName"].Value, dir);
@@ -290,12 +290,12 @@ namespace TestWizard {
 
             // On error, or when no selector has been created, the result is dropped and the dialog
             // stays empty.
-            if (f != null && e.Error == null)
+            if (mutantsSelector != null && e.Error == null)
             {
                 if (TestWizardSheetPrepareData.tdp.StorageType == MutationTool.Hypothesis.StorageType.SVN)
-                    f.fillListViewWithMutants(e.Result as Dictionary<string, int>);
+                    mutantsSelector.fillListViewWithMutants(e.Result as Dictionary<string, int>);
                 else
-                    f.fillListViewWithMutants(e.Result as Dictionary<string, string>);
+                    mutantsSelector.fillListViewWithMutants(e.Result as Dictionary<string, string>);
             }
 
         }
