@@ -30,11 +30,11 @@ namespace TestWizard
       Hipo = new MutationTool.Hypothesis.H2.H2();
       InitializeComponent();
 
-      WelcomePage pageWecolme = new WelcomePage();
-      pageWecolme.setIntroductionText(hipo2Introduction);
-      pageWecolme.setTitleText(hipo2);
+      WelcomePage pageWelcome = new WelcomePage();
+      pageWelcome.setIntroductionText(hipo2Introduction);
+      pageWelcome.setTitleText(hipo2);
       // Pages show in the order they are added. The welcome page comes first.
-      Pages.Add(pageWecolme);
+      Pages.Add(pageWelcome);
 
       LoadProjectPage loadProject = new LoadProjectPage(Pages);
       loadProject.changeHeader(hipo2, hipo2Short);
