@@ -16,9 +16,9 @@ namespace TestWizard
 
         public TestWizardSheetHipo3()
         {
-            string hipo = "Mutation Clustering";
+            string title = "Mutation Clustering";
 
-            string t = "Mutant Clustering chooses a subset of mutants using clustering algorithms. " +
+            string introduction = "Mutant Clustering chooses a subset of mutants using clustering algorithms. " +
                "The process of Mutation Clustering starts from generating all first order mutants. " +
                 "A clustering algorithm is then applied to classify the first order mutants into different clusters based on the killable test cases. " +
                 "Each mutant in the same cluster is guaranteed to be killed by a similar set of test cases. " +
@@ -30,17 +30,17 @@ namespace TestWizard
 
             InitializeComponent();
 
-            WelcomePage w = new WelcomePage();
-            w.setIntroductionText(t);
-            w.setTitleText(hipo);
-            Pages.Add(w);
+            WelcomePage welcomePage = new WelcomePage();
+            welcomePage.setIntroductionText(introduction);
+            welcomePage.setTitleText(title);
+            Pages.Add(welcomePage);
 
-            LoadProjectPage l = new LoadProjectPage(Pages);
-            l.changeHeader(hipo, aim);
-            l.assignHipo(Hipo);
-            Pages.Add(l);
+            LoadProjectPage loadProjectPage = new LoadProjectPage(Pages);
+            loadProjectPage.changeHeader(title, aim);
+            loadProjectPage.assignHipo(Hipo);
+            Pages.Add(loadProjectPage);
 
-            Hipo.AddPages(hipo, aim);
+            Hipo.AddPages(title, aim);
         }
 
         /// <summary>
