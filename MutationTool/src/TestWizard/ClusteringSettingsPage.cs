@@ -27,17 +27,17 @@ namespace TestWizard
         private bool clustered = false;
         private System.ComponentModel.IContainer components = null;
 
-        public ClusteringSettingsPage(MutationTool.Hypothesis.Hypothesis h)
+        public ClusteringSettingsPage(MutationTool.Hypothesis.Hypothesis hypothesis)
         {
-            hipo = (MutationTool.Hypothesis.H3.H3)h;
+            hipo = (MutationTool.Hypothesis.H3.H3)hypothesis;
             InitializeComponent();
             numericUpDownTreshold.Value = Math.Min(Math.Max(hipo.Treshold, 0), 1000);
         }
 
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
 
         protected override void Dispose(bool disposing)

@@ -26,10 +26,10 @@ namespace TestWizard
         /// The list is the wizard's own page list; this page edits it in place to swap the pages
         /// that follow the first two.
         /// </summary>
-        public LoadProjectPage(IList iList)
+        public LoadProjectPage(IList pages)
             : base()
         {
-            this.Pages = iList;
+            this.Pages = pages;
             InitializeComponent();
         }
         #endregion
@@ -69,13 +69,13 @@ namespace TestWizard
             hipo.ProjectName = labelLoadedFile.Text;
         }
 
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
         private bool dataLoaded = false;
-        private bool analysysTyleSelected = false;
+        private bool analysisTypeSelected = false;
         #region Windows Form Designer generated code        
         private System.ComponentModel.IContainer components = null;
 
@@ -376,7 +376,7 @@ namespace TestWizard
         /// </summary>
         private void checkForNextButtonEnable()
         {
-            if (dataLoaded && analysysTyleSelected)
+            if (dataLoaded && analysisTypeSelected)
                 SetWizardButtons(WizardButtons.Back | WizardButtons.Next);
             else
                 SetWizardButtons(WizardButtons.Back);
@@ -398,7 +398,7 @@ namespace TestWizard
                 ReportPage reportPage = new ReportPage(hipo);
                 reportPage.changeHeader(Banner.Title, Banner.Subtitle);
                 Pages.Add(reportPage);
-                analysysTyleSelected = true;
+                analysisTypeSelected = true;
                 checkForNextButtonEnable();
             }
         }
@@ -417,7 +417,7 @@ namespace TestWizard
                 {
                     Pages.Add(page);
                 }                
-                analysysTyleSelected = true;
+                analysisTypeSelected = true;
                 checkForNextButtonEnable();
             }
         }
@@ -431,17 +431,17 @@ namespace TestWizard
             string dataLoadText = "Load data";
             string analyzeSelectText = "Select analysis type";
             StringBuilder sb = new StringBuilder();
-            if (!dataLoaded || !analysysTyleSelected)
+            if (!dataLoaded || !analysisTypeSelected)
             {
-                if (!dataLoaded && !analysysTyleSelected)
+                if (!dataLoaded && !analysisTypeSelected)
                 {
                     sb.AppendLine(dataLoadText + " and " + analyzeSelectText.ToLower() + " first.");
                 }
-                else if (dataLoaded && !analysysTyleSelected)
+                else if (dataLoaded && !analysisTypeSelected)
                 {
                     sb.AppendLine(analyzeSelectText + " first.");
                 }
-                else if (!dataLoaded && analysysTyleSelected)
+                else if (!dataLoaded && analysisTypeSelected)
                 {
                     sb.AppendLine(dataLoadText + " first.");
                 }

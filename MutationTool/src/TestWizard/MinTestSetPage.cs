@@ -31,19 +31,19 @@ namespace TestWizard
         private MutationTool.Hypothesis.Hypothesis hipo;
         private System.ComponentModel.IContainer components = null;
 
-        public MinTestSetPage(MutationTool.Hypothesis.Hypothesis h)
+        public MinTestSetPage(MutationTool.Hypothesis.Hypothesis hypothesis)
         {
-            hipo = h;
+            hipo = hypothesis;
             InitializeComponent();
             // The items follow the order of MinTestSetFindType, so the index is the value.
             comboBoxSearchType.SelectedIndex = (int)MinTestSetFindType.AllMinSubset;
             numericUpDownMaxSets.Value = Math.Min(Math.Max(hipo.Mtsf.AlgorithmThreshold, 1), 1000);
         }
 
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
 
         protected override void Dispose(bool disposing)

@@ -23,9 +23,9 @@ namespace TestWizard
         private MutationTool.Hypothesis.Hypothesis hipo;
         private System.ComponentModel.IContainer components = null;
 
-        public ReportPage(MutationTool.Hypothesis.Hypothesis h)
+        public ReportPage(MutationTool.Hypothesis.Hypothesis hypothesis)
         {
-            hipo = h;
+            hipo = hypothesis;
             InitializeComponent();
         }
 
@@ -196,7 +196,7 @@ namespace TestWizard
         {
             // CodeBase is a URI, turned into a plain local path. The report file name is appended
             // directly, so it has to begin with a separator.
-            Process ReportWindow = Process.Start(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + hipo.ReportFileName);
+            Process.Start(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + hipo.ReportFileName);
         }
 
         private void backgroundWorkerReportGenerating_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
@@ -290,10 +290,10 @@ namespace TestWizard
         /// <summary>
         /// The first argument becomes the banner title and the second becomes the subtitle.
         /// </summary>
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
 
         private void buttonCancelReportGenerating_Click(object sender, System.EventArgs e)

@@ -24,16 +24,16 @@ namespace TestWizard
         private MutationTool.Hypothesis.Hypothesis hipo;
         private System.ComponentModel.IContainer components = null;
 
-        public TestAllPage(MutationTool.Hypothesis.Hypothesis h)
+        public TestAllPage(MutationTool.Hypothesis.Hypothesis hypothesis)
         {
-            hipo = h;
+            hipo = hypothesis;
             InitializeComponent();
         }
 
-        internal void changeHeader(string p, string p_2)
+        internal void changeHeader(string title, string subtitle)
         {
-            Banner.Subtitle = p_2;
-            Banner.Title = p;
+            Banner.Subtitle = subtitle;
+            Banner.Title = title;
         }
 
         protected override void Dispose(bool disposing)
