@@ -72,7 +72,7 @@ public class HypothesisTests
     {
         Assert.True(hipo.GenerateCompleteReport(new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true }));
         string file = Path.GetTempFileName();
-        hipo.Report.SavaAs(file);
+        hipo.Report.SaveAs(file);
         hipo.Report.disposeExcelFile();
         var sheets = new Dictionary<string, Dictionary<string, string>>();
         Dictionary<string, string> sheet = null;

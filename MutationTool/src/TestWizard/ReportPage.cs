@@ -237,7 +237,7 @@ namespace TestWizard
                     // nothing is saved.
                     if (saveWindow.FileName != "")
                     {
-                        hipo.Report.SavaAs(saveWindow.FileName);
+                        hipo.Report.SaveAs(saveWindow.FileName);
                         MessageBox.Show("Excel report generated successfully", "Report generating",
                             MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }

@@ -59,7 +59,7 @@ namespace MutationTool.Hypothesis
         /// <summary>
         /// Errors during saving are logged and swallowed, so a failed save does not stop the run.
         /// </summary>
-        internal void SavaAs(string fileName)
+        internal void SaveAs(string fileName)
         {
             try
             {
