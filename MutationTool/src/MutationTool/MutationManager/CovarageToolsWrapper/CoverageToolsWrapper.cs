@@ -27,7 +27,6 @@ namespace MutationTool.MutationManager.CovarageToolsWrapper
         /// False if parsing completed with an error.</returns>
         public bool parseCoverageFile(string value)
         {
-            bool flag = false;
             try
             {
                 CoverageFileParser parser = null;
@@ -51,8 +50,7 @@ namespace MutationTool.MutationManager.CovarageToolsWrapper
             {
                 Utilities.LogException(ex);
                 MessageBox.Show(@"An error in coverage file occured", "Coverage", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                // Still false at this point, so every failure path reports false.
-                return flag;
+                return false;
             }
         }
         #endregion
