@@ -56,9 +56,8 @@ namespace MutationTool.MutationManager.CovarageToolsWrapper
                     NotCoveredFiles.Add(nodeId, new HashSet<Int32>());
                 }
 
-                foreach (Int32 docId in Documents.Keys)
+                foreach (Int32 nodeId in Documents.Keys)
                 {
-                    Int32 nodeId = docId;
                     xn = xd.SelectNodes("//seqpnt[@doc='" + nodeId.ToString() + "']");
                     foreach (XmlNode node in xn)
                     {
@@ -85,9 +84,8 @@ namespace MutationTool.MutationManager.CovarageToolsWrapper
                     Int32 id = -1;
                     List<Coverage> listOfCovered = new List<Coverage>();
                     List<Coverage> listOfNotCovered = new List<Coverage>();
-                    foreach (Int32 val in Documents.Keys)
+                    foreach (Int32 nodeId in Documents.Keys)
                     {
-                        Int32 nodeId = val;
                         String properPath = file.file.ToString();
                         // The original-directory prefix is removed so the relative path can be
                         // suffix-matched against the trimmed document URLs. The first matching
