@@ -25,7 +25,7 @@ namespace MutationTool.MutationManager.Hypothesis.H3
 
         internal void writeDateToXls()
         {
-            ((Excel.Worksheet)ws).get_Range("B" + 3).Value2 = DateTime.Now.ToLongDateString() + " " + DateTime.Now.ToLongTimeString(); 
+            ws.get_Range("B" + 3).Value2 = DateTime.Now.ToLongDateString() + " " + DateTime.Now.ToLongTimeString(); 
                 
         }
 
@@ -35,21 +35,21 @@ namespace MutationTool.MutationManager.Hypothesis.H3
         /// </summary>
         internal void writeTotalCaseCountToXle(int s)
         {
-            ((Excel.Worksheet)ws).get_Range("B" + 5).Value2 = s;
+            ws.get_Range("B" + 5).Value2 = s;
         }
 
         internal void writeMutantsCountToXls(int s)
         {
-            ((Excel.Worksheet)ws).get_Range("B" + 6).Value2 = s;
+            ws.get_Range("B" + 6).Value2 = s;
         }
 
         internal void writeMSForAllToXle(double s)
         {
-            ((Excel.Worksheet)ws).get_Range("B" + 7).Value2 = s;
+            ws.get_Range("B" + 7).Value2 = s;
         }
         internal void writeCodeCreationTimeToXle(TimeSpan s)
         {
-            ((Excel.Worksheet)ws).get_Range("B" + 9).Value2 = s.ToString();
+            ws.get_Range("B" + 9).Value2 = s.ToString();
         }
 
         /// <summary>
@@ -57,12 +57,12 @@ namespace MutationTool.MutationManager.Hypothesis.H3
         /// </summary>
         internal void writeMutantsCreationTimeXle(TimeSpan s)
         {
-            ((Excel.Worksheet)ws).get_Range("B" + 8).Value2 = s.ToString();
+            ws.get_Range("B" + 8).Value2 = s.ToString();
         }
 
         internal void writeTestsDurationTimeXle(TimeSpan tsTestExecutionTime)
         {
-            ((Excel.Worksheet)ws).get_Range("B" + 10).Value2 = tsTestExecutionTime.ToString(); 
+            ws.get_Range("B" + 10).Value2 = tsTestExecutionTime.ToString(); 
         }
 
 
@@ -115,31 +115,31 @@ namespace MutationTool.MutationManager.Hypothesis.H3
              + ";" +
              +MutantsCount + ";" + tsCreateCode.ToString() + ";" + tsCreateMutant.ToString() + ";";
             writeToSb(line);
-             ((Excel.Worksheet)ws).get_Range("A" + actRow).Value2 = treshold;
-            ((Excel.Worksheet)ws).get_Range("B" + actRow).Value2 = clustersCount;
-            ((Excel.Worksheet)ws).get_Range("B" + actRow).AddComment(clusterInfo);
+             ws.get_Range("A" + actRow).Value2 = treshold;
+            ws.get_Range("B" + actRow).Value2 = clustersCount;
+            ws.get_Range("B" + actRow).AddComment(clusterInfo);
            
-            ((Excel.Worksheet)ws).get_Range("C" + actRow).Value2 = MTSCount;
+            ws.get_Range("C" + actRow).Value2 = MTSCount;
 
-            ((Excel.Worksheet)ws).get_Range("D" + actRow).Value2 = mutationScoreMin;
+            ws.get_Range("D" + actRow).Value2 = mutationScoreMin;
 
-            ((Excel.Worksheet)ws).get_Range("E" + actRow).Value2 = mutationScoreAvg;
+            ws.get_Range("E" + actRow).Value2 = mutationScoreAvg;
 
-            ((Excel.Worksheet)ws).get_Range("F" + actRow).Value2 = mutationScoreMax;
+            ws.get_Range("F" + actRow).Value2 = mutationScoreMax;
 
-            ((Excel.Worksheet)ws).get_Range("G" + actRow).Value2 = testCaseCountMin ;
-            ((Excel.Worksheet)ws).get_Range("H" + actRow).Value2 = testCaseCountAvg;
-            ((Excel.Worksheet)ws).get_Range("I" + actRow).Value2 = testCaseCountMax;
+            ws.get_Range("G" + actRow).Value2 = testCaseCountMin ;
+            ws.get_Range("H" + actRow).Value2 = testCaseCountAvg;
+            ws.get_Range("I" + actRow).Value2 = testCaseCountMax;
 
-            ((Excel.Worksheet)ws).get_Range("J" + actRow).Value2 = tsTestCasesExecutionTimeMin.ToString();
+            ws.get_Range("J" + actRow).Value2 = tsTestCasesExecutionTimeMin.ToString();
 
-            ((Excel.Worksheet)ws).get_Range("K" + actRow).Value2 = tsTestCasesExecutionTimeAvg.ToString();
+            ws.get_Range("K" + actRow).Value2 = tsTestCasesExecutionTimeAvg.ToString();
 
-            ((Excel.Worksheet)ws).get_Range("L" + actRow).Value2 = tsTestCasesExecutionTimeMax.ToString();
+            ws.get_Range("L" + actRow).Value2 = tsTestCasesExecutionTimeMax.ToString();
 
-            ((Excel.Worksheet)ws).get_Range("M" + actRow).Value2 = MutantsCount;
-            ((Excel.Worksheet)ws).get_Range("N" + actRow).Value2 = tsCreateCode.ToString();
-            ((Excel.Worksheet)ws).get_Range("O" + actRow).Value2 = tsCreateMutant.ToString();
+            ws.get_Range("M" + actRow).Value2 = MutantsCount;
+            ws.get_Range("N" + actRow).Value2 = tsCreateCode.ToString();
+            ws.get_Range("O" + actRow).Value2 = tsCreateMutant.ToString();
 
             // Advancing the row makes each call write to a new row.
             actRow++;
@@ -147,7 +147,7 @@ namespace MutationTool.MutationManager.Hypothesis.H3
 
         internal void writeProjectName(string p)
         {
-            ((Excel.Worksheet)ws).get_Range("B" + 2).Value2 = p;
+            ws.get_Range("B" + 2).Value2 = p;
 
         }
     }
