@@ -49,8 +49,7 @@ namespace MutationTool.MutationManager.Hypothesis
             else
             {
                 Dictionary<string, List<string>> result1 = findModelTestSet(allMutantsWithTestsResultDict, out totalMutants, out killedMutants);
-                List<Dictionary<string, List<string>>> result2 = findModelTestSetNew(allMutantsWithTestsResultDict, out totalMutants, out killedMutants, result1.Keys.Count);
-                return result2;
+                return findModelTestSetNew(allMutantsWithTestsResultDict, out totalMutants, out killedMutants, result1.Keys.Count);
             }
         }
 
@@ -226,9 +225,7 @@ namespace MutationTool.MutationManager.Hypothesis
                     sortedTestStrenghtDictionary.Remove(key);
                 }
             }
-            Dictionary<string, List<string>> returnValue = results;
-
-            return returnValue;
+            return results;
         }
 
         /// <summary>
