@@ -137,36 +137,36 @@ namespace MutationTool.MutationManager.MinTestSetFinderWrapper
             // Lines before the first header go to resultTestFiles; after "MINIUMUM TEST SET" to
             // resultTestList; after "MAXIMUM MUTANTS SET" to resultMutantsList. Header lines
             // themselves are not stored.
-            bool flag1pass = true;
-            bool flag2pass = false;
-            bool flag3pass = false;
+            bool readingTestFiles = true;
+            bool readingTestSet = false;
+            bool readingMutantsSet = false;
             // Results are appended, so a repeated run adds to the lists left by earlier runs.
             while ((line = sr.ReadLine()) != null)
             {
                 if (line.Contains("MINIUMUM TEST SET"))
                 {
-                    flag2pass = true;
-                    flag1pass = false;
-                    flag3pass = false;
+                    readingTestSet = true;
+                    readingTestFiles = false;
+                    readingMutantsSet = false;
                 }
                 else if (line.Contains("MAXIMUM MUTANTS SET"))
                 {
-                    flag2pass = false;
-                    flag1pass = false;
-                    flag3pass = true;
+                    readingTestSet = false;
+                    readingTestFiles = false;
+                    readingMutantsSet = true;
                 }
                 else
-                    if (flag1pass)
+                    if (readingTestFiles)
                         resultTestFiles.Add(line);
                     else
-                        if (flag2pass)
+                        if (readingTestSet)
                             resultTestList.Add(line);
                         else
-                            if (flag3pass)
+                            if (readingMutantsSet)
                                 resultMutantsList.Add(line);
             }
             sr.Close();
-            int sf = p.ExitCode;
+            int exitCode = p.ExitCode;
         }
 
         internal void ResultFilePreview()
