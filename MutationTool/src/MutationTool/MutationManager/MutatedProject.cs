@@ -57,8 +57,6 @@ namespace MutationTool.MutationManager
         /// <returns></returns>
         public Type findDelegate(string name, string namespaceName, string className)
         {
-            Type res = null;
-
             // Group 1 holds the bare name, group 2 any generic part and group 3 any array
             // brackets. Only group 1 is used for the search.
             Regex TypenameRegX = new Regex("([^\\[\\]\\,<>]*)(<[.]*>)*([\\[\\]\\,]*)");
@@ -82,9 +80,7 @@ namespace MutationTool.MutationManager
             searchClassName = className;
 
 
-            res = availableTypes.Find(predicateDelegate);
-
-            return res;
+            return availableTypes.Find(predicateDelegate);
 
         }
 
@@ -177,9 +173,9 @@ namespace MutationTool.MutationManager
                                         return null;
                                     // If any argument cannot be resolved, the whole lookup returns
                                     // null instead of a partly closed generic type.
-                                    Type temp = findType(cg.Trim(), namespaceName);
-                                    if (temp != null)
-                                        gat.Add(temp);
+                                    Type argumentType = findType(cg.Trim(), namespaceName);
+                                    if (argumentType != null)
+                                        gat.Add(argumentType);
                                     else
                                         return null;
                                 }
@@ -354,8 +350,8 @@ namespace MutationTool.MutationManager
                                     }
                                     if (onList)
                                     {
-                                        string temp = getNonRelativePath(rp, fi.Directory);
-                                        files.Add(new MutatedFile(new FileInfo(temp), rp, this));
+                                        string fullPath = getNonRelativePath(rp, fi.Directory);
+                                        files.Add(new MutatedFile(new FileInfo(fullPath), rp, this));
                                     }
                                     break;
                                 case "AssemblyName":            // Assembly name
@@ -398,11 +394,11 @@ namespace MutationTool.MutationManager
                                     if (xmlr.Name == "Include")
                                     {
                                         include = xmlr.Value;
-                                        string temp = getNonRelativePath(include, fi.Directory);
+                                        string fullPath = getNonRelativePath(include, fi.Directory);
                                         // The referenced project is parsed recursively with an
                                         // empty relative path. Only its types are merged, and
                                         // types already present are skipped.
-                                        MutatedProject m = new MutatedProject(new FileInfo(temp), "");
+                                        MutatedProject m = new MutatedProject(new FileInfo(fullPath), "");
                                         foreach (Type t in m.availableTypes)
                                         {
                                             if (!availableTypes.Contains(t))
@@ -416,26 +412,26 @@ namespace MutationTool.MutationManager
                                     if (xmlr.Name == "Include")
                                     {
                                         include = xmlr.Value;
-                                        string temp = getNonRelativePath(include, fi.Directory);
+                                        string fullPath = getNonRelativePath(include, fi.Directory);
                                         // One wildcard is expanded by splitting at "*". For
                                         // example, "C:\p\Src\*.cs" lists "*.cs" in "C:\p\Src\",
                                         // and each file's relative path is what follows that
                                         // folder.
-                                        if (temp.Contains("*"))
+                                        if (fullPath.Contains("*"))
                                         {
                                             ////////////
-                                            string[] occur = temp.Split(new char[] { '*' });
+                                            string[] occur = fullPath.Split(new char[] { '*' });
                                             string[] dir = Directory.GetFiles(occur[0], "*" + occur[1]);
                                             foreach (string s in dir)
                                             {
-                                                string temp2 = s.Substring(occur[0].Length);
-                                                files.Add(new MutatedFile(new FileInfo(s), temp2, this));
+                                                string relativePath = s.Substring(occur[0].Length);
+                                                files.Add(new MutatedFile(new FileInfo(s), relativePath, this));
                                             }
                                             ////////////
                                         }
                                         else
                                         {
-                                            files.Add(new MutatedFile(new FileInfo(temp), include, this));
+                                            files.Add(new MutatedFile(new FileInfo(fullPath), include, this));
                                         }
                                     }
                                     xmlr.MoveToElement();
