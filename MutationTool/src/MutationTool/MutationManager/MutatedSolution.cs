@@ -69,15 +69,13 @@ namespace MutationTool.MutationManager
                 // All files of every project are gathered first, because both branches below must
                 // reset coverage on each of them.
                 List<MutatedFile> liscie = ListFiles();
-                MutatedFile f;
                 // An empty string turns coverage off for the solution and for every file, and
                 // drops each file's line coverage. coverageFilePath is not touched in this branch.
                 if (value == "")
                 {
                     hasCoverageFile = false;
-                    foreach (MutatedFile _f in liscie)
+                    foreach (MutatedFile f in liscie)
                     {
-                        f = _f as MutatedFile;
                         f.HasCoverageFile = false;
                         f.LineCoverage.Clear();
                     }
@@ -85,9 +83,8 @@ namespace MutationTool.MutationManager
                 else
                 {
                     hasCoverageFile = true;
-                    foreach (MutatedFile _f in liscie)
+                    foreach (MutatedFile f in liscie)
                     {
-                        f = _f as MutatedFile;
                         f.HasCoverageFile = true;
                         // Old line entries are cleared before parsing, so lines from an earlier
                         // coverage file can never mix with the new ones.
