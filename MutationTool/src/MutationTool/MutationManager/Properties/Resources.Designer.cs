@@ -50,8 +50,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("Logo_text2", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("Logo_text2", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -59,8 +59,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01237_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01237_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -68,8 +68,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01238_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01238_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -77,8 +77,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01239_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01239_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -86,8 +86,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01240_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01240_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -95,8 +95,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01241_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01241_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -104,8 +104,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01242_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01242_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -113,8 +113,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01243_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01243_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -122,8 +122,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01244_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01244_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -131,8 +131,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01245_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01245_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
 
@@ -140,8 +140,8 @@ namespace MutationTool.MutationManager.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("WB01246_", resourceCulture);
-                return (Bitmap)obj2;
+                object obj = ResourceManager.GetObject("WB01246_", resourceCulture);
+                return (Bitmap)obj;
             }
         }
     }
