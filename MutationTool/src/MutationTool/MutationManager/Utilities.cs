@@ -87,20 +87,16 @@ namespace MutationTool.MutationManager
         /// </summary>
         public static void DisableReadOnly(DirectoryInfo directory)
         {
-            FileInfo fileInfo;
-            DirectoryInfo directoryInfo;
             // Only the attributes of files are changed; the flags on the directories themselves
             // are left as they are.
-            foreach (FileInfo temp in directory.GetFiles())
+            foreach (FileInfo fileInfo in directory.GetFiles())
             {
-                fileInfo = temp;
                 if (fileInfo.IsReadOnly)
                     fileInfo.IsReadOnly = false;
             }
 
-            foreach (DirectoryInfo temp in directory.GetDirectories())
+            foreach (DirectoryInfo directoryInfo in directory.GetDirectories())
             {
-                directoryInfo = temp;
                 DisableReadOnly(directoryInfo);
             }
         }
