@@ -271,8 +271,6 @@ namespace MutationTool.MutationManager.Visualisation.TestingDataPreparerVisualis
         /// </summary>
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            ListViewItem item;
-
             // The button's DialogResult closes the dialog after this handler returns, so callers
             // read the result once ShowDialog returns. Only the dictionary for the current storage
             // is rebuilt; the other is left as it was, null if never filled. Item texts must be
@@ -281,9 +279,8 @@ namespace MutationTool.MutationManager.Visualisation.TestingDataPreparerVisualis
             {
                 SelectedMutsDictSVN = new Dictionary<string, int>();
 
-                foreach (ListViewItem i in this.listViewMutants.Items)
+                foreach (ListViewItem item in this.listViewMutants.Items)
                 {
-                    item = (ListViewItem)i;
                     if (item.Checked)
                     {
                         SelectedMutsDictSVN.Add(item.Text, (int)item.Tag);
@@ -294,9 +291,8 @@ namespace MutationTool.MutationManager.Visualisation.TestingDataPreparerVisualis
             {
                 SelectedMutsDictLocal = new Dictionary<string, string>();
 
-                foreach (ListViewItem i in this.listViewMutants.Items)
+                foreach (ListViewItem item in this.listViewMutants.Items)
                 {
-                    item = (ListViewItem)i;
                     if (item.Checked)
                     {
                         SelectedMutsDictLocal.Add(item.Text, (string)item.Tag);
