@@ -32,7 +32,7 @@ namespace MutationTool.MutationManager.CovarageToolsWrapper
                     {
                         List<Coverage> cov = new List<Coverage>();
                         List<Coverage> notCov = new List<Coverage>();
-                        List<Coverage> covorageNotTested = new List<Coverage>();
+                        List<Coverage> coverageNotTested = new List<Coverage>();
                         int index = -1;
                         int LCPLength = 0;
                         // Matches the file to the coverage source whose commonPart with its path
