@@ -37,23 +37,23 @@ namespace BooleanValuedFunctionMinimumFinder
             }
         }
 
-        private bool BakcgroundSupportInerval = false;
+        private bool BackgroundSupportInterval = false;
 
         private int BackgroundIntervalForSingleTest = 100;
 
         private int BackgroundValueForIntervalBegin = 0;
 
-        internal Alterm findMinSets(int maxTestsSets, BackgroundWorker backgroundWorker, bool BakcgroundSupportInerval, int BackgroundValueForIntervalBegin, int BackgroundIntervalForSingleTest)
+        internal Alterm findMinSets(int maxTestsSets, BackgroundWorker backgroundWorker, bool BackgroundSupportInterval, int BackgroundValueForIntervalBegin, int BackgroundIntervalForSingleTest)
         {
-            this.BakcgroundSupportInerval = BakcgroundSupportInerval;
+            this.BackgroundSupportInterval = BackgroundSupportInterval;
             this.BackgroundValueForIntervalBegin = BackgroundValueForIntervalBegin;
             this.BackgroundIntervalForSingleTest = BackgroundIntervalForSingleTest;
             return this.findMinSets(backgroundWorker, maxTestsSets);
         }
 
-        internal Alterm findMinSets(int maxTestsSets, int maxItemsCount, BackgroundWorker backgroundWorker, bool BakcgroundSupportInerval, int BackgroundValueForIntervalBegin, int BackgroundIntervalForSingleTest)
+        internal Alterm findMinSets(int maxTestsSets, int maxItemsCount, BackgroundWorker backgroundWorker, bool BackgroundSupportInterval, int BackgroundValueForIntervalBegin, int BackgroundIntervalForSingleTest)
         {
-            this.BakcgroundSupportInerval = BakcgroundSupportInerval;
+            this.BackgroundSupportInterval = BackgroundSupportInterval;
             this.BackgroundValueForIntervalBegin = BackgroundValueForIntervalBegin;
             this.BackgroundIntervalForSingleTest = BackgroundIntervalForSingleTest;
             return this.findMinSets(maxItemsCount, backgroundWorker, maxTestsSets);
@@ -106,7 +106,7 @@ namespace BooleanValuedFunctionMinimumFinder
                     {
                         // Percent of clauses processed, e.g. 3 of 12 gives 25.
                         int progress = (int)((double)i / this.altermList.Count * 100);
-                        if (this.BakcgroundSupportInerval)
+                        if (this.BackgroundSupportInterval)
                         {
                             // Maps 0–100 into a sub-range; e.g. begin 200, interval 100, progress 25
                             // gives 225.
@@ -183,7 +183,7 @@ namespace BooleanValuedFunctionMinimumFinder
                     if (w.WorkerReportsProgress)
                     {
                         int progress = (int)((double)i / this.altermList.Count * 100);
-                        if (this.BakcgroundSupportInerval)
+                        if (this.BackgroundSupportInterval)
                         {
                             progress = (int)((progress / 100.0d) * this.BackgroundIntervalForSingleTest + this.BackgroundValueForIntervalBegin);
                         }

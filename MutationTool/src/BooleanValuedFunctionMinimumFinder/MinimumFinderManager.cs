@@ -19,7 +19,7 @@ namespace BooleanValuedFunctionMinimumFinder
         private BackgroundWorker actualWorker = null;
         List<List<String>> lastFoundSubsets = new List<List<string>>();
 
-        public Boolean BakcgroundSupportInerval = false;
+        public Boolean BackgroundSupportInterval = false;
         public int BackgroundIntervalForSingleTest = 100;
         public int BackgroundValueForIntervalBegin = 0;
         public int MaxTestsSets = 100;
@@ -98,7 +98,7 @@ namespace BooleanValuedFunctionMinimumFinder
         /// </summary>
         internal List<List<string>> find()
         {
-            Alterm minSets = expr.findMinSets(MaxTestsSets, actualWorker, BakcgroundSupportInerval, BackgroundValueForIntervalBegin, BackgroundIntervalForSingleTest);
+            Alterm minSets = expr.findMinSets(MaxTestsSets, actualWorker, BackgroundSupportInterval, BackgroundValueForIntervalBegin, BackgroundIntervalForSingleTest);
             if (minSets == null)
                 return new List<List<string>>();
             lastFoundSubsets = minSets.toList();
@@ -111,7 +111,7 @@ namespace BooleanValuedFunctionMinimumFinder
         /// </summary>
         internal List<List<string>> find(int maxItemsCount)
         {
-            Alterm minSets = expr.findMinSets(MaxTestsSets, maxItemsCount, actualWorker, BakcgroundSupportInerval, BackgroundValueForIntervalBegin, BackgroundIntervalForSingleTest);
+            Alterm minSets = expr.findMinSets(MaxTestsSets, maxItemsCount, actualWorker, BackgroundSupportInterval, BackgroundValueForIntervalBegin, BackgroundIntervalForSingleTest);
             if (minSets == null)
                 return new List<List<string>>();
             lastFoundSubsets = minSets.getOnlyMinimumSets();

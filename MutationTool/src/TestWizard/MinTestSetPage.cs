@@ -253,7 +253,7 @@ namespace TestWizard
 
         private void backgroundWorkerFind_DoWork(object sender, DoWorkEventArgs e)
         {
-            hipo.Mtsf.ActualBackgroudWorker = sender as BackgroundWorker;
+            hipo.Mtsf.ActualBackgroundWorker = sender as BackgroundWorker;
             int mutantsCountUsedInAnalysis;
             hipo.GenerateMinTestSet((MinTestSetFindType)e.Argument, out mutantsCountUsedInAnalysis);
             e.Result = mutantsCountUsedInAnalysis;
@@ -267,7 +267,7 @@ namespace TestWizard
         private void backgroundWorkerFind_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // The finder keeps the worker; a finished one must not receive progress reports.
-            hipo.Mtsf.ActualBackgroudWorker = null;
+            hipo.Mtsf.ActualBackgroundWorker = null;
             if (IsDisposed)
                 return;
             buttonFind.Enabled = true;

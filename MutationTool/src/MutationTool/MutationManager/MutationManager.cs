@@ -73,7 +73,7 @@ namespace MutationTool.MutationManager
         private decimal mutantsLimitForEachFileMaxNumber = 1;
         private decimal mutantsLimitGeneralMaxNumber = 1;
         private bool mutateOnlyCoveredCode = false;
-        private bool hasAssigneCoveredFile = false;
+        private bool hasAssignedCoveredFile = false;
 
         #endregion
 
@@ -430,10 +430,10 @@ namespace MutationTool.MutationManager
             set { mutateOnlyCoveredCode = value; }
         }
 
-        public bool HasAssigneCoveredFile
+        public bool HasAssignedCoveredFile
         {
-            get { return hasAssigneCoveredFile; }
-            set { hasAssigneCoveredFile = value; }
+            get { return hasAssignedCoveredFile; }
+            set { hasAssignedCoveredFile = value; }
         }
 
         #endregion

@@ -557,7 +557,7 @@ namespace MutationTool.Visualisation
                             // HasCoverageFile, which are read below, so it must come before them.
                             CurrentSolution.CoverageFilePath = codeCoverage.Text;
 
-                            MutationManager.MutationManager.Me.HasAssigneCoveredFile
+                            MutationManager.MutationManager.Me.HasAssignedCoveredFile
                                 = CurrentSolution.HasCorrectCovFile;
 
                             //zmiana czy wyliczać poziom mutacji na podstawie coverage (tylko pzry wyborze pliku)
@@ -588,7 +588,7 @@ namespace MutationTool.Visualisation
 
                     // Set before the worker starts, which then records whether the file was read
                     // correctly.
-                    MutationManager.MutationManager.Me.HasAssigneCoveredFile = true;
+                    MutationManager.MutationManager.Me.HasAssignedCoveredFile = true;
                     tr.Start();
 
                     // This runs on the UI thread right after the worker starts, without waiting

@@ -374,7 +374,7 @@ namespace MutationTool.Hypothesis.H1
         {
             try
             {
-                Mtsf.ActualBackgroudWorker = worker;
+                Mtsf.ActualBackgroundWorker = worker;
                 report = new CompleteReportH1(reportFilename);
                 // Reset so the overview and the first report start from the full operator set,
                 // whatever value or selection mode the wizard set earlier.
@@ -450,7 +450,7 @@ namespace MutationTool.Hypothesis.H1
                     worker.ReportProgress((int)((double)i / numOfActiveOp * 100.0), "Report 2/3");
                 }
 
-                Mtsf.BakcgroundSupportInerval = true;
+                Mtsf.BackgroundSupportInterval = true;
                 // Each operator gets an equal slice of the progress bar. For example, 8 operators
                 // give int(100/8) = 12 per slice, and slice i starts at int(i/8·100).
                 Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / numOfActiveOp * 100.0);
@@ -466,7 +466,7 @@ namespace MutationTool.Hypothesis.H1
 
                 List<Dictionary<String, List<String>>> tmpMinSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out testSetCount);
                 MutantsCountUsedInAnalysis = testSetCount;
-                Mtsf.BakcgroundSupportInerval = false;
+                Mtsf.BackgroundSupportInterval = false;
                 List<string> execTimeList = new List<string>();
 
                 // mutantsToOmited is set only after the minimal sets are generated. It has no
@@ -493,9 +493,9 @@ namespace MutationTool.Hypothesis.H1
                 testSetCount = tmpMinSetList.Count;
                 foreach (Dictionary<String, List<String>> tmpMinSet in tmpMinSetList)
                 {
-                    // Cancellation is checked on Mtsf.ActualBackgroudWorker, which is the worker
+                    // Cancellation is checked on Mtsf.ActualBackgroundWorker, which is the worker
                     // assigned in GenerateCompleteReport, not on the parameter.
-                    if (Mtsf.ActualBackgroudWorker.CancellationPending)
+                    if (Mtsf.ActualBackgroundWorker.CancellationPending)
                         return false;
                     int count = 0;
                     count = tmpMinSet.Keys.Count;
@@ -615,7 +615,7 @@ namespace MutationTool.Hypothesis.H1
                         return false;
                     worker.ReportProgress((int)((double)i / numOfActiveOp * 100.0), "Report 3/3");
                 }
-                Mtsf.BakcgroundSupportInerval = true;
+                Mtsf.BackgroundSupportInterval = true;
                 Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / numOfActiveOp * 100.0);
                 Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / numOfActiveOp * 100.0);
 
@@ -626,7 +626,7 @@ namespace MutationTool.Hypothesis.H1
 
                 List<Dictionary<String, List<String>>> tmpMinSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out testSetCount);
                 MutantsCountUsedInAnalysis = testSetCount;
-                Mtsf.BakcgroundSupportInerval = false;
+                Mtsf.BackgroundSupportInterval = false;
                 List<string> execTimeList = new List<string>();
 
                 mutantsToOmited = i;
@@ -647,7 +647,7 @@ namespace MutationTool.Hypothesis.H1
                 testSetCount = tmpMinSetList.Count;
                 foreach (Dictionary<String, List<String>> tmpMinSet in tmpMinSetList)
                 {
-                    if (Mtsf.ActualBackgroudWorker.CancellationPending)
+                    if (Mtsf.ActualBackgroundWorker.CancellationPending)
                         return false;
                     int count = 0;
                     count = tmpMinSet.Keys.Count;
@@ -742,7 +742,7 @@ namespace MutationTool.Hypothesis.H1
                         return false;
                     worker.ReportProgress((int)((double)i / numOfActiveOp * 100.0), "Report 1/3");
                 }
-                Mtsf.BakcgroundSupportInerval = true;
+                Mtsf.BackgroundSupportInterval = true;
                 Mtsf.BackgroundIntervalForSingleTest = (int)(1.0 / numOfActiveOp * 100.0);
                 Mtsf.BackgroundValueForIntervalBegin = (int)((double)i / numOfActiveOp * 100.0);
 
@@ -754,7 +754,7 @@ namespace MutationTool.Hypothesis.H1
                 // active list built from it.
                 List<Dictionary<String, List<String>>> tmpMinSetList = GenerateMinTestSet(MinTestSetFindType.AllMinSubset, out count);
                 MutantsCountUsedInAnalysis = count;
-                Mtsf.BakcgroundSupportInerval = false;
+                Mtsf.BackgroundSupportInterval = false;
                 List<string> execTimeList = new List<string>();
 
                 int meanCases = 0;
@@ -774,7 +774,7 @@ namespace MutationTool.Hypothesis.H1
                 int testSetCount = tmpMinSetList.Count;
                 foreach (Dictionary<String, List<String>> tmpMinSet in tmpMinSetList)
                 {
-                    if (Mtsf.ActualBackgroudWorker.CancellationPending)
+                    if (Mtsf.ActualBackgroundWorker.CancellationPending)
                         return false;
                     SelectedMinTestSetIdx = tmpCounter;
                     int casesCount = 0;

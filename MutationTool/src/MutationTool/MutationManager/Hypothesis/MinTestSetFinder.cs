@@ -22,10 +22,10 @@ namespace MutationTool.MutationManager.Hypothesis
             LoadData(filename);
         }
 		
-		public BackgroundWorker ActualBackgroudWorker
+		public BackgroundWorker ActualBackgroundWorker
         {
-            get { return actualBackgroudWorker; }
-            set { actualBackgroudWorker = value; }
+            get { return actualBackgroundWorker; }
+            set { actualBackgroundWorker = value; }
         }
 
         public List<Dictionary<string, List<string>>> findMinTestSets(Dictionary<DiagnosticMutant, Dictionary<string, bool>> allMutantsWithTestsResultDict, out double totalMutants, out double killedMutants, MinTestSetFindType type)
@@ -55,15 +55,15 @@ namespace MutationTool.MutationManager.Hypothesis
 
         private void backgroudWorkerServe(int progress)
         {
-            if (actualBackgroudWorker != null)
+            if (actualBackgroundWorker != null)
             {
-                if (actualBackgroudWorker.WorkerReportsProgress)
-                    actualBackgroudWorker.ReportProgress(progress);
+                if (actualBackgroundWorker.WorkerReportsProgress)
+                    actualBackgroundWorker.ReportProgress(progress);
             }
         }
 
 
-        private BackgroundWorker actualBackgroudWorker = null;
+        private BackgroundWorker actualBackgroundWorker = null;
 
         private Dictionary<DiagnosticMutant, Dictionary<string, bool>> prevTotalDict;
 
@@ -153,7 +153,7 @@ namespace MutationTool.MutationManager.Hypothesis
 
         public int BackgroundIntervalForSingleTest = 100;
         public int BackgroundValueForIntervalBegin = 0;
-        public bool BakcgroundSupportInerval = false;
+        public bool BackgroundSupportInterval = false;
 
         private int algorithmThreshold = 15;
 
@@ -283,9 +283,9 @@ namespace MutationTool.MutationManager.Hypothesis
 			
 			
 
-            MinimumFinderManager mfm = new MinimumFinderManager(testMutantTab, operationalesMutants, actualBackgroudWorker);
-            mfm.BakcgroundSupportInerval = this.BakcgroundSupportInerval;
-            if (this.BakcgroundSupportInerval)
+            MinimumFinderManager mfm = new MinimumFinderManager(testMutantTab, operationalesMutants, actualBackgroundWorker);
+            mfm.BackgroundSupportInterval = this.BackgroundSupportInterval;
+            if (this.BackgroundSupportInterval)
             {
                 mfm.BackgroundIntervalForSingleTest = this.BackgroundIntervalForSingleTest;
                 mfm.BackgroundValueForIntervalBegin = this.BackgroundValueForIntervalBegin;
