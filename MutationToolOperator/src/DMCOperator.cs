@@ -12,7 +12,7 @@ namespace MutationTool.Operator
     public class DMCOperator : TypeExpertOperator
     {
         // Preserve old candidate values
-        private LocalVariableDeclaration mutatedExpression = null;
+        private LocalVariableDeclaration mutatedDeclaration = null;
         private AssignmentExpression mutatedAssignmentExpression = null;
         private Expression prevInitializer = null;
 
@@ -132,7 +132,6 @@ namespace MutationTool.Operator
             // e.g., f = met;
             if ((assignmentExpression.Left is IdentifierExpression) && (assignmentExpression.Right is IdentifierExpression))
             {
-                string name = ((assignmentExpression.Left as IdentifierExpression).Identifier);
                 Type type = base.findType(assignmentExpression.Left);
 
                 // A delegate was changed - either a local var or a member was delegated
@@ -218,10 +217,10 @@ namespace MutationTool.Operator
                 {
                     if (prevInitializer != null)
                     {
-                        mutatedExpression.Variables[0].Initializer = prevInitializer;
+                        mutatedDeclaration.Variables[0].Initializer = prevInitializer;
                     }
                     local = Candidates[candidateCounter] as LocalVariableDeclaration;
-                    mutatedExpression = local;
+                    mutatedDeclaration = local;
                     // A fresh node holding the original method name is kept so the declaration can
                     // be restored after its last mutant.
                     prevInitializer = new IdentifierExpression((local.Variables[0].Initializer as IdentifierExpression).Identifier);
@@ -267,11 +266,11 @@ namespace MutationTool.Operator
                 // each set one of them, and the third pass moves on to the next candidate.
                 if (mutantsForCandidates < methodTab.Length)
                 {
-                    mutatedExpression.Variables[0].Initializer = new IdentifierExpression(methodTab[mutantsForCandidates].Name);
+                    mutatedDeclaration.Variables[0].Initializer = new IdentifierExpression(methodTab[mutantsForCandidates].Name);
                     mutantsForCandidates++;
                     application = true;
-                    mutatedLineBegin = getRecursiveParentLineBegin(mutatedExpression);
-                    mutatedLineEnd = getRecursiveParentLineEnd(mutatedExpression);
+                    mutatedLineBegin = getRecursiveParentLineBegin(mutatedDeclaration);
+                    mutatedLineEnd = getRecursiveParentLineEnd(mutatedDeclaration);
 
                     // When the last alternative is used the counter resets to zero, so the next
                     // pass restores this candidate before handling the next one.
@@ -292,7 +291,7 @@ namespace MutationTool.Operator
             }
             else if (candidateCounter < (Candidates.Count + assignmentExpressionCandidates.Count))
             {
-                Type scopeType0 = null;
+                Type delegateType = null;
                 AssignmentExpression assignExpr = null;
 
                 // Put back the previous delegate
@@ -305,7 +304,7 @@ namespace MutationTool.Operator
                         // to an assignment.
                         if (candidateCounter == Candidates.Count)
                         {
-                            mutatedExpression.Variables[0].Initializer = prevInitializer;
+                            mutatedDeclaration.Variables[0].Initializer = prevInitializer;
                         }
                         else
                         {
@@ -321,7 +320,7 @@ namespace MutationTool.Operator
                         if (position == candidateCounter - Candidates.Count)
                         {
                             assignExpr = kvp.Key as AssignmentExpression;
-                            scopeType0 = kvp.Value;
+                            delegateType = kvp.Value;
                             break;
                         }
                         position++;
@@ -338,7 +337,7 @@ namespace MutationTool.Operator
                     if (index == candidateCounter - Candidates.Count)
                     {
                         assignExpr = kvp.Key as AssignmentExpression;
-                        scopeType0 = kvp.Value;
+                        delegateType = kvp.Value;
                         break;
                     }
                     index++;
@@ -346,7 +345,7 @@ namespace MutationTool.Operator
                 // For assignments the stored type is the delegate type found by findDelegate; the
                 // method scope is the recorded enclosing type of a matching declaration in this
                 // file, and without one there is none.
-                string type = scopeType0.Name;
+                string type = delegateType.Name;
                 Type scopeType = null;
                 List<Type> paramList = new List<Type>();
 
