@@ -60,10 +60,9 @@ namespace MutationTool.Operator {
 
             // reinsert the erased catch clause of the current candidate
             if (temporary != null) {
-                TryCatchStatement temp = temporary as TryCatchStatement;
                 // Reinserting at the same index restores the original clause order before the next
                 // clause is removed. For catches A, B, C, the passes remove A, then B, then C.
-                temp.CatchClauses.Insert(clauseIndex, removedClause);
+                (temporary as TryCatchStatement).CatchClauses.Insert(clauseIndex, removedClause);
                 clauseIndex++;
             }
 
