@@ -141,9 +141,9 @@ namespace MutationTool.Operator
 		{
 			if (IdentifierDictionary.ContainsKey(key))
 			{
-				TypeReference currentType = IdentifierDictionary[key].Peek();
+				TypeReference typeReference = IdentifierDictionary[key].Peek();
 				// A type the project cannot resolve counts as not cloneable.
-				Type type = mutatedFile.project.findType(currentType.ToString(), currentNamespace);
+				Type type = mutatedFile.project.findType(typeReference.ToString(), currentNamespace);
 				if (type == null)
 					return false;
 				Type inter = type.GetInterface("ICloneable");
@@ -226,9 +226,9 @@ namespace MutationTool.Operator
 			}
 			if (candidate is VariableDeclaration)
 			{
-				VariableDeclaration assignment = candidate as VariableDeclaration;
-				left = new IdentifierExpression(assignment.Name);
-				right = assignment.Initializer as IdentifierExpression;
+				VariableDeclaration declaration = candidate as VariableDeclaration;
+				left = new IdentifierExpression(declaration.Name);
+				right = declaration.Initializer as IdentifierExpression;
 			}
 			if (left == null || right == null)
 			{
@@ -239,8 +239,8 @@ namespace MutationTool.Operator
 			String type = candidateTypes[candidateCounter].ToString();
 			// The right side becomes (T)right.Clone(), where T is the type recorded for the left
 			// side, so the copy casts to the target's type.
-			Expression expr = new InvocationExpression(new MemberReferenceExpression(right, "Clone"), new List<Expression>());
-			CastExpression cast = new CastExpression(new TypeReference(type), expr, CastType.Cast);
+			Expression cloneCall = new InvocationExpression(new MemberReferenceExpression(right, "Clone"), new List<Expression>());
+			CastExpression cast = new CastExpression(new TypeReference(type), cloneCall, CastType.Cast);
 			lastMutatedExpression = cast;
 			if (candidate is AssignmentExpression)
 			{
