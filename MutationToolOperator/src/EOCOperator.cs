@@ -26,12 +26,12 @@ namespace MutationTool.Operator
         /// <summary>
         /// This method will return whether the specified node could be mutated.
         /// </summary>
-        private bool checkNode(AbstractNode bin)
+        private bool checkNode(AbstractNode node)
         {
 
-            if (bin != null && bin is BinaryOperatorExpression && (bin as BinaryOperatorExpression).Op == BinaryOperatorType.Equality) {
+            if (node != null && node is BinaryOperatorExpression && (node as BinaryOperatorExpression).Op == BinaryOperatorType.Equality) {
 
-                BinaryOperatorExpression expr = bin as BinaryOperatorExpression;
+                BinaryOperatorExpression expr = node as BinaryOperatorExpression;
                 // A comparison with a null literal on the left is skipped, since turning it into a
                 // call would invoke Equals on null.
                 if (expr.Left is PrimitiveExpression && (expr.Left as PrimitiveExpression).Value == null)
@@ -41,7 +41,7 @@ namespace MutationTool.Operator
             }
             else {
                     
-                InvocationExpression invo = bin as InvocationExpression;
+                InvocationExpression invo = node as InvocationExpression;
                 if (invo != null && invo.Arguments.Count == 1 && invo.TargetObject is MemberReferenceExpression 
                     && (invo.TargetObject as MemberReferenceExpression).FieldName == "Equals")
                 {
@@ -75,7 +75,6 @@ namespace MutationTool.Operator
             // replaced.
             mutatedLineBegin = getRecursiveParentLineBegin(node);
             mutatedLineEnd = getRecursiveParentLineEnd(node);
-            INode temp = node;
             if (node is InvocationExpression)
             {
                 return EOCtransform(node as InvocationExpression);
@@ -97,15 +96,13 @@ namespace MutationTool.Operator
                 targetExpr = new ParenthesizedExpression(expr.Left);
 
             Expression target = new MemberReferenceExpression(targetExpr, "Equals");
-            InvocationExpression newInvocation = new InvocationExpression(target, arguments);
-            return newInvocation;
+            return new InvocationExpression(target, arguments);
 
         }
 
         private Expression EOCtransform(InvocationExpression expr)
         {
-            MemberReferenceExpression invocation = expr.TargetObject as MemberReferenceExpression;
-            Expression targetobj = invocation.TargetObject;
+            Expression targetobj = (expr.TargetObject as MemberReferenceExpression).TargetObject;
 
 
 
@@ -116,8 +113,7 @@ namespace MutationTool.Operator
             if (expr.Parent is UnaryOperatorExpression)
             {
                 
-                ParenthesizedExpression pExpression = new ParenthesizedExpression(expression);
-                return pExpression;
+                return new ParenthesizedExpression(expression);
             }
             else
                 return expression;        
