@@ -9,13 +9,11 @@ namespace MutationTool.Operator
 
         public override object VisitMethodDeclaration(MethodDeclaration methodDeclaration, object data)
         {
-            var result = base.VisitMethodDeclaration(methodDeclaration, data);
-            return result;
+            return base.VisitMethodDeclaration(methodDeclaration, data);
         }
         public override object VisitConstructorDeclaration(ConstructorDeclaration constructorDeclaration, object data)
         {
-            var result = base.VisitConstructorDeclaration(constructorDeclaration, data);
-            return result;
+            return base.VisitConstructorDeclaration(constructorDeclaration, data);
         }
         public override object VisitMemberReferenceExpression(MemberReferenceExpression memberReferenceExpression, object data)
         {
@@ -53,8 +51,7 @@ namespace MutationTool.Operator
                 MemberReferenceExpression candidateNode = node as MemberReferenceExpression;
                 // Keeps only the member name, so base.Foo becomes Foo and resolves to whichever
                 // member is visible in the derived class.
-                IdentifierExpression newNode = new IdentifierExpression(candidateNode.FieldName);
-                return newNode;
+                return new IdentifierExpression(candidateNode.FieldName);
             }
             return null;
         }
