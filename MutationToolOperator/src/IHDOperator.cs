@@ -71,7 +71,7 @@ namespace MutationTool.Operator
 			if (application) return null;
 			// Once finished is set, later visits leave typeDeclNodes as it is, so the collected
 			// list matches a single pass over the tree.
-			if (!finished) typeDeclNodes.Add((AbstractNode)typeDeclaration);
+			if (!finished) typeDeclNodes.Add(typeDeclaration);
 
 			// Calling the base visitor walks into the type's members, so nested class declarations
 			// are also reached and recorded.
