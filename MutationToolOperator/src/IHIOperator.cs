@@ -33,7 +33,7 @@ namespace MutationTool.Operator
                     {
                         currentType = mutatedFile.project.findType((Candidates[id] as TypeDeclaration).Name, currentNamespace);
 
-                        List<FieldInfo> addfoo = new List<FieldInfo>();
+                        List<FieldInfo> fieldsToHide = new List<FieldInfo>();
                         if (currentType == null)
                         {
                             continue;
@@ -52,36 +52,36 @@ namespace MutationTool.Operator
                                 if (baseTypeFields[i].IsPrivate || ((baseTypeFields[i].IsAssembly || baseTypeFields[i].IsFamilyAndAssembly) && baseTypeFields[i].DeclaringType.Assembly != currentType.Assembly))
                                     continue;
 
-                                bool flag = true;
+                                bool shouldAdd = true;
                                 for (int j = 0; j < derivedTypeFields.Length; j++)
                                 {
                                     // A base field counts as already hidden only when the derived
                                     // type declares one with the same name and the same type.
                                     if (baseTypeFields[i].Name == derivedTypeFields[j].Name && baseTypeFields[i].FieldType.Equals(derivedTypeFields[j].FieldType))
                                     {
-                                        flag = false;
+                                        shouldAdd = false;
                                         break;
                                     }
                                 }
 
-                                if (flag)
+                                if (shouldAdd)
                                 {
                                     // Keep the list free of duplicates by name and type, so no
                                     // field is inserted twice into one type.
-                                    foreach (FieldInfo f in addfoo)
+                                    foreach (FieldInfo f in fieldsToHide)
                                         if (f.FieldType.Equals(baseTypeFields[i].FieldType) && f.Name.Equals(baseTypeFields[i].Name))
                                         {
-                                            flag = false;
+                                            shouldAdd = false;
                                             break;
                                         }
 
-                                    if (flag)
-                                        addfoo.Add(baseTypeFields[i]);
+                                    if (shouldAdd)
+                                        fieldsToHide.Add(baseTypeFields[i]);
                                 }
 
                             }
-                            if (addfoo.Count > 0)
-                                toHide.Add(Candidates[id] as TypeDeclaration, addfoo);
+                            if (fieldsToHide.Count > 0)
+                                toHide.Add(Candidates[id] as TypeDeclaration, fieldsToHide);
 
                         }
                     }
@@ -117,25 +117,25 @@ namespace MutationTool.Operator
             // The position is kept as TypeKey plus FieldCounter, so each call scans the keys again
             // to find where the last run stopped.
             System.Collections.IEnumerator itor = ToHide.Keys.GetEnumerator();
-            bool k = false;
+            bool hasKey = false;
             if (TypeKey != null)
             {
-                k = itor.MoveNext();
-                while (k && itor.Current != TypeKey)
-                    k = itor.MoveNext();
+                hasKey = itor.MoveNext();
+                while (hasKey && itor.Current != TypeKey)
+                    hasKey = itor.MoveNext();
             }
-            else k = itor.MoveNext();
-            if (!k) return null;
+            else hasKey = itor.MoveNext();
+            if (!hasKey) return null;
 
             // Once every field of the current type has been emitted, move to the next key and
             // restart at its first field; if no key is left the run ends.
             if (ToHide[(itor.Current as TypeDeclaration)].Count <= FieldCounter)
             {
-                k = itor.MoveNext();
+                hasKey = itor.MoveNext();
                 FieldCounter = 0;
             }
 
-            if (!k) return null;
+            if (!hasKey) return null;
 
             TypeKey = itor.Current as TypeDeclaration;
             VariableDeclaration vd = new VariableDeclaration(ToHide[itor.Current as TypeDeclaration][FieldCounter].Name);
