@@ -64,11 +64,11 @@ namespace MutationTool.Operator
         {
             if (!(ex is MethodDeclaration)) return false;
 
-            MethodDeclaration mex = ex as MethodDeclaration;
+            MethodDeclaration methodDeclaration = ex as MethodDeclaration;
 
             #region get types of parameters
 
-            List<ParameterDeclarationExpression> parameters = mex.Parameters;
+            List<ParameterDeclarationExpression> parameters = methodDeclaration.Parameters;
             List<Type> types = new List<Type>();
             foreach (ParameterDeclarationExpression par in parameters)
             {
@@ -86,9 +86,9 @@ namespace MutationTool.Operator
 
             // Only methods marked override can be deleted here; any other declaration is rejected
             // even if a base method with the same signature exists.
-            if ((mex.Modifier & Modifiers.Override) != 0)
+            if ((methodDeclaration.Modifier & Modifiers.Override) != 0)
             {
-                MethodInfo thisMethod = findMethod(currentType, mex.Name, types.ToArray());
+                MethodInfo thisMethod = findMethod(currentType, methodDeclaration.Name, types.ToArray());
                 if (thisMethod == null)
                 {
                     return false;
@@ -97,7 +97,7 @@ namespace MutationTool.Operator
                 // overridable method, so it is skipped.
                 if (thisMethod.IsFinal)
                     return false;
-                MethodInfo method = findMethod(currentType.BaseType, mex.Name, types.ToArray());
+                MethodInfo method = findMethod(currentType.BaseType, methodDeclaration.Name, types.ToArray());
                 if (method == null)
                 {
                     return false;
