@@ -64,14 +64,14 @@ namespace MutationTool.Operator
             string methodStr = methodDeclaration.Name + "(" + getParametersString(methodDeclaration.Parameters) + ")";
 			// The name and parameter string are built before the base visit, and
 			// currentMethodString is set only around checkNode and cleared after it.
-			object obj = base.VisitMethodDeclaration(methodDeclaration, data);
+			object result = base.VisitMethodDeclaration(methodDeclaration, data);
 
             currentMethodString = methodStr;
             if (checkNode(methodDeclaration))
 					base.Candidates.Add(methodDeclaration);
             currentMethodString = "";
 
-            return obj;
+            return result;
 		}
 
 		public bool checkNode(AbstractNode ex)
