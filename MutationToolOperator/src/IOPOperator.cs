@@ -50,11 +50,11 @@ namespace MutationTool.Operator
 			// swap places with.
 			if ((expressionStatement.Parent is BlockStatement) && (expressionStatement.Parent.Children.Count > 1))
 			{
-				int i = Candidates.Count;
+				int previousCount = Candidates.Count;
 				Candidates.Add(expressionStatement.Parent as AbstractNode);
 				// bases and origPoses are appended only when Candidates actually grew. This keeps
 				// the three lists index-aligned.
-				if (Candidates.Count == i + 1)
+				if (Candidates.Count == previousCount + 1)
 				{
 					bases.Add(expressionStatement);
 					origPoses.Add(expressionStatement.Parent.Children.IndexOf(expressionStatement));
