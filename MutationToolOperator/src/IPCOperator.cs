@@ -81,8 +81,7 @@ namespace MutationTool.Operator
             // mutation is ever live.
             if (candidateCounter > 0)
             {
-                var visited = (Candidates[candidateCounter - 1] as ConstructorDeclaration);
-                visited.ConstructorInitializer = this.temporary as ConstructorInitializer;
+                (Candidates[candidateCounter - 1] as ConstructorDeclaration).ConstructorInitializer = this.temporary as ConstructorInitializer;
             }
 
             // Once candidateCounter reaches Candidates.Count, this pass only restores and sets no
