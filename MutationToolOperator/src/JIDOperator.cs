@@ -67,7 +67,7 @@ namespace MutationTool.Operator
 
       // A field whose only modifier is ReadOnly is not recorded, so its declarators never become
       // candidates.
-      if (((FieldDeclaration)fieldDeclaration).Modifier == Modifiers.ReadOnly)
+      if (fieldDeclaration.Modifier == Modifiers.ReadOnly)
         return base.VisitFieldDeclaration(fieldDeclaration, data);
 
       if (finished)
@@ -78,8 +78,7 @@ namespace MutationTool.Operator
 
         if ((fieldDeclaration.Modifier & Modifiers.Const) == 0)
         {
-          VariableDeclaration a = fieldDeclaration.Fields[i];
-          variables.Add(a);
+          variables.Add(fieldDeclaration.Fields[i]);
         }
 
       }
