@@ -50,10 +50,10 @@ namespace MutationTool.Operator
         {
             if (node is MemberReferenceExpression)
             {
-                MemberReferenceExpression newNode = node as MemberReferenceExpression;
+                MemberReferenceExpression candidateNode = node as MemberReferenceExpression;
                 // Only "this." targets qualify, and never while the struct-constructor flag is
                 // set.
-                if (newNode.TargetObject is ThisReferenceExpression && !isStructConstructor)
+                if (candidateNode.TargetObject is ThisReferenceExpression && !isStructConstructor)
                     return true;
             }
             return false;
@@ -74,10 +74,9 @@ namespace MutationTool.Operator
                 // node is swapped out.
                 this.mutatedLineBegin = getRecursiveParentLineBegin(node);
                 this.mutatedLineEnd = getRecursiveParentLineEnd(node);
-                MemberReferenceExpression newNode = node as MemberReferenceExpression;
+                MemberReferenceExpression candidateNode = node as MemberReferenceExpression;
                 // Keeps the member name and drops the qualifier, so "this.count" becomes "count".
-                IdentifierExpression retNode = new IdentifierExpression(newNode.FieldName);
-                return retNode;
+                return new IdentifierExpression(candidateNode.FieldName);
             }
             // Any other node type yields null, meaning no replacement.
             return null;
