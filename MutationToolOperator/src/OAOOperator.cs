@@ -215,9 +215,9 @@ namespace MutationTool.Operator
             // Public, non-public, instance and static methods are all searched.
             MethodInfo[] method_infos = t.GetMethods(bflags);
 
-            foreach (var d in method_infos)
+            foreach (var method in method_infos)
             {
-                var args = d.GetParameters();
+                var args = method.GetParameters();
 
                 // Only methods whose parameter count and exact parameter types match are
                 // considered. Name comparison comes last.
@@ -236,8 +236,8 @@ namespace MutationTool.Operator
                 if (!sameTypes)
                     continue;
 
-                if (d.Name == name)
-                    result.Add(d);
+                if (method.Name == name)
+                    result.Add(method);
             }
 
             if (result.Count == 0)
