@@ -37,14 +37,14 @@ namespace MutationTool.Operator
                               BindingFlags.Static |
                               BindingFlags.Instance;
 
-            MethodInfo[] types = t.GetMethods(bf);
-            foreach (MethodInfo mi in types)
+            MethodInfo[] allMethods = t.GetMethods(bf);
+            foreach (MethodInfo mi in allMethods)
             {
                 if (mi.IsGenericMethod || mi.IsGenericMethodDefinition)
                     continue;
-                ParameterInfo[] p = mi.GetParameters();
+                ParameterInfo[] parameterInfos = mi.GetParameters();
 
-                if (p.Length != parameters.Length) continue;
+                if (parameterInfos.Length != parameters.Length) continue;
 
 
                 bool sameParams = true;
@@ -52,7 +52,7 @@ namespace MutationTool.Operator
                 {
                     // Types must match exactly; an overload taking a base type or an interface of
                     // the argument is not accepted.
-                    if (!parameters[count].Equals(p[count].ParameterType))
+                    if (!parameters[count].Equals(parameterInfos[count].ParameterType))
                         sameParams = false;
                 }
 
@@ -104,21 +104,20 @@ namespace MutationTool.Operator
 
             // Resolved runtime types of the declared parameters, in order; if any type cannot be
             // resolved the method yields no mutants, since overloads could not be matched.
-            List<Type> p = new List<Type>();
+            List<Type> parameterTypes = new List<Type>();
             foreach (ParameterDeclarationExpression param in methodDeclaration.Parameters)
             {
-                string typeName = "";
-                typeName = param.TypeReference.Type;
+                string typeName = param.TypeReference.Type;
                 if (param.TypeReference.GenericTypes.Count > 0)
                 {
-                    string gtr = getStringFromTypeReferenceList(param.TypeReference.GenericTypes);
-                    if(gtr == null)
+                    string genericArguments = getStringFromTypeReferenceList(param.TypeReference.GenericTypes);
+                    if(genericArguments == null)
                         return base.VisitMethodDeclaration(methodDeclaration, data);
-                    typeName += gtr;
+                    typeName += genericArguments;
                 }
                 Type t = mutatedFile.project.findType(typeName, currentNamespaceString);
                 if(t != null)
-                    p.Add(t);
+                    parameterTypes.Add(t);
                 else
                     return base.VisitMethodDeclaration(methodDeclaration, data);
             }
@@ -126,10 +125,10 @@ namespace MutationTool.Operator
             // Drops trailing parameters one at a time, so a method with three parameters is
             // matched against overloads taking the first two, the first one, and none. Only
             // prefixes are tried; an overload taking the second parameter alone is never found.
-            while (p.Count > 0)
+            while (parameterTypes.Count > 0)
             {
-                p.RemoveAt(p.Count - 1);
-                List<MethodInfo> newMethods = findMethodsWithName(currentType, methodDeclaration.Name, p.ToArray());
+                parameterTypes.RemoveAt(parameterTypes.Count - 1);
+                List<MethodInfo> newMethods = findMethodsWithName(currentType, methodDeclaration.Name, parameterTypes.ToArray());
                 if (!allMethodsDict.ContainsKey(methodDeclaration))
                 {
                     allMethodsDict.Add(methodDeclaration, new List<MethodInfo>());
@@ -218,8 +217,7 @@ namespace MutationTool.Operator
                     paramsList.Add(new IdentifierExpression(toMutateMethodDeclaration.Parameters[i].ParameterName));
                 }
 
-                Expression e = new IdentifierExpression(mi.Name);
-                Expression inv = new InvocationExpression(e, paramsList);
+                Expression inv = new InvocationExpression(new IdentifierExpression(mi.Name), paramsList);
                 BlockStatement bs = null;
                 // Methods returning a value return the overload's result; void methods only call
                 // it.
