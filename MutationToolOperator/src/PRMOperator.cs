@@ -17,7 +17,7 @@ namespace MutationTool.Operator
     public class PRMOperator : TypeExpertOperator
     {
         private bool isFirstCharLower = false;
-        private string actualPropert = "";
+        private string actualProperty = "";
         /// <summary>
         /// Keys are the property names with the first letter lowered (FirstName gives firstName);
         /// when names repeat, only the first declaration seen is kept.
@@ -28,8 +28,8 @@ namespace MutationTool.Operator
         /// can be assigned.
         /// </summary>
         private Dictionary<string, PropertyDeclaration> allPropertyDictWithSetRegion = new Dictionary<string, PropertyDeclaration>();
-        private Dictionary<string, AssignmentExpression> allAssignamentExpressionOutsidePropertySet = new Dictionary<string, AssignmentExpression>();
-        private Dictionary<string, AssignmentExpression> allAssignamentExpressionInsidePropertySet = new Dictionary<string, AssignmentExpression>();
+        private Dictionary<string, AssignmentExpression> allAssignmentExpressionOutsidePropertySet = new Dictionary<string, AssignmentExpression>();
+        private Dictionary<string, AssignmentExpression> allAssignmentExpressionInsidePropertySet = new Dictionary<string, AssignmentExpression>();
         private List<MethodDeclaration> staticMethodList = new List<MethodDeclaration>();
         protected bool isCurrentMethodStatic = false;
 
@@ -52,7 +52,7 @@ namespace MutationTool.Operator
             if (application)
                 return null;
 
-            object o;
+            object result;
             string key = Char.ToLower(propertyDeclaration.Name[0]) + propertyDeclaration.Name.Substring(1);
             
             #region set region recognition
@@ -72,13 +72,13 @@ namespace MutationTool.Operator
 
             // A non-empty value means the walk is inside this property's body, so its assignments
             // are sorted into the inside-property dictionary.
-            actualPropert = propertyDeclaration.Name; 
+            actualProperty = propertyDeclaration.Name; 
 
-            o = base.VisitPropertyDeclaration(propertyDeclaration, data);
+            result = base.VisitPropertyDeclaration(propertyDeclaration, data);
 
             // Reset after the body so later assignments count as outside any property.
-            actualPropert = "";
-            return o;
+            actualProperty = "";
+            return result;
         }
 
         public override object VisitAssignmentExpression(AssignmentExpression assignmentExpression, object data)
@@ -93,13 +93,13 @@ namespace MutationTool.Operator
 
 
 #region assignmentAll
-            if (actualPropert != "")                            // for prevnet against recursive property using
+            if (actualProperty != "")                            // for prevnet against recursive property using
             {
                 if (assignmentExpression.Left is IdentifierExpression)          // all AE in PD without indexer
                 {
-                    if (!allAssignamentExpressionInsidePropertySet.ContainsKey((assignmentExpression.Left as IdentifierExpression).Identifier))
+                    if (!allAssignmentExpressionInsidePropertySet.ContainsKey((assignmentExpression.Left as IdentifierExpression).Identifier))
                     {
-                        allAssignamentExpressionInsidePropertySet.Add((assignmentExpression.Left as IdentifierExpression).Identifier, assignmentExpression);
+                        allAssignmentExpressionInsidePropertySet.Add((assignmentExpression.Left as IdentifierExpression).Identifier, assignmentExpression);
                     }
                 }
             }
@@ -107,9 +107,9 @@ namespace MutationTool.Operator
                 {
                     if (assignmentExpression.Left is IdentifierExpression)          // all AE in MethodDeclaration without indexer
                     {
-                        if (!allAssignamentExpressionOutsidePropertySet.ContainsKey((assignmentExpression.Left as IdentifierExpression).Identifier))
+                        if (!allAssignmentExpressionOutsidePropertySet.ContainsKey((assignmentExpression.Left as IdentifierExpression).Identifier))
                         {
-                            allAssignamentExpressionOutsidePropertySet.Add((assignmentExpression.Left as IdentifierExpression).Identifier, assignmentExpression);
+                            allAssignmentExpressionOutsidePropertySet.Add((assignmentExpression.Left as IdentifierExpression).Identifier, assignmentExpression);
                         }
                     }
                 }
@@ -161,14 +161,14 @@ namespace MutationTool.Operator
                 // the latest checkNode call left here.
                 isFirstCharLower = true;                     // will be used in transform method for replace with upper or lower
 
-                Char upper = identifier[0];
-                upper = Char.ToLower(upper);
+                Char lower = identifier[0];
+                lower = Char.ToLower(lower);
                 string rest = identifier.Substring(1);
-                string des = upper + rest;
+                string key = lower + rest;
 
                 // Keys have only their first letter lowered, so "name" matches property Name and
                 // "firstName" matches FirstName.
-                if (allPropertyDictWithSetRegion.ContainsKey(des))
+                if (allPropertyDictWithSetRegion.ContainsKey(key))
                     return true;                  // ok i gerneratin candidat
                 return false;
             }
@@ -179,20 +179,20 @@ namespace MutationTool.Operator
                 Char lower = identifier[0];
                 lower = Char.ToLower(lower);
                 string rest = identifier.Substring(1);
-                string desTmp = lower + rest;               // because indexer is here prohibited we need only to search variable, pointeer, constant
+                string key = lower + rest;               // because indexer is here prohibited we need only to search variable, pointeer, constant
 
 
 
 
 
-                IdentifierExpression desIdent = new IdentifierExpression(desTmp);
+                IdentifierExpression desIdent = new IdentifierExpression(key);
 
                 // Uses the type lookup to reject names that cannot be resolved, such as constants.
                 Type findIdentType = findType(desIdent);
 
                 if (findIdentType == null)          // maybe theid tifier is constant which not allowed for mutation
                     return false;
-                if (allPropertyDict.ContainsKey(desTmp))
+                if (allPropertyDict.ContainsKey(key))
                     return true;                                    // ok i gerneratin candidat
                 return false;
             }
@@ -279,8 +279,8 @@ namespace MutationTool.Operator
             currentType = null;
             allPropertyDict.Clear();     
             allPropertyDictWithSetRegion.Clear();
-            allAssignamentExpressionInsidePropertySet.Clear();
-            allAssignamentExpressionOutsidePropertySet.Clear();
+            allAssignmentExpressionInsidePropertySet.Clear();
+            allAssignmentExpressionOutsidePropertySet.Clear();
 
         }
 
