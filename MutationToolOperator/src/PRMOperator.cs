@@ -214,8 +214,7 @@ namespace MutationTool.Operator
         /// </summary>
         public Node transform(Node ex)
         {
-            IdentifierExpression Ident = (((ex as AssignmentExpression).Left as IdentifierExpression) as IdentifierExpression);
-            string identifier = Ident.Identifier; 
+            string identifier = ((ex as AssignmentExpression).Left as IdentifierExpression).Identifier; 
 
            if (isFirstCharLower)
             {
