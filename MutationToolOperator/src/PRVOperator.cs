@@ -22,11 +22,11 @@ namespace MutationTool.Operator
         private List<List<string>> identCandidates = new List<List<string>>();
         private bool finished = false;
         /// <summary>
-        /// x indexes the candidate assignment and y the replacement within identCandidates[x];
-        /// together they are the cursor of the next mutant.
+        /// candidateIndex indexes the candidate assignment and replacementIndex the replacement
+        /// within identCandidates[candidateIndex]; together they are the cursor of the next mutant.
         /// </summary>
-        private int x = 0;
-        private int y = 0;
+        private int candidateIndex = 0;
+        private int replacementIndex = 0;
 
         public override string Information
         {
@@ -53,8 +53,8 @@ namespace MutationTool.Operator
             base.clearVisits();
             identCandidates.Clear();
             finished = false;
-            x = 0;
-            y = 0;
+            candidateIndex = 0;
+            replacementIndex = 0;
         }
 
         public override object VisitTypeDeclaration(TypeDeclaration typeDeclaration, object data)
@@ -132,20 +132,20 @@ namespace MutationTool.Operator
                 foreach (var identDec in IdentifierDictionary)
                 {
                     string ident = identDec.Key;
-                    Stack<TypeReference> deklarations = identDec.Value;
-                    Type iType = mutatedFile.project.findType(deklarations.Peek().ToString(), currentNamespace);
+                    Stack<TypeReference> declarations = identDec.Value;
+                    Type iType = mutatedFile.project.findType(declarations.Peek().ToString(), currentNamespace);
 
                     // Accepts variables of the same or a derived type that are neither side of
                     // the assignment, so the mutant differs from the source.
                     if (iType != null && ident != leftIdentifier && ident != rightIdentifier && (derived.Contains(iType) || iType.Equals(leftType)))
                     {
-                        bool flag = false;
+                        bool uninitialized = false;
                         foreach (string str in uninitializedVariables)
                         {
                             if (str == ident)
-                                flag = true;
+                                uninitialized = true;
                         }
-                        if (!flag)
+                        if (!uninitialized)
                             identCandidates[identCandidates.Count - 1].Add(ident);
                     }
 
@@ -189,38 +189,38 @@ namespace MutationTool.Operator
             // Later assignment visits are skipped so the mutation below does not add candidates.
             finished = true;
 
-            // The previous mutant sits at y - 1, or at the last entry of the prior candidate when
-            // y wrapped to 0.
-            int prevY = y - 1;
-            int prevX = x;
+            // The previous mutant sits at replacementIndex - 1, or at the last entry of the prior
+            // candidate when replacementIndex wrapped to 0.
+            int prevReplacementIndex = replacementIndex - 1;
+            int prevCandidateIndex = candidateIndex;
 
-            if (prevY < 0 && prevX > 0)
+            if (prevReplacementIndex < 0 && prevCandidateIndex > 0)
             {
-                prevX--;
-                prevY = identCandidates[prevX].Count - 1;
+                prevCandidateIndex--;
+                prevReplacementIndex = identCandidates[prevCandidateIndex].Count - 1;
             }
 
             // Restores the right side saved in temporary before applying the next mutant, so only
             // one mutant is active per pass.
-            if (prevX >= 0 && prevY >= 0)
+            if (prevCandidateIndex >= 0 && prevReplacementIndex >= 0)
             {
-                (Candidates[prevX] as AssignmentExpression).Right = temporary as Expression;
+                (Candidates[prevCandidateIndex] as AssignmentExpression).Right = temporary as Expression;
             }
 
             // All mutants applied; nothing further changes.
-            if (x >= identCandidates.Count)
+            if (candidateIndex >= identCandidates.Count)
                 return null;
 
-            temporary = (Candidates[x] as AssignmentExpression).Right;
-            mutatedLineBegin = getRecursiveParentLineBegin(Candidates[x] as AssignmentExpression);
-            mutatedLineEnd = getRecursiveParentLineEnd(Candidates[x] as AssignmentExpression);
-            (Candidates[x] as AssignmentExpression).Right = new IdentifierExpression(identCandidates[x][y]);
+            temporary = (Candidates[candidateIndex] as AssignmentExpression).Right;
+            mutatedLineBegin = getRecursiveParentLineBegin(Candidates[candidateIndex] as AssignmentExpression);
+            mutatedLineEnd = getRecursiveParentLineEnd(Candidates[candidateIndex] as AssignmentExpression);
+            (Candidates[candidateIndex] as AssignmentExpression).Right = new IdentifierExpression(identCandidates[candidateIndex][replacementIndex]);
             // Advances the cursor, moving to the next assignment after its last replacement.
-            y++;
-            if (y >= identCandidates[x].Count)
+            replacementIndex++;
+            if (replacementIndex >= identCandidates[candidateIndex].Count)
             {
-                x++;
-                y = 0;
+                candidateIndex++;
+                replacementIndex = 0;
             }
             application = true;
             appliedMutants++;
