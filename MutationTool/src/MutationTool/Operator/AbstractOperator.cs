@@ -117,8 +117,7 @@ namespace MutationTool.Operator
         {
             get
             {
-                Type t = this.GetType();
-                return t.Name.Replace("Operator", "");
+                return this.GetType().Name.Replace("Operator", "");
             }
         }
 
@@ -172,8 +171,7 @@ namespace MutationTool.Operator
                 return;
 
 
-            Type objType = parent.GetType();
-            PropertyInfo[] pi = objType.GetProperties();
+            PropertyInfo[] pi = parent.GetType().GetProperties();
             for (int i = 0; i < pi.Length; i++)
             {
                 if (application)
@@ -257,16 +255,15 @@ namespace MutationTool.Operator
                             if (match && appliedMutants == visits)
                             {
 
-                                System.Collections.IList myList = list;
                                 AbstractNode newVal = null;
 
                                 newVal = transform(node);
 
                                 this.temporary = node;
-                                myList.RemoveAt(j);
-                                myList.Insert(j, newVal);
+                                list.RemoveAt(j);
+                                list.Insert(j, newVal);
 
-                                mlist = myList;
+                                mlist = list;
                                 index = j;
 
 
@@ -696,7 +693,6 @@ namespace MutationTool.Operator
                                 File.Delete(path);
                             }
 
-                            FileInfo nfi = null;
                             // repository
 
                             if (obj.Repository != null)
@@ -820,7 +816,7 @@ namespace MutationTool.Operator
                             finally
                             {
                                 if (writer != null)
-                                    ((IDisposable)writer).Dispose();
+                                    writer.Dispose();
                             }
                             RepositoryManager.instance().add(Path.Combine(localMutantDir, "mutant.mutInfo"));
 
@@ -840,7 +836,7 @@ namespace MutationTool.Operator
                                 int er;
                                 if (aux.Length > 0)
                                 {
-                                    er = aux.Substring(1).IndexOf("\\"); ;
+                                    er = aux.Substring(1).IndexOf("\\");
                                     aux = aux.Substring(1);
                                     if (er > 0)
                                         aux = aux.Substring(0, er);
@@ -1096,7 +1092,7 @@ namespace MutationTool.Operator
                 }
                 get
                 {
-                    currentAbstractNode = (AbstractNode)base[idx];
+                    currentAbstractNode = base[idx];
                     return base[idx];
                 }
             }
@@ -1111,7 +1107,7 @@ namespace MutationTool.Operator
                 AbstractNode nnode = null;
                 try
                 {
-                    nnode = (AbstractNode)this[idx];
+                    nnode = this[idx];
                 }
                 catch (Exception ex)
                 {
@@ -1125,7 +1121,7 @@ namespace MutationTool.Operator
                 AbstractNode nnode = null;
                 try
                 {
-                    nnode = (AbstractNode)this[idx];
+                    nnode = this[idx];
                 }
                 catch (Exception ex)
                 {
@@ -1158,7 +1154,7 @@ namespace MutationTool.Operator
 
                 if (OnAdd(item))
                 {
-                    this.currentAbstractNode = (AbstractNode)item;
+                    this.currentAbstractNode = item;
                     base.Add(item);
                 }
             }
