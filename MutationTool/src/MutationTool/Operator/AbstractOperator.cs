@@ -53,8 +53,8 @@ namespace MutationTool.Operator
         public Type currentType = null;
 
         private AbstractNode newVal = null;
-        private System.Collections.IList mlist = null;
-        private int index = 0;
+        private System.Collections.IList mutatedList = null;
+        private int mutatedIndex = 0;
 
         private CompilationUnit currentCompilationUnit = null;
 
@@ -197,11 +197,11 @@ namespace MutationTool.Operator
                         // mutated slot is restored to the original node kept in temporary, which
                         // is then counted like any other match, so each copy carries exactly one
                         // change.
-                        if (list == mlist)
+                        if (list == mutatedList)
                         {
-                            list.RemoveAt(index);
-                            list.Insert(index, temporary);
-                            mlist = null;
+                            list.RemoveAt(mutatedIndex);
+                            list.Insert(mutatedIndex, temporary);
+                            mutatedList = null;
                         }
 
                         for (int j = 0; j < list.Count; ++j)
@@ -235,12 +235,12 @@ namespace MutationTool.Operator
                             bool isATestClass = false;
                             if (currentType != null)
                             {
-                                object[] attrCt = currentType.GetCustomAttributes(false);
-                                for (int kk = 0; kk < attrCt.Length; kk++)
+                                object[] typeAttributes = currentType.GetCustomAttributes(false);
+                                for (int kk = 0; kk < typeAttributes.Length; kk++)
                                 {
-                                    object atr = attrCt[kk];
-                                    if (atr.GetType().FullName == "NUnit.Framework.TestFixtureAttribute" ||
-                                        atr.GetType().FullName == "Microsoft.VisualStudio.TestTools.UnitTesting.TestClassAttribute"
+                                    object attribute = typeAttributes[kk];
+                                    if (attribute.GetType().FullName == "NUnit.Framework.TestFixtureAttribute" ||
+                                        attribute.GetType().FullName == "Microsoft.VisualStudio.TestTools.UnitTesting.TestClassAttribute"
                                         )
                                         isATestClass = true;
                                 }
@@ -263,8 +263,8 @@ namespace MutationTool.Operator
                                 list.RemoveAt(j);
                                 list.Insert(j, newVal);
 
-                                mlist = list;
-                                index = j;
+                                mutatedList = list;
+                                mutatedIndex = j;
 
 
                                 application = true;
@@ -308,43 +308,43 @@ namespace MutationTool.Operator
                             o = this.temporary;
                         }
 
-                        AbstractNode aux = o as AbstractNode;
+                        AbstractNode child = o as AbstractNode;
                         //namespace visiting
                         Type auxType = null;
                         string auxNamespace = null;
-                        if (aux is NamespaceDeclaration)
+                        if (child is NamespaceDeclaration)
                         {
                             auxNamespace = currentNamespace;
                             currentNamespace =
-                                (aux as NamespaceDeclaration).Name;
+                                (child as NamespaceDeclaration).Name;
                         }
 
                         //type visiting
-                        if (aux is TypeDeclaration)
+                        if (child is TypeDeclaration)
                         {
 
                             auxType = currentType;
 
                             currentType =
                                 this.mutatedFile.project.findType(
-                                  reflectionName(aux as TypeDeclaration),
+                                  reflectionName(child as TypeDeclaration),
                                   this.currentNamespace);
                         }
                         bool isATestClass = false;
                         if (parent != null && currentType != null)
                         {
-                            object[] attrCt = currentType.GetCustomAttributes(false);
-                            for (int kk = 0; kk < attrCt.Length; kk++)
+                            object[] typeAttributes = currentType.GetCustomAttributes(false);
+                            for (int kk = 0; kk < typeAttributes.Length; kk++)
                             {
-                                object atr = attrCt[kk];
-                                if (atr.GetType().FullName == "NUnit.Framework.TestFixtureAttribute" ||
-                                    atr.GetType().FullName == "Microsoft.VisualStudio.TestTools.UnitTesting.TestClassAttribute"
+                                object attribute = typeAttributes[kk];
+                                if (attribute.GetType().FullName == "NUnit.Framework.TestFixtureAttribute" ||
+                                    attribute.GetType().FullName == "Microsoft.VisualStudio.TestTools.UnitTesting.TestClassAttribute"
                                     )
                                     isATestClass = true;
                             }
                         }
 
-                        if (checkNode(aux) && this.isCandidateCovered(aux) &&
+                        if (checkNode(child) && this.isCandidateCovered(child) &&
                             !isATestClass)
                         {
 
@@ -354,9 +354,9 @@ namespace MutationTool.Operator
                             if (appliedMutants == visits)
                             {
 
-                                this.temporary = aux;
+                                this.temporary = child;
 
-                                this.newVal = transform(aux);
+                                this.newVal = transform(child);
 
                                 pi[i].SetValue(
                                     parent, this.newVal, null);
@@ -376,11 +376,11 @@ namespace MutationTool.Operator
                             viewSubtree(o as AbstractNode, checkNode, transform);
                         }
 
-                        if (aux is TypeDeclaration)
+                        if (child is TypeDeclaration)
                         {
                             currentType = auxType;
                         }
-                        if (aux is NamespaceDeclaration)
+                        if (child is NamespaceDeclaration)
                         {
                             currentNamespace = auxNamespace;
                         }
@@ -448,11 +448,11 @@ namespace MutationTool.Operator
             NamespaceDeclaration namespaceDeclaration, object data)
         {
             currentNamespaceString = namespaceDeclaration.Name;
-            string namespaceName = currentNamespace;
+            string oldNamespace = currentNamespace;
             currentNamespace = namespaceDeclaration.Name;
 
             base.VisitNamespaceDeclaration(namespaceDeclaration, data);
-            currentNamespace = namespaceName;
+            currentNamespace = oldNamespace;
             return null;
         }
 
@@ -551,8 +551,8 @@ namespace MutationTool.Operator
         public void apply(MutatedObject obj)
         {
 
-            SvnProjectProperty proprty = new SvnProjectProperty();
-            int i = 1;
+            SvnProjectProperty projectProperty = new SvnProjectProperty();
+            int mutantNumber = 1;
             mutatedObject = obj;
             List<MutatedFile> sourceFiles = obj.ListFiles();
             obj.ClearCounts();//set counts to 0
@@ -591,7 +591,7 @@ namespace MutationTool.Operator
                     }
                     DiagnosticMutant diag = new DiagnosticMutant();
                     diag.Name = this.Name;
-                    diag.Number = i;
+                    diag.Number = mutantNumber;
                     diag.TimeBegin = DateTime.Now;
                     diag.FileName = file.file.FullName;
                     if (obj.Repository == null)
@@ -676,7 +676,7 @@ namespace MutationTool.Operator
                                 // example MySln_ROR_3; an old folder with that name is removed
                                 // first.
                                 localMutantDir = Path.Combine(MutationManager.MutationManager.Me.MutatedCodePath,
-                                    Sol.Name.Replace(Sol.file.Extension, string.Empty) + "_" + Name + "_" + i);
+                                    Sol.Name.Replace(Sol.file.Extension, string.Empty) + "_" + Name + "_" + mutantNumber);
                                 if (Directory.Exists(localMutantDir))
                                 {
                                     IOManager.Instance.DeleteDirectory(new DirectoryInfo(localMutantDir));
@@ -711,23 +711,23 @@ namespace MutationTool.Operator
                                 }
                             }
 
-                            StreamWriter StreamWriter = null;
+                            StreamWriter streamWriter = null;
                             try
                             {
                               
                                 if (obj.Repository == null)
-                                    StreamWriter = File.CreateText(path);
+                                    streamWriter = File.CreateText(path);
                                 if (obj.Repository != null)
-                                    StreamWriter = File.CreateText(svnMutatedFile);
-                                StreamWriter.Write(output.Text);
-                                StreamWriter.Close();
+                                    streamWriter = File.CreateText(svnMutatedFile);
+                                streamWriter.Write(output.Text);
+                                streamWriter.Close();
                             }
                             finally
                             {
-                                StreamWriter.Close();
+                                streamWriter.Close();
                             }
                             MutationManager.MutationManager.Me.frame.Invoke(new MutationManager.MutationManager.LogHandler(MutationManager.MutationManager.Me.frame.setLogText), new Object[] {
-                      Name+ "_"+ i+ " - code reconstructed:  "+ file.file.FullName});
+                      Name+ "_"+ mutantNumber+ " - code reconstructed:  "+ file.file.FullName});
 
 
                             if (obj.Repository != null)
@@ -735,7 +735,7 @@ namespace MutationTool.Operator
                                 rev.OperatorName = Name;
                                 rev.RepositoryPath = obj.Repository;
                                 rev.Path = file.Path.Replace(MutationManager.MutationManager.Me.OriginalCodePath, "");
-                                rev.Number = i;
+                                rev.Number = mutantNumber;
                                 rev.Directory = localMutantDir;
                                 rev.Revision = obj.Revision;
                                 rev.AssignPropertyFile();
@@ -744,17 +744,17 @@ namespace MutationTool.Operator
                             {
                                 try
                                 {
-                                    StreamWriter = File.CreateText(localMutantDir + "\\readme.txt");
-                                    StreamWriter.WriteLine("Original: " + file.Path);
-                                    StreamWriter.WriteLine("Mutant: " + path);
-                                    StreamWriter.WriteLine("Namespace: " + currentNamespaceString);
-                                    StreamWriter.WriteLine("Type: " + currentTypeString);
+                                    streamWriter = File.CreateText(localMutantDir + "\\readme.txt");
+                                    streamWriter.WriteLine("Original: " + file.Path);
+                                    streamWriter.WriteLine("Mutant: " + path);
+                                    streamWriter.WriteLine("Namespace: " + currentNamespaceString);
+                                    streamWriter.WriteLine("Type: " + currentTypeString);
                                     savePath = localMutantDir;
-                                    StreamWriter.Close();
+                                    streamWriter.Close();
                                 }
                                 finally
                                 {
-                                    StreamWriter.Close();
+                                    streamWriter.Close();
                                 }
                             }
 
@@ -779,29 +779,29 @@ namespace MutationTool.Operator
                             diag.EndLine = mutatedLineEnd;
 
                             //end of storing mutation information
-                            int res = 0;
+                            int exitCode = 0;
                             // The build exit code decides the verdict: nonzero marks the mutant
                             // DEAD, zero marks it ALIVE.
                             if (MutationManager.MutationManager.Me.CompilationFlag == true)
                             {
-                                res = CompileSolution(localMutantDir + "\\" + Sol.Name, file.project.Name);
+                                exitCode = CompileSolution(localMutantDir + "\\" + Sol.Name, file.project.Name);
 
-                                if (res != 0)
+                                if (exitCode != 0)
                                 {
                                     MutationManager.MutationManager.Me.frame.Invoke(new MutationManager.MutationManager.LogHandler(MutationManager.MutationManager.Me.frame.setLogText), new Object[] {
-                            Name+ "_"+ i+ " is DEAD"});
+                            Name+ "_"+ mutantNumber+ " is DEAD"});
                                     diag.IsAlive = false;
                                 }
                                 else
                                 {
                                     MutationManager.MutationManager.Me.frame.Invoke(new MutationManager.MutationManager.LogHandler(MutationManager.MutationManager.Me.frame.setLogText), new Object[] {
-                            Name+ "_"+ i+ " is ALIVE"});
+                            Name+ "_"+ mutantNumber+ " is ALIVE"});
                                     diag.IsAlive = true;
                                 }
                             }
 
                             diag.TimeEndProcess = DateTime.Now;
-                            i++;
+                            mutantNumber++;
 
                             // The mutant description is serialized as XML next to the mutant so it
                             // can be read back later.
@@ -831,36 +831,36 @@ namespace MutationTool.Operator
 
                                 // The first folder below the working copy root is found and
                                 // committed, for example "\\Proj_X\\src" becomes "Proj_X".
-                                string aux = localMutantDir.Replace(MutationManager.MutationManager.Me.RepositoryWorkingCopy,
+                                string topFolder = localMutantDir.Replace(MutationManager.MutationManager.Me.RepositoryWorkingCopy,
                                     "");
-                                int er;
-                                if (aux.Length > 0)
+                                int separatorIndex;
+                                if (topFolder.Length > 0)
                                 {
-                                    er = aux.Substring(1).IndexOf("\\");
-                                    aux = aux.Substring(1);
-                                    if (er > 0)
-                                        aux = aux.Substring(0, er);
+                                    separatorIndex = topFolder.Substring(1).IndexOf("\\");
+                                    topFolder = topFolder.Substring(1);
+                                    if (separatorIndex > 0)
+                                        topFolder = topFolder.Substring(0, separatorIndex);
                                 }
                                 IOManager.Instance.SetFilesAttributes(
                                     new DirectoryInfo(
                                         MutationManager.MutationManager.Me.RepositoryWorkingCopy));
-                                string resultProto;
+                                string committedRevision;
 
-                                resultProto = repos.commit(obj.Repository,
-                                    Path.Combine(MutationManager.MutationManager.Me.RepositoryWorkingCopy, aux));
+                                committedRevision = repos.commit(obj.Repository,
+                                    Path.Combine(MutationManager.MutationManager.Me.RepositoryWorkingCopy, topFolder));
 
                                 // A null result from commit is taken as a failure and stops the
                                 // run with an exception.
-                                if (resultProto != null)
+                                if (committedRevision != null)
                                 {
                                     // The returned revision number is recorded both in the summary
                                     // of revisions and on the mutant.
-                                    proprty.RevisionSummary.Add(new RevisionDescriptor(Convert.ToInt32(resultProto),
+                                    projectProperty.RevisionSummary.Add(new RevisionDescriptor(Convert.ToInt32(committedRevision),
                                        Name + "_" + diag.Number));
-                                    proprty.AssignProperty(obj.Repository, obj.Revision);
-                                    rev.Revision = Convert.ToInt32(resultProto);
+                                    projectProperty.AssignProperty(obj.Repository, obj.Revision);
+                                    rev.Revision = Convert.ToInt32(committedRevision);
                                     rev.AssignProperty();
-                                    diag.CurrentRevision = resultProto;
+                                    diag.CurrentRevision = committedRevision;
                                 }
                                 else
                                 {
@@ -887,16 +887,16 @@ namespace MutationTool.Operator
                                 string path = MutationManager.MutationManager.Me.MutatedCodePath + "\\" +
                                     file.Name.Split('.')[0] + "_" + Name + (file.mutationCount).ToString() + ".cs";
 
-                                StreamWriter StreamWriter = null;
+                                StreamWriter streamWriter = null;
                                 try
                                 {
-                                    StreamWriter = File.CreateText(path);
-                                    StreamWriter.Write(output.Text);
-                                    StreamWriter.Close();
+                                    streamWriter = File.CreateText(path);
+                                    streamWriter.Write(output.Text);
+                                    streamWriter.Close();
                                 }
                                 finally
                                 {
-                                    StreamWriter.Close();
+                                    streamWriter.Close();
                                 }
 
                                 if (file.CompilationFlag)
@@ -1104,32 +1104,32 @@ namespace MutationTool.Operator
             public AbstractNode getNextNode()
             {
                 idx++;
-                AbstractNode nnode = null;
+                AbstractNode node = null;
                 try
                 {
-                    nnode = this[idx];
+                    node = this[idx];
                 }
                 catch (Exception ex)
                 {
                     Utilities.LogException(ex);
-                    nnode = null;
+                    node = null;
                 }
-                return nnode;
+                return node;
             }
             private AbstractNode getCurrentNode()
             {
-                AbstractNode nnode = null;
+                AbstractNode node = null;
                 try
                 {
-                    nnode = this[idx];
+                    node = this[idx];
                 }
                 catch (Exception ex)
                 {
                     Utilities.LogException(ex);
-                    nnode = null;
+                    node = null;
 
                 }
-                return nnode;
+                return node;
             }
             /// <summary>
             /// Candidates inside test fixture types are dropped; the others are kept only if every
@@ -1141,12 +1141,12 @@ namespace MutationTool.Operator
                 if (parent != null && parent.currentType != null)
                 {
 
-                    object[] ol = parent.currentType.GetCustomAttributes(false);
-                    for (int i = 0; i < ol.Length; i++)
+                    object[] attributes = parent.currentType.GetCustomAttributes(false);
+                    for (int i = 0; i < attributes.Length; i++)
                     {
-                        object obj = ol[i];
-                        if (obj.GetType().FullName == "NUnit.Framework.TestFixtureAttribute" ||
-                            obj.GetType().FullName == "Microsoft.VisualStudio.TestTools.UnitTesting.TestClassAttribute"
+                        object attribute = attributes[i];
+                        if (attribute.GetType().FullName == "NUnit.Framework.TestFixtureAttribute" ||
+                            attribute.GetType().FullName == "Microsoft.VisualStudio.TestTools.UnitTesting.TestClassAttribute"
                             )
                             return;
                     }
