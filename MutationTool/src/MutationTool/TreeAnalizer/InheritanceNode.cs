@@ -35,10 +35,9 @@ namespace MutationTool.TreeAnalizer
                 if (constructors == null)
                 {
                     constructors = new List<ConstructorDeclaration>();
-                    foreach (InheritanceNode nodes in parentNodes)
+                    foreach (InheritanceNode parentNode in parentNodes)
                     {
-                        List<ConstructorDeclaration> constructorsInner = nodes.Constructors;
-                        foreach (ConstructorDeclaration constructorInner in constructorsInner)
+                        foreach (ConstructorDeclaration constructorInner in parentNode.Constructors)
                         {
                             // Private members and members with no access modifier (which default
                             // to private) are not inherited.
@@ -61,10 +60,9 @@ namespace MutationTool.TreeAnalizer
                 if (methods == null)
                 {
                     methods = new List<MethodDeclaration>();
-                    foreach (InheritanceNode nodes in parentNodes)
+                    foreach (InheritanceNode parentNode in parentNodes)
                     {
-                        List<MethodDeclaration> methodsInner = nodes.Methods;
-                        foreach (MethodDeclaration methodInner in methodsInner)
+                        foreach (MethodDeclaration methodInner in parentNode.Methods)
                         {
                             if ((methodInner.Modifier & (Modifiers.Public | Modifiers.Protected | Modifiers.Internal)) != Modifiers.None)
                                 methods.Add(methodInner);
@@ -86,10 +84,9 @@ namespace MutationTool.TreeAnalizer
                 if (fields == null)
                 {
                     fields = new List<FieldDeclaration>();
-                    foreach (InheritanceNode nodes in parentNodes)
+                    foreach (InheritanceNode parentNode in parentNodes)
                     {
-                        List<FieldDeclaration> fieldsInner = nodes.Fields;
-                        foreach (FieldDeclaration fieldInner in fieldsInner)
+                        foreach (FieldDeclaration fieldInner in parentNode.Fields)
                         {
                             if ((fieldInner.Modifier & (Modifiers.Public | Modifiers.Protected | Modifiers.Internal)) != Modifiers.None)
                                 fields.Add(fieldInner);
@@ -110,10 +107,9 @@ namespace MutationTool.TreeAnalizer
                 if (properties == null)
                 {
                     properties = new List<PropertyDeclaration>();
-                    foreach (InheritanceNode nodes in parentNodes)
+                    foreach (InheritanceNode parentNode in parentNodes)
                     {
-                        List<PropertyDeclaration> propertiesInner = nodes.Properties;
-                        foreach (PropertyDeclaration propertyInner in propertiesInner)
+                        foreach (PropertyDeclaration propertyInner in parentNode.Properties)
                         {
                             // Tested with a bit mask because property modifiers can combine flags
                             // such as Public | Override.
@@ -159,11 +155,11 @@ namespace MutationTool.TreeAnalizer
             }
             return false;
         }
-        public bool hasCompatibleConstructor(ConstructorDeclaration d)
+        public bool hasCompatibleConstructor(ConstructorDeclaration constructor)
         {
             foreach (ConstructorDeclaration node in this.Constructors)
             {
-                if (node.Parameters.Count == d.Parameters.Count)
+                if (node.Parameters.Count == constructor.Parameters.Count)
                 {
                     return true;
                 }
@@ -179,8 +175,7 @@ namespace MutationTool.TreeAnalizer
                 if (node.Parameters.Count != types.Count) continue;
                 if (node.Name == name)
                 {
-                    bool has=true;
-                    if (has) return has;
+                    return true;
                 }
             }
             return false;
@@ -189,9 +184,9 @@ namespace MutationTool.TreeAnalizer
         {
             foreach (FieldDeclaration node in this.Fields)
             {
-                foreach (VariableDeclaration var in node.Fields)
+                foreach (VariableDeclaration variable in node.Fields)
                 {
-                    if (var.Name == name) return true;
+                    if (variable.Name == name) return true;
                 }
             }
             return false;
