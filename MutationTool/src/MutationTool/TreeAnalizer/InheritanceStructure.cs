@@ -22,20 +22,20 @@ namespace MutationTool.TreeAnalizer
               allSortedNodes.Sort(new Comparison<InheritanceNode>(CompareNodes));
               for (int i = 0; i < nodes.Count; i++)
               {
-                  InheritanceNode node1 = nodes[i];
-                  if (node1.ParentTypes.Count > 0)
+                  InheritanceNode node = nodes[i];
+                  if (node.ParentTypes.Count > 0)
                   {
                       for (int j = 0; j < nodes.Count; j++)
                       {
                           if (j != i)
                           {
-                              InheritanceNode node2 = nodes[j];
+                              InheritanceNode possibleParent = nodes[j];
                               // Parents are matched by simple type name only, so types with the
                               // same name in different namespaces are linked together.
-                              if (hasType(node1.ParentTypes, new TypeReference(node2.NodeType.Name)))
+                              if (hasType(node.ParentTypes, new TypeReference(possibleParent.NodeType.Name)))
                               {
-                                  node2.ChildrenNodes.Add(node1);
-                                  node1.ParentNodes.Add(node2);
+                                  possibleParent.ChildrenNodes.Add(node);
+                                  node.ParentNodes.Add(possibleParent);
                               }
                           }
                       }
@@ -60,11 +60,11 @@ namespace MutationTool.TreeAnalizer
                return  i1.NodeType.Name.CompareTo(i2.NodeType.Name);
              }
              
-                  private bool hasType(List<TypeReference> l , TypeReference r)
+                  private bool hasType(List<TypeReference> types , TypeReference wanted)
                   {
-                      foreach (TypeReference type in l)
+                      foreach (TypeReference type in types)
                       {
-                          if (type.Type == r.Type)  return true;
+                          if (type.Type == wanted.Type)  return true;
                       }
                       return false;
                   }
