@@ -38,41 +38,41 @@ namespace MutationTool.TreeAnalizer
             {
                 if (typeof(IList).IsAssignableFrom(properties[i].PropertyType))
                 {
-                    IList temp = (properties[i].GetValue(n, null) as IList);
-                    if (temp != null)
-                        foreach (var obj in temp)
+                    IList list = (properties[i].GetValue(n, null) as IList);
+                    if (list != null)
+                        foreach (var item in list)
                         {
-                            if (obj is AbstractNode)
+                            if (item is AbstractNode)
                             {
-                                var temp1 = obj as AbstractNode;
-                                if (temp1.StartLocation.Equals(new System.Drawing.Point(0,0)))
+                                var child = item as AbstractNode;
+                                if (child.StartLocation.Equals(new System.Drawing.Point(0,0)))
                                 {
-                                    temp1.StartLocation = n.StartLocation;
+                                    child.StartLocation = n.StartLocation;
                                 }
-                                if (temp1.EndLocation.Equals(new System.Drawing.Point(0,0)))
+                                if (child.EndLocation.Equals(new System.Drawing.Point(0,0)))
                                 {
-                                    temp1.EndLocation = n.EndLocation;
+                                    child.EndLocation = n.EndLocation;
                                 }
 
-                                transform(temp1);
+                                transform(child);
                             }
                         }
                 }
                     else
                         if (typeof(AbstractNode).IsAssignableFrom(properties[i].PropertyType))
                         {
-                            AbstractNode temp = properties[i].GetValue(n, null) as AbstractNode;
+                            AbstractNode child = properties[i].GetValue(n, null) as AbstractNode;
                             // Skips a property that returns the node itself, which would otherwise
                             // recurse forever.
-                            if (temp != n && temp != null)
+                            if (child != n && child != null)
                             {
-                                ICSharpCode.NRefactory.Location tempLoc = temp.StartLocation;
+                                ICSharpCode.NRefactory.Location tempLoc = child.StartLocation;
                                 if (tempLoc.Equals(new System.Drawing.Point()))
-                                    temp.StartLocation = n.StartLocation;
-                                tempLoc = temp.EndLocation;
+                                    child.StartLocation = n.StartLocation;
+                                tempLoc = child.EndLocation;
                                 if (tempLoc.Equals(new System.Drawing.Point()))
-                                    temp.EndLocation = n.EndLocation;
-                                transform(temp);
+                                    child.EndLocation = n.EndLocation;
+                                transform(child);
                             }
                         }
 
@@ -86,40 +86,38 @@ namespace MutationTool.TreeAnalizer
         private static void viewSubtree(AbstractNode parent, CheckNodeFunction checkNode, TransformFunction transform)
         {
             if (parent == null) return;
-            Type parentType = parent.GetType();
-            PropertyInfo[] p = parentType.GetProperties();
-            for (int i = 0; i < p.Length; i++)
+            PropertyInfo[] properties = parent.GetType().GetProperties();
+            for (int i = 0; i < properties.Length; i++)
             {
-                if (p[i].Name == "Parent")
+                if (properties[i].Name == "Parent")
                 { ; }
                 else
                 {
-                    object obj = p[i].GetValue(parent, null);
+                    object obj = properties[i].GetValue(parent, null);
                     if (obj != null)
                         if (typeof(IList).IsAssignableFrom(obj.GetType()))
                         {
-                            int j = 0;
-                            IList l = obj as IList;
-                            for (int k = j; k < l.Count; k++)
+                            IList list = obj as IList;
+                            for (int k = 0; k < list.Count; k++)
                             {
-                                var n1 = l[k] as AbstractNode;
+                                var child = list[k] as AbstractNode;
                                 // Non-node list items become null here; checkNode rejects null and
                                 // the recursive call returns on it.
-                                if (checkNode(n1))
+                                if (checkNode(child))
                                 {
-                                    transform(n1);
+                                    transform(child);
                                 }
-                                viewSubtree((l[k] as AbstractNode), checkNode, transform);
+                                viewSubtree((list[k] as AbstractNode), checkNode, transform);
                             }
                         }
                         else if ((typeof(Statement).IsAssignableFrom(obj.GetType())
                             || typeof(Expression).IsAssignableFrom(obj.GetType()))
                             && (obj as AbstractNode) != parent)
                         {
-                            var n = obj as AbstractNode;
-                            if (checkNode(n))
+                            var child = obj as AbstractNode;
+                            if (checkNode(child))
                             {
-                                transform(n);
+                                transform(child);
                             }
                             viewSubtree((obj as AbstractNode), checkNode, transform);
                         }
