@@ -23,28 +23,26 @@ namespace MutationTool.TreeAnalizer
         /// Shared across calls and holds assembly locations; it is both the visited set for the
         /// recursive walk and the reference list passed to the compiler.
         /// </summary>
-        private static List<string> l = new List<string>();
-        private static void childAssemblies(Assembly ass)
+        private static List<string> assemblyLocations = new List<string>();
+        private static void childAssemblies(Assembly assembly)
         {
 
             // Stops the recursion on cycles or shared dependencies, so each assembly is walked
             // once.
-            if (l.Contains(ass.Location)) return;
-            l.Add(ass.Location);
-            int n=0;
-            foreach (AssemblyName an in ass.GetReferencedAssemblies())
+            if (assemblyLocations.Contains(assembly.Location)) return;
+            assemblyLocations.Add(assembly.Location);
+            foreach (AssemblyName reference in assembly.GetReferencedAssemblies())
             {
 
                 // A referenced assembly that fails to load is logged and skipped, so the walk goes
                 // on with the remaining references.
                 try
                 {
-                    Assembly asf = Assembly.Load(an);
-                    if (!l.Contains(asf.Location)&&asf.Location!=null )
+                    Assembly referencedAssembly = Assembly.Load(reference);
+                    if (!assemblyLocations.Contains(referencedAssembly.Location)&&referencedAssembly.Location!=null )
                     {
                         
-                        n++;
-                        childAssemblies(asf);
+                        childAssemblies(referencedAssembly);
                     }
                 }
                 catch (Exception e)
@@ -63,11 +61,9 @@ namespace MutationTool.TreeAnalizer
         {
             List<string> nameSpaces = new List<string>();
             List<MemberInfo> members = new List<MemberInfo>();
-            // r names the same list as l, not a copy, so Clear empties both.
-            List<string> r = l;
             // Reset so references from an earlier generated type do not carry over into this
             // compilation.
-            l.Clear();
+            assemblyLocations.Clear();
             foreach (Type p in parents)
             {
                 if (p.Namespace != null && !nameSpaces.Contains(p.Namespace))
@@ -80,7 +76,7 @@ namespace MutationTool.TreeAnalizer
               
             }
             StringBuilder sb = new StringBuilder();
-            StringBuilder point = new StringBuilder();
+            StringBuilder stubMembers = new StringBuilder();
             foreach (string namespaceStr in nameSpaces)
             {
                 sb.Append("using ");
@@ -100,74 +96,74 @@ namespace MutationTool.TreeAnalizer
                 if (parents[i].IsInterface)
                 {
                     // Members of inherited interfaces are stubbed too, each member once.
-                    MemberInfo[] mai = parents[i].GetMembers().Concat(parents[i].GetInterfaces().SelectMany(t => t.GetMembers())).Except(members).ToArray();
-                    members.AddRange(mai);
+                    MemberInfo[] newMembers = parents[i].GetMembers().Concat(parents[i].GetInterfaces().SelectMany(t => t.GetMembers())).Except(members).ToArray();
+                    members.AddRange(newMembers);
 
-                    foreach ( MemberInfo m in mai)
+                    foreach ( MemberInfo m in newMembers)
                     {
                         // Property and event accessors are written with their property or event.
                         if (m is MethodInfo && !(m as MethodInfo).IsSpecialName)
                         {
-                            point.Append("public "+typeName((m as MethodInfo).ReturnType)+" "+m.Name);
-                            if ((m as MethodInfo).IsGenericMethod) point.Append("<" + string.Join(",", (m as MethodInfo).GetGenericArguments().Select(typeName)) + ">");
-                            point.Append("(");
+                            stubMembers.Append("public "+typeName((m as MethodInfo).ReturnType)+" "+m.Name);
+                            if ((m as MethodInfo).IsGenericMethod) stubMembers.Append("<" + string.Join(",", (m as MethodInfo).GetGenericArguments().Select(typeName)) + ">");
+                            stubMembers.Append("(");
                             
-                            ParameterInfo[] pi=(m as MethodInfo).GetParameters();
-                            int ppp = 0;
-                            foreach (ParameterInfo p in pi)
+                            ParameterInfo[] parameters=(m as MethodInfo).GetParameters();
+                            int parameterIndex = 0;
+                            foreach (ParameterInfo p in parameters)
                             {
 
                                 if (p.IsDefined(typeof(ParamArrayAttribute), false))
                                 {
-                                    point.AppendLine("params ");
+                                    stubMembers.AppendLine("params ");
                                 
                                 }
                                 if (p.IsOut)
                                 {
-                                    point.Append("out ");
+                                    stubMembers.Append("out ");
                                 
                                 }
                                 if (p.ParameterType.IsByRef && !p.IsOut)
                                 {
-                                    point.Append("ref ");
+                                    stubMembers.Append("ref ");
                                 
                                 }
                                 // A by-ref parameter is written as its element type after ref or out.
                                 string fullName = typeName(p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType);
-                                point.Append(fullName + " ");
-                                point.Append(p.Name);
-                                if (ppp < pi.Length -1) point.Append(",");
-                                ppp++;
+                                stubMembers.Append(fullName + " ");
+                                stubMembers.Append(p.Name);
+                                if (parameterIndex < parameters.Length -1) stubMembers.Append(",");
+                                parameterIndex++;
                             }
                             // Every generated method body throws, so the stub satisfies the
                             // interface but does nothing when called.
-                            point.AppendLine("){throw new System.Exception();}");
+                            stubMembers.AppendLine("){throw new System.Exception();}");
                         }
                         else if (m is PropertyInfo)
                         {
                             PropertyInfo p = m as PropertyInfo;
-                            point.Append("public ");
-                            point.Append(typeName(p.PropertyType));
-                            point.Append(" ");
-                            point.Append(p.Name);
-                            point.Append("{");
-                            MethodInfo[] methodNames = p.GetAccessors();
-                            foreach (MethodInfo pm in methodNames)
+                            stubMembers.Append("public ");
+                            stubMembers.Append(typeName(p.PropertyType));
+                            stubMembers.Append(" ");
+                            stubMembers.Append(p.Name);
+                            stubMembers.Append("{");
+                            MethodInfo[] accessors = p.GetAccessors();
+                            foreach (MethodInfo accessor in accessors)
                             {
                                 // Accessor names come from reflection (get_P, set_P); their first
                                 // three letters are the accessor keyword.
-                                point.AppendLine(pm.Name.Substring(0, 3)+"{ throw new System.Exception();}");
+                                stubMembers.AppendLine(accessor.Name.Substring(0, 3)+"{ throw new System.Exception();}");
                             }
-                            point.Append("}");
+                            stubMembers.Append("}");
                         }
                         else if (m is EventInfo)
                         {
                             EventInfo e = m as EventInfo;
-                            point.Append("public event ");
-                            point.Append(typeName(e.EventHandlerType));
-                            point.Append(" ");
-                            point.Append(e.Name);
-                            point.AppendLine(";");
+                            stubMembers.Append("public event ");
+                            stubMembers.Append(typeName(e.EventHandlerType));
+                            stubMembers.Append(" ");
+                            stubMembers.Append(e.Name);
+                            stubMembers.AppendLine(";");
                         }
                     }
                    
@@ -181,31 +177,31 @@ namespace MutationTool.TreeAnalizer
             {
                 sb.AppendLine("public " + name + "(){}");
             }
-            sb.AppendLine(point.ToString());
+            sb.AppendLine(stubMembers.ToString());
             sb.AppendLine("} ");
-            // The code is compiled against every assembly location gathered in l.
-            Assembly ass = compileCode(sb.ToString(), l);
+            // The code is compiled against every assembly location gathered in assemblyLocations.
+            Assembly assembly = compileCode(sb.ToString(), assemblyLocations);
             // Null means compilation failed. Otherwise the generated class is the only public
             // type, so index 0 is taken.
-            if (ass == null) return null;
-            else return ass.GetExportedTypes()[0];
+            if (assembly == null) return null;
+            else return assembly.GetExportedTypes()[0];
 
         }
 
         private static Assembly compileCode(string code, List<string> referencedAssemblies)
         {
-            CompilerResults results1;
+            CompilerResults results;
 
-            CompilerParameters parameters1 = new CompilerParameters();
-            parameters1.GenerateExecutable = false;
-            parameters1.GenerateInMemory = false;
+            CompilerParameters parameters = new CompilerParameters();
+            parameters.GenerateExecutable = false;
+            parameters.GenerateInMemory = false;
             // The tick count makes each output file name unique across calls.
-            parameters1.OutputAssembly = MutationTool.MutationManager.MutationManager.Me.ProgramPath + "\\tmp" + DateTime.Now.Ticks.ToString() + ".dll";
-            parameters1.ReferencedAssemblies.AddRange(referencedAssemblies.ToArray());
-            CodeDomProvider provider1 = new Microsoft.CSharp.CSharpCodeProvider();
-            results1 = provider1.CompileAssemblyFromSource(parameters1, code);
+            parameters.OutputAssembly = MutationTool.MutationManager.MutationManager.Me.ProgramPath + "\\tmp" + DateTime.Now.Ticks.ToString() + ".dll";
+            parameters.ReferencedAssemblies.AddRange(referencedAssemblies.ToArray());
+            CodeDomProvider provider = new Microsoft.CSharp.CSharpCodeProvider();
+            results = provider.CompileAssemblyFromSource(parameters, code);
 
-            if (results1.Errors.HasErrors)
+            if (results.Errors.HasErrors)
             {
                 return null;
             }
@@ -214,15 +210,15 @@ namespace MutationTool.TreeAnalizer
             {string path=MutationTool.MutationManager.MutationManager.Me.ProgramPath;
                 // Copies each referenced assembly next to the program, replacing any older copy,
                 // so the generated DLL can be loaded from there; those already there stay.
-                foreach (string al in referencedAssemblies)
+                foreach (string assemblyPath in referencedAssemblies)
                 {
-                    if (new System.IO.FileInfo(al).DirectoryName == path) continue;
-                    if (System.IO.File.Exists(path +"\\"+ new System.IO.FileInfo(al).Name)) System.IO.File.Delete(path +"\\"+ new System.IO.FileInfo(al).Name);
-                    System.IO.File.Copy(al, path + "\\" + new System.IO.FileInfo(al).Name);
+                    if (new System.IO.FileInfo(assemblyPath).DirectoryName == path) continue;
+                    if (System.IO.File.Exists(path +"\\"+ new System.IO.FileInfo(assemblyPath).Name)) System.IO.File.Delete(path +"\\"+ new System.IO.FileInfo(assemblyPath).Name);
+                    System.IO.File.Copy(assemblyPath, path + "\\" + new System.IO.FileInfo(assemblyPath).Name);
                 }
 
 
-                return results1.CompiledAssembly;
+                return results.CompiledAssembly;
             }
 
 
