@@ -65,8 +65,7 @@ namespace MutationTool.TreeAnalizer
         {
             Type type = Type.GetType(name);
             // Same match as findNode; null when nothing matches.
-            TypeNode ret = allTypes.Find(tn => tn.CurrentType.Name == name || type != null && tn.CurrentType == type);
-            return ret;
+            return allTypes.Find(tn => tn.CurrentType.Name == name || type != null && tn.CurrentType == type);
         }
     }
 }
