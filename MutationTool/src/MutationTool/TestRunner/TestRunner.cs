@@ -37,7 +37,7 @@ namespace MutationTool.TestRunner
         /// Object responsible for report - it will store test execution times and other
         /// needed information
         /// </summary>
-        public Report.Report r = new Report.Report();
+        public Report.Report report = new Report.Report();
 
         #endregion
 
