@@ -17,13 +17,13 @@ namespace MutationTool.MutationManager
         public abstract void ClearCounts();
         public FileInfo file;
 
-        public decimal GneralMaxMutantNumber
+        public decimal GeneralMaxMutantNumber
         {
             get { return MutationManager.Me.MutantsLimitGeneralMaxNumber; }
         }
 
         /// <summary>
-        /// Read once at construction from MutationManager.Me; the GneralMaxMutantNumber property
+        /// Read once at construction from MutationManager.Me; the GeneralMaxMutantNumber property
         /// reads the current value on every call instead.
         /// </summary>
         private decimal generalMaxMutantNumber = MutationManager.Me.MutantsLimitGeneralMaxNumber;

@@ -606,7 +606,7 @@ namespace MutationTool.Operator
                     // For a solution, the global mutant limit ends the whole run, not just this
                     // file.
                     if (obj is MutatedSolution && obj.GeneralLimitFlag &&
-                        ((MutatedSolution)obj).totalMutantsCount >= obj.GneralMaxMutantNumber)
+                        ((MutatedSolution)obj).totalMutantsCount >= obj.GeneralMaxMutantNumber)
                     {
                         file.IsParsed = false;
                         return;
