@@ -196,7 +196,7 @@ namespace ABSOperator
             return null;
         }
 
-        private bool IsArithemticOperator(BinaryOperatorType binaryOperatorType)
+        private bool IsArithmeticOperator(BinaryOperatorType binaryOperatorType)
         {
             return (binaryOperatorType == BinaryOperatorType.Subtract ||
                     binaryOperatorType == BinaryOperatorType.Divide ||
@@ -209,7 +209,7 @@ namespace ABSOperator
         /// This returns true only if every leaf is numeric and every binary operator is one of + -
         /// * / %. For example, a + 2 qualifies when a is an int, while a == 2 does not.
         /// </summary>
-        private Boolean IsArithemticExpression(Expression expression)
+        private Boolean IsArithmeticExpression(Expression expression)
         {
             if (expression is PrimitiveExpression)
             {
@@ -223,7 +223,7 @@ namespace ABSOperator
             {
                 BinaryOperatorExpression binaryOperatorExpr = expression as BinaryOperatorExpression;
 
-                return (IsArithemticOperator(binaryOperatorExpr.Op) && IsArithemticExpression(binaryOperatorExpr.Left) && IsArithemticExpression(binaryOperatorExpr.Right));
+                return (IsArithmeticOperator(binaryOperatorExpr.Op) && IsArithmeticExpression(binaryOperatorExpr.Left) && IsArithmeticExpression(binaryOperatorExpr.Right));
             }
             else if (expression is IdentifierExpression)
             {
@@ -258,7 +258,7 @@ namespace ABSOperator
             {
                 BinaryOperatorExpression binaryOperatorExpr = expression as BinaryOperatorExpression;
 
-                if (IsArithemticOperator(binaryOperatorExpr.Op) && IsArithemticExpression(binaryOperatorExpr.Left) && IsArithemticExpression(binaryOperatorExpr.Right))
+                if (IsArithmeticOperator(binaryOperatorExpr.Op) && IsArithmeticExpression(binaryOperatorExpr.Left) && IsArithmeticExpression(binaryOperatorExpr.Right))
                     return typeof(int); //arithmetic expressions are assumed to be integers
                 else
                     return typeof(string);
