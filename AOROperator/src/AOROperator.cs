@@ -51,9 +51,9 @@ namespace AOROperator
             // An expression is a candidate only when its operator and both operands are
             // arithmetic. Operands that are themselves binary expressions are checked all the way
             // down.
-            if (IsArithemticOperator(binaryOperatorExpression.Op) && 
-                IsArithemticExpression(binaryOperatorExpression.Left) &&
-                IsArithemticExpression(binaryOperatorExpression.Right))
+            if (IsArithmeticOperator(binaryOperatorExpression.Op) && 
+                IsArithmeticExpression(binaryOperatorExpression.Left) &&
+                IsArithmeticExpression(binaryOperatorExpression.Right))
             {
                 PrintDebugMsg("++ " + findType(binaryOperatorExpression.Left) + 
                     " " + binaryOperatorExpression.Op + " " + 
@@ -62,7 +62,7 @@ namespace AOROperator
 
                 Candidates.Add(binaryOperatorExpression);
             }
-            else if (IsArithemticOperator(binaryOperatorExpression.Op))
+            else if (IsArithmeticOperator(binaryOperatorExpression.Op))
             {
                 PrintDebugMsg("--  " + findTypeSimple(binaryOperatorExpression.Left) +
                     " " + binaryOperatorExpression.Op + " " +
@@ -128,7 +128,7 @@ namespace AOROperator
             return null;
         }
 
-        private bool IsArithemticOperator(BinaryOperatorType binaryOperatorType)
+        private bool IsArithmeticOperator(BinaryOperatorType binaryOperatorType)
         {
             return (binaryOperatorType == BinaryOperatorType.Add ||
                     binaryOperatorType == BinaryOperatorType.Subtract ||
@@ -137,7 +137,7 @@ namespace AOROperator
                     binaryOperatorType == BinaryOperatorType.Modulus);
         }
 
-        private bool IsArithemticExpression(Expression expression)
+        private bool IsArithmeticExpression(Expression expression)
         {
             if (expression is PrimitiveExpression)
             {
@@ -151,9 +151,9 @@ namespace AOROperator
             else if (expression is BinaryOperatorExpression)
             {
                 BinaryOperatorExpression binary = (BinaryOperatorExpression)expression;
-                return (IsArithemticOperator(binary.Op) &&
-                        IsArithemticExpression(binary.Left) &&
-                        IsArithemticExpression(binary.Right));
+                return (IsArithmeticOperator(binary.Op) &&
+                        IsArithmeticExpression(binary.Left) &&
+                        IsArithmeticExpression(binary.Right));
             }
             else if (expression is IdentifierExpression)
             {
@@ -187,9 +187,9 @@ namespace AOROperator
             else if (expression is BinaryOperatorExpression)
             {
                 BinaryOperatorExpression binary = (BinaryOperatorExpression)expression;
-                if (IsArithemticOperator(binary.Op) &&
-                    IsArithemticExpression(binary.Left) &&
-                    IsArithemticExpression(binary.Right)) 
+                if (IsArithmeticOperator(binary.Op) &&
+                    IsArithmeticExpression(binary.Left) &&
+                    IsArithmeticExpression(binary.Right)) 
                     return typeof(Int32);
                 return typeof(string);
             }
