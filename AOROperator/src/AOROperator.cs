@@ -98,29 +98,29 @@ namespace AOROperator
                 return null;
 
             // Mutating candidates
-            BinaryOperatorExpression binaryOperatorExpression2 =
+            BinaryOperatorExpression candidate =
                     Candidates[candidateCounter] as BinaryOperatorExpression;
 
             // The original operator is saved only on the first mutation of a node. Later passes
             // would see an already mutated Op, so saving then would lose the original.
             if (currentMutation == 0) // if it's the first mutation of a new node
             {
-                PrepareMutationQueue(binaryOperatorExpression2.Op);
-                binaryOperTemp = binaryOperatorExpression2.Op;
+                PrepareMutationQueue(candidate.Op);
+                binaryOperTemp = candidate.Op;
             }
 
             // Each pass over the compilation unit applies exactly one mutation, the next operator
             // in the queue. Original Multiply gives the order Add, Subtract, Divide, Modulus
             // across four passes.
-            binaryOperatorExpression2.Op = opQueue.Dequeue();
+            candidate.Op = opQueue.Dequeue();
             currentMutation++;
-            PrintDebugMsg("Performing mutation with operator " + binaryOperatorExpression2.Op);
+            PrintDebugMsg("Performing mutation with operator " + candidate.Op);
 
             appliedMutants++;
             // The mutated span is taken from the enclosing parents, so the whole statement's lines
             // are recorded and not just the expression.
-            mutatedLineBegin = getRecursiveParentLineBegin(binaryOperatorExpression2);
-            mutatedLineEnd = getRecursiveParentLineEnd(binaryOperatorExpression2);
+            mutatedLineBegin = getRecursiveParentLineBegin(candidate);
+            mutatedLineEnd = getRecursiveParentLineEnd(candidate);
             // Once set, application makes VisitBinaryOperatorExpression return at once, so no more
             // candidates are collected while a mutant is in place.
             application = true;
