@@ -37,7 +37,7 @@ namespace ASROperator
             
             base.VisitAssignmentExpression(assignmentExpression, data);
             
-            if (IsArithemticOperator(assignmentExpression.Op) && IsArithemticExpression(assignmentExpression.Left) && IsArithemticExpression(assignmentExpression.Right))
+            if (IsArithmeticOperator(assignmentExpression.Op) && IsArithmeticExpression(assignmentExpression.Left) && IsArithmeticExpression(assignmentExpression.Right))
             {
                 PrintDebugMsg("++ " + findType(assignmentExpression.Left) + " " + 
                     assignmentExpression.Op + " " + findType(assignmentExpression.Right));
@@ -46,7 +46,7 @@ namespace ASROperator
             }
             else
             {
-                if (IsArithemticOperator(assignmentExpression.Op))
+                if (IsArithmeticOperator(assignmentExpression.Op))
                 {
                     PrintDebugMsg("--  " + findTypeSimple(assignmentExpression.Left) + " " + 
                         assignmentExpression.Op + " " + findTypeSimple(assignmentExpression.Right));
@@ -100,7 +100,7 @@ namespace ASROperator
             return null;
         }
 
-        private bool IsArithemticOperator(AssignmentOperatorType binaryOperatorType)
+        private bool IsArithmeticOperator(AssignmentOperatorType binaryOperatorType)
         {
             if (binaryOperatorType == AssignmentOperatorType.Add || binaryOperatorType == AssignmentOperatorType.Subtract || 
                 binaryOperatorType == AssignmentOperatorType.Assign || binaryOperatorType == AssignmentOperatorType.Multiply || 
@@ -110,7 +110,7 @@ namespace ASROperator
                 return false;
         }
 
-        private bool IsArithemticExpression(Expression expression)
+        private bool IsArithmeticExpression(Expression expression)
         {
             bool result = false;
 
@@ -128,7 +128,7 @@ namespace ASROperator
             {
                 AssignmentExpression be1 = expression as AssignmentExpression;
 
-                result = IsArithemticOperator(be1.Op) && IsArithemticExpression(be1.Left) && IsArithemticExpression(be1.Right);
+                result = IsArithmeticOperator(be1.Op) && IsArithmeticExpression(be1.Left) && IsArithmeticExpression(be1.Right);
             }
             // Se for um identificador, verifica se a variável é de tipo numérico.
             else if (expression is IdentifierExpression)
@@ -168,7 +168,7 @@ namespace ASROperator
             {
                 AssignmentExpression be1 = expression as AssignmentExpression;
                 
-                if (IsArithemticOperator(be1.Op) && IsArithemticExpression(be1.Left) && IsArithemticExpression(be1.Right))
+                if (IsArithmeticOperator(be1.Op) && IsArithmeticExpression(be1.Left) && IsArithmeticExpression(be1.Right))
                     return typeof(int);
                 else
                     return typeof(string);
