@@ -13,7 +13,7 @@ namespace ASROperator
         bool finished = false;
         int currentMutation = 0;
         private Queue<AssignmentOperatorType> opQueue = new Queue<AssignmentOperatorType>();
-        AssignmentOperatorType binaryOperTemp;
+        AssignmentOperatorType assignmentOperTemp;
 
         public override MutationTool.Operator.OperatorTypes OperatorType
         {
@@ -66,7 +66,7 @@ namespace ASROperator
             if (currentMutation == 4)
             {
                 AssignmentExpression candidateNode = this.Candidates[candidateCounter] as AssignmentExpression;
-                candidateNode.Op = binaryOperTemp;
+                candidateNode.Op = assignmentOperTemp;
                 currentMutation = 0;
                 candidateCounter++;
                 PrintDebugMsg("All mutations for this candidate were done.");
@@ -83,7 +83,7 @@ namespace ASROperator
                 if (currentMutation == 0)
                 {
                     PrepareMutationQueue(candidateNode.Op);
-                    binaryOperTemp = candidateNode.Op;
+                    assignmentOperTemp = candidateNode.Op;
                 }
 
                 candidateNode.Op = opQueue.Dequeue();
@@ -100,11 +100,11 @@ namespace ASROperator
             return null;
         }
 
-        private bool IsArithmeticOperator(AssignmentOperatorType binaryOperatorType)
+        private bool IsArithmeticOperator(AssignmentOperatorType assignmentOperatorType)
         {
-            if (binaryOperatorType == AssignmentOperatorType.Add || binaryOperatorType == AssignmentOperatorType.Subtract || 
-                binaryOperatorType == AssignmentOperatorType.Assign || binaryOperatorType == AssignmentOperatorType.Multiply || 
-                binaryOperatorType == AssignmentOperatorType.Divide)
+            if (assignmentOperatorType == AssignmentOperatorType.Add || assignmentOperatorType == AssignmentOperatorType.Subtract || 
+                assignmentOperatorType == AssignmentOperatorType.Assign || assignmentOperatorType == AssignmentOperatorType.Multiply || 
+                assignmentOperatorType == AssignmentOperatorType.Divide)
                 return true;
             else
                 return false;
@@ -117,32 +117,32 @@ namespace ASROperator
             // Se for um valor, verifica se é de tipo numérico.
             if (expression is PrimitiveExpression)
             {
-                PrimitiveExpression p1 = expression as PrimitiveExpression;
+                PrimitiveExpression primitive = expression as PrimitiveExpression;
 
-                if (p1.Value != null)
-                    result = IsNumericType(p1.Value.GetType());
+                if (primitive.Value != null)
+                    result = IsNumericType(primitive.Value.GetType());
 
             }
             // Se for uma operação aritmética, verifica se os operandos de cima são aritméticos.
             else if (expression is AssignmentExpression)
             {
-                AssignmentExpression be1 = expression as AssignmentExpression;
+                AssignmentExpression assignment = expression as AssignmentExpression;
 
-                result = IsArithmeticOperator(be1.Op) && IsArithmeticExpression(be1.Left) && IsArithmeticExpression(be1.Right);
+                result = IsArithmeticOperator(assignment.Op) && IsArithmeticExpression(assignment.Left) && IsArithmeticExpression(assignment.Right);
             }
             // Se for um identificador, verifica se a variável é de tipo numérico.
             else if (expression is IdentifierExpression)
             {
-                IdentifierExpression id1 = expression as IdentifierExpression;
+                IdentifierExpression identifier = expression as IdentifierExpression;
 
-                result = IsNumericType(findType(id1));
+                result = IsNumericType(findType(identifier));
             }
             // Se for uma referência a um membro de uma classe, verifica se o membro é de tipo numérica.
             else if (expression is MemberReferenceExpression)
             {
-                MemberReferenceExpression m1 = expression as MemberReferenceExpression;
+                MemberReferenceExpression memberReference = expression as MemberReferenceExpression;
 
-                result = IsNumericType(findType(m1.TargetObject));
+                result = IsNumericType(findType(memberReference.TargetObject));
             }
 
             if (result)
@@ -157,18 +157,18 @@ namespace ASROperator
             // Se for um valor.
             if (expression is PrimitiveExpression)
             {
-                PrimitiveExpression p1 = expression as PrimitiveExpression;
-                if (p1.Value != null)
-                    return p1.Value.GetType();
+                PrimitiveExpression primitive = expression as PrimitiveExpression;
+                if (primitive.Value != null)
+                    return primitive.Value.GetType();
                 else
                     return typeof(string);
             }
             // Se for uma operação aritmética, verifica qual é o tipo dos seus operandos.
             else if (expression is AssignmentExpression)
             {
-                AssignmentExpression be1 = expression as AssignmentExpression;
+                AssignmentExpression assignment = expression as AssignmentExpression;
                 
-                if (IsArithmeticOperator(be1.Op) && IsArithmeticExpression(be1.Left) && IsArithmeticExpression(be1.Right))
+                if (IsArithmeticOperator(assignment.Op) && IsArithmeticExpression(assignment.Left) && IsArithmeticExpression(assignment.Right))
                     return typeof(int);
                 else
                     return typeof(string);
@@ -176,13 +176,13 @@ namespace ASROperator
             // Se for um identificado não tem como definitir o seu tipo sem analise semântica.
             else if (expression is IdentifierExpression)
             {
-                IdentifierExpression id1 = expression as IdentifierExpression;
+                IdentifierExpression identifier = expression as IdentifierExpression;
                 return null;
             }
             // Se for uma referência a um membro de uma classe idem ao descrito acima.
             else if (expression is MemberReferenceExpression)
             {
-                MemberReferenceExpression m1 = expression as MemberReferenceExpression;
+                MemberReferenceExpression memberReference = expression as MemberReferenceExpression;
                 return null;
             }
             else
