@@ -74,8 +74,8 @@ namespace LOROperator
             // earlier mutations in the tree.
             if (currentMutation == 1)
             {
-                var c = Candidates[candidateCounter] as BinaryOperatorExpression;
-                c.Op = binaryOperTemp;
+                var mutatedCandidate = Candidates[candidateCounter] as BinaryOperatorExpression;
+                mutatedCandidate.Op = binaryOperTemp;
                 currentMutation = 0;
                 candidateCounter++;
                 PrintDebugMsg("All mutations for this candidate were done.");
