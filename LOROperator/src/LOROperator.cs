@@ -190,9 +190,9 @@ namespace LOROperator
             //sets the last binary operator changed to its original value
             if (currentMutation == 2)
             {
-                BinaryOperatorExpression bo =
+                BinaryOperatorExpression mutatedCandidate =
                     Candidates[candidateCounter] as BinaryOperatorExpression;
-                bo.Op = binaryOperTemp;
+                mutatedCandidate.Op = binaryOperTemp;
                 currentMutation = 0;
                 candidateCounter++;
                 PrintDebugMsg("All mutations for this candidate were done.");
@@ -205,27 +205,27 @@ namespace LOROperator
                 return null;
             }
 
-            BinaryOperatorExpression boCurrent =
+            BinaryOperatorExpression candidate =
                     Candidates[candidateCounter] as BinaryOperatorExpression;
 
             //gets the original Binary operator and fill the queue
             if (currentMutation == 0)
             {
-                PrepareMutationList(boCurrent.Op);
+                PrepareMutationList(candidate.Op);
                 // The original operator is kept so it can be restored once both mutants for this
                 // candidate are done.
-                binaryOperTemp = boCurrent.Op;
+                binaryOperTemp = candidate.Op;
             }
 
             //change current binary operator
-            boCurrent.Op = opQueue.Dequeue();
+            candidate.Op = opQueue.Dequeue();
             currentMutation++;
-            PrintDebugMsg("Performing mutation with operator " + boCurrent.Op);
+            PrintDebugMsg("Performing mutation with operator " + candidate.Op);
 
             // The recorded lines come from the enclosing parent nodes, so they cover the whole
             // statement that holds the changed operator.
-            mutatedLineBegin = getRecursiveParentLineBegin(boCurrent);
-            mutatedLineEnd = getRecursiveParentLineEnd(boCurrent);
+            mutatedLineBegin = getRecursiveParentLineBegin(candidate);
+            mutatedLineEnd = getRecursiveParentLineEnd(candidate);
 
             // application is set so that visits during this pass collect nothing more until the
             // mutant has been used.
