@@ -373,7 +373,7 @@ namespace UOIOperator {
                     if (prevChangedExprFrom != null && prevChangedExprTo != null) { // change back to primar state
                         if (isArithmMutation) {
                             Expression isAssignmentExpr;
-                            isAssignmentExpr = getCurrentAritmAssignmentMutationCandidat(candidateCounter);
+                            isAssignmentExpr = getCurrentArithmAssignmentMutationCandidate(candidateCounter);
                             if (isAssignmentExpr is AssignmentExpression) {
                                 Expression changeExpr = replaceInAssignmentExpr(isAssignmentExpr as AssignmentExpression, prevChangedExprTo, prevChangedExprFrom);
                                 (isAssignmentExpr as AssignmentExpression).Right = changeExpr;
@@ -381,7 +381,7 @@ namespace UOIOperator {
                         } else {
                             if (isVariableDeclarationMutation) {
                                 VariableDeclaration isVariableDeclaration;
-                                isVariableDeclaration = getCurrentAritmVariableDeclarationMutationCandidat(candidateCounter);
+                                isVariableDeclaration = getCurrentArithmVariableDeclarationMutationCandidate(candidateCounter);
                                 if (isVariableDeclaration != null) {
                                     Expression changeExpr = replaceInVariableDeclaration(isVariableDeclaration, prevChangedExprTo, prevChangedExprFrom);
                                     isVariableDeclaration.Initializer = changeExpr;
@@ -415,8 +415,8 @@ namespace UOIOperator {
 
                 Expression previousExpression = null; //assignment expr.
                 VariableDeclaration previousVariableDeclaration = null;
-                if (isArithmMutation) previousExpression = getCurrentAritmAssignmentMutationCandidat(candidateCounter);
-                else if (isVariableDeclarationMutation) previousVariableDeclaration = getCurrentAritmVariableDeclarationMutationCandidat(candidateCounter);
+                if (isArithmMutation) previousExpression = getCurrentArithmAssignmentMutationCandidate(candidateCounter);
+                else if (isVariableDeclarationMutation) previousVariableDeclaration = getCurrentArithmVariableDeclarationMutationCandidate(candidateCounter);
                 
 
                 // The previous mutant of this same candidate is undone before the next leaf is
@@ -486,10 +486,10 @@ namespace UOIOperator {
                             Expression previousExpression = null;
                             VariableDeclaration previousVariableDeclaration = null;
                             if (isArithmMutation) {
-                                previousExpression = getCurrentAritmAssignmentMutationCandidat(candidateCounter);
+                                previousExpression = getCurrentArithmAssignmentMutationCandidate(candidateCounter);
                             } else {
                                 if (isVariableDeclarationMutation) {
-                                    previousVariableDeclaration = getCurrentAritmVariableDeclarationMutationCandidat(candidateCounter);
+                                    previousVariableDeclaration = getCurrentArithmVariableDeclarationMutationCandidate(candidateCounter);
                                 }
                             }
                             if (previousExpression is AssignmentExpression) {
@@ -521,7 +521,7 @@ namespace UOIOperator {
                     // A loop without a condition has nothing to negate and is passed over.
                     while (currentMutation == getCurrentConditionMutationCandidateCandCount(candidateCounter)) { // check if all mutation for current candidate 
                         if (prevChangedExprFrom != null && prevChangedExprTo != null) { // change back to primar state
-                            Statement changedStatement = getCurrentConditionMutationCandidat(candidateCounter);
+                            Statement changedStatement = getCurrentConditionMutationCandidate(candidateCounter);
                             Expression changeExpr = replaceInStatement(changedStatement, prevChangedExprTo, prevChangedExprFrom);
                             if (changedStatement is IfElseStatement) {
                                 (changedStatement as IfElseStatement).Condition = changeExpr;
@@ -538,7 +538,7 @@ namespace UOIOperator {
                         PrintDebugMsg("All mutations for this candidate were done.");
                     }
 
-                    Statement currentStatement = getCurrentConditionMutationCandidat(candidateCounter);
+                    Statement currentStatement = getCurrentConditionMutationCandidate(candidateCounter);
                     // Only the previous condition mutant of this same statement is reverted here.
                     // replaceInStatement changes the tree in place, so the return value is not
                     // needed.
@@ -620,7 +620,7 @@ namespace UOIOperator {
         /// The candidate is located by its position in dictionary enumeration order. The Candidates
         /// scan has no effect on the result.
         /// </summary>
-        private Statement getCurrentConditionMutationCandidat(int idx) {
+        private Statement getCurrentConditionMutationCandidate(int idx) {
             int counter = 0;
             foreach (KeyValuePair<Statement, List<Expression>> entry in conditionNodesCandidatesDict) {
                 if (counter == idx) {
@@ -824,7 +824,7 @@ namespace UOIOperator {
         /// It returns null when the index falls in the assignment range, so callers know the
         /// candidate is an assignment.
         /// </summary>
-        private VariableDeclaration getCurrentAritmVariableDeclarationMutationCandidat(int idx) {
+        private VariableDeclaration getCurrentArithmVariableDeclarationMutationCandidate(int idx) {
             int counter = 0;
             foreach (KeyValuePair<Expression, List<Expression>> entry in arithmNodesCandidatesDict) {
                 if (counter == idx) {
@@ -845,7 +845,7 @@ namespace UOIOperator {
         }
 
 
-        private Expression getCurrentAritmAssignmentMutationCandidat(int idx) {
+        private Expression getCurrentArithmAssignmentMutationCandidate(int idx) {
             int counter = 0;
             foreach (KeyValuePair<Expression, List<Expression>> entry in arithmNodesCandidatesDict) {
                 if (counter == idx) {
@@ -859,14 +859,14 @@ namespace UOIOperator {
             return null;
         }
 
-        private bool IsArithemticOperator(UnaryOperatorType unaryOperatorType) {
+        private bool IsArithmeticOperator(UnaryOperatorType unaryOperatorType) {
             return unaryOperatorType == UnaryOperatorType.Increment
                 || unaryOperatorType == UnaryOperatorType.Decrement
                 || unaryOperatorType == UnaryOperatorType.PostIncrement
                 || unaryOperatorType == UnaryOperatorType.PostDecrement;
         }
 
-        private bool IsArithemticExpression(Expression expression) {
+        private bool IsArithmeticExpression(Expression expression) {
             bool result = false;
             if (expression is PrimitiveExpression) {
                 PrimitiveExpression primExpr = expression as PrimitiveExpression;
@@ -874,7 +874,7 @@ namespace UOIOperator {
             }
             else if (expression is UnaryOperatorExpression) {
                 UnaryOperatorExpression primUnOpExpr = expression as UnaryOperatorExpression;
-                result = IsArithemticOperator(primUnOpExpr.Op) && IsArithemticExpression(primUnOpExpr.Expression);
+                result = IsArithmeticOperator(primUnOpExpr.Op) && IsArithmeticExpression(primUnOpExpr.Expression);
             }
             else if (expression is IdentifierExpression) {
                 IdentifierExpression idExpr = expression as IdentifierExpression;
@@ -898,7 +898,7 @@ namespace UOIOperator {
                 UnaryOperatorExpression primUnOpExpr = expression as UnaryOperatorExpression;
                 // An increment or decrement applied to a numeric operand is treated as int. Any
                 // other unary is treated as string, which makes it non-numeric.
-                if (IsArithemticOperator(primUnOpExpr.Op) && IsArithemticExpression(primUnOpExpr.Expression)) return typeof(int);
+                if (IsArithmeticOperator(primUnOpExpr.Op) && IsArithmeticExpression(primUnOpExpr.Expression)) return typeof(int);
                 else return typeof(string);
             }
             if (expression is IdentifierExpression) {
