@@ -156,16 +156,16 @@ namespace UOIOperator {
         private void processStatement(Statement statement, List<Expression> list) {
             Expression actExpr = null;
             if (statement is IfElseStatement) {
-                IfElseStatement forExpr = statement as IfElseStatement;
-                actExpr = forExpr.Condition;
+                IfElseStatement ifStatement = statement as IfElseStatement;
+                actExpr = ifStatement.Condition;
             }
             if (statement is ForStatement) {
-                ForStatement forExpr = statement as ForStatement;
-                actExpr = forExpr.Condition;
+                ForStatement forStatement = statement as ForStatement;
+                actExpr = forStatement.Condition;
             }
             if (statement is DoLoopStatement) {
-                DoLoopStatement forExpr = statement as DoLoopStatement;
-                actExpr = forExpr.Condition;
+                DoLoopStatement doLoopStatement = statement as DoLoopStatement;
+                actExpr = doLoopStatement.Condition;
             }
 
             if (actExpr != null) {
@@ -289,10 +289,10 @@ namespace UOIOperator {
             if (finished) return null;
             if (application) return null;
 
-            System.Type t = findType(assignmentExpression.Left);
+            System.Type leftHandType = findType(assignmentExpression.Left);
             // Chained assignments such as a = b = 1 are excluded; only the innermost assignment is
             // a candidate.
-            if (IsNumericWithSignType(t) && !(assignmentExpression.Right is AssignmentExpression)) {
+            if (IsNumericWithSignType(leftHandType) && !(assignmentExpression.Right is AssignmentExpression)) {
                 if (arithmNodesCandidatesDict.ContainsKey(assignmentExpression)) {
                     arithmNodesCandidatesDict[assignmentExpression].Clear();
                 } else {
@@ -372,19 +372,19 @@ namespace UOIOperator {
                 while (currentMutation == getCurrentArithmMutationCandidateCandCount(candidateCounter)) { // check if all mutation for current candidate 
                     if (prevChangedExprFrom != null && prevChangedExprTo != null) { // change back to primar state
                         if (isArithmMutation) {
-                            Expression isAssignmentExpr;
-                            isAssignmentExpr = getCurrentArithmAssignmentMutationCandidate(candidateCounter);
-                            if (isAssignmentExpr is AssignmentExpression) {
-                                Expression changeExpr = replaceInAssignmentExpr(isAssignmentExpr as AssignmentExpression, prevChangedExprTo, prevChangedExprFrom);
-                                (isAssignmentExpr as AssignmentExpression).Right = changeExpr;
+                            Expression assignmentCandidate;
+                            assignmentCandidate = getCurrentArithmAssignmentMutationCandidate(candidateCounter);
+                            if (assignmentCandidate is AssignmentExpression) {
+                                Expression changeExpr = replaceInAssignmentExpr(assignmentCandidate as AssignmentExpression, prevChangedExprTo, prevChangedExprFrom);
+                                (assignmentCandidate as AssignmentExpression).Right = changeExpr;
                             }
                         } else {
                             if (isVariableDeclarationMutation) {
-                                VariableDeclaration isVariableDeclaration;
-                                isVariableDeclaration = getCurrentArithmVariableDeclarationMutationCandidate(candidateCounter);
-                                if (isVariableDeclaration != null) {
-                                    Expression changeExpr = replaceInVariableDeclaration(isVariableDeclaration, prevChangedExprTo, prevChangedExprFrom);
-                                    isVariableDeclaration.Initializer = changeExpr;
+                                VariableDeclaration variableDeclarationCandidate;
+                                variableDeclarationCandidate = getCurrentArithmVariableDeclarationMutationCandidate(candidateCounter);
+                                if (variableDeclarationCandidate != null) {
+                                    Expression changeExpr = replaceInVariableDeclaration(variableDeclarationCandidate, prevChangedExprTo, prevChangedExprFrom);
+                                    variableDeclarationCandidate.Initializer = changeExpr;
                                 }
                             }
                         }
@@ -573,16 +573,16 @@ namespace UOIOperator {
         private Expression replaceInStatement(Statement where, Expression from, Expression to) {
             Expression changeExpr = null;
             if (where is IfElseStatement) {
-                IfElseStatement ifExpr = where as IfElseStatement;
-                changeExpr = ifExpr.Condition;
+                IfElseStatement ifStatement = where as IfElseStatement;
+                changeExpr = ifStatement.Condition;
             }
             if (where is ForStatement) {
-                ForStatement ifExpr = where as ForStatement;
-                changeExpr = ifExpr.Condition;
+                ForStatement forStatement = where as ForStatement;
+                changeExpr = forStatement.Condition;
             }
             if (where is DoLoopStatement) {
-                DoLoopStatement ifExpr = where as DoLoopStatement;
-                changeExpr = ifExpr.Condition;
+                DoLoopStatement doLoopStatement = where as DoLoopStatement;
+                changeExpr = doLoopStatement.Condition;
             }
 
             if (changeExpr != null) {
@@ -744,15 +744,15 @@ namespace UOIOperator {
             int counter = 0;
             // This divides by maxConditionalOpCount, while the condition queue refill at 467 is
             // keyed on maxLogicalOpCount. Both are 1 here.
-            int innerCounter = currentMutation / maxConditionalOpCount;
+            int itemIndex = currentMutation / maxConditionalOpCount;
             foreach (KeyValuePair<Statement, List<Expression>> entry in conditionNodesCandidatesDict) {
                 if (counter == candidateCounter) {
-                    int innerCounter2 = 0;
+                    int itemCounter = 0;
                     foreach (Expression item in entry.Value) {
-                        if (innerCounter2 == innerCounter) {
+                        if (itemCounter == itemIndex) {
                             return item;
                         }
-                        innerCounter2++;
+                        itemCounter++;
                     }
 
                 }
@@ -766,15 +766,15 @@ namespace UOIOperator {
             // Every leaf is used maxArithOpCount times in a row, so integer division maps the
             // mutation index to the leaf. Example: with 3 operators, currentMutation 4 selects
             // leaf 1.
-            int innerCounter = currentMutation / maxArithOpCount;
+            int itemIndex = currentMutation / maxArithOpCount;
             foreach (KeyValuePair<Expression, List<Expression>> entry in arithmNodesCandidatesDict) {
                 if (counter == candidateCounter) {
-                    int innerCounter2 = 0;
+                    int itemCounter = 0;
                     foreach (Expression item in entry.Value) {
-                        if (innerCounter2 == innerCounter) {
+                        if (itemCounter == itemIndex) {
                             return item;
                         }
-                        innerCounter2++;
+                        itemCounter++;
                     }
                     
                 }
@@ -783,12 +783,12 @@ namespace UOIOperator {
 
             foreach (KeyValuePair<VariableDeclaration, List<Expression>> entry in variableDeclarationDict) {
                 if (counter == candidateCounter) {
-                    int innerCounter2 = 0;
+                    int itemCounter = 0;
                     foreach (Expression item in entry.Value) {
-                        if (innerCounter2 == innerCounter) {
+                        if (itemCounter == itemIndex) {
                             return item;
                         }
-                        innerCounter2++;
+                        itemCounter++;
                     }
 
                 }
@@ -873,8 +873,8 @@ namespace UOIOperator {
                 if (primExpr.Value != null) result = IsNumericWithSignType(primExpr.Value.GetType());
             }
             else if (expression is UnaryOperatorExpression) {
-                UnaryOperatorExpression primUnOpExpr = expression as UnaryOperatorExpression;
-                result = IsArithmeticOperator(primUnOpExpr.Op) && IsArithmeticExpression(primUnOpExpr.Expression);
+                UnaryOperatorExpression unaryExpr = expression as UnaryOperatorExpression;
+                result = IsArithmeticOperator(unaryExpr.Op) && IsArithmeticExpression(unaryExpr.Expression);
             }
             else if (expression is IdentifierExpression) {
                 IdentifierExpression idExpr = expression as IdentifierExpression;
@@ -895,10 +895,10 @@ namespace UOIOperator {
                 else return typeof(string);
             }
             if (expression is UnaryOperatorExpression) {
-                UnaryOperatorExpression primUnOpExpr = expression as UnaryOperatorExpression;
+                UnaryOperatorExpression unaryExpr = expression as UnaryOperatorExpression;
                 // An increment or decrement applied to a numeric operand is treated as int. Any
                 // other unary is treated as string, which makes it non-numeric.
-                if (IsArithmeticOperator(primUnOpExpr.Op) && IsArithmeticExpression(primUnOpExpr.Expression)) return typeof(int);
+                if (IsArithmeticOperator(unaryExpr.Op) && IsArithmeticExpression(unaryExpr.Expression)) return typeof(int);
                 else return typeof(string);
             }
             if (expression is IdentifierExpression) {
