@@ -66,8 +66,7 @@ namespace UOIOperator {
             if (finished) return null;
             if (application) return null;
             if (variableDeclaration.Initializer != null) {
-                System.Type typeOB = findType(variableDeclaration.Initializer);
-                if (IsNumericWithSignType(typeOB)) {
+                if (IsNumericWithSignType(findType(variableDeclaration.Initializer))) {
                     if (!variableDeclaration.Initializer.IsNull) {
                         // Entries are reused by node identity. Dictionary order decides the
                         // candidate numbering used by all the index-based getters.
@@ -85,8 +84,7 @@ namespace UOIOperator {
 
         private void processVariableDeclaration(VariableDeclaration variableDeclaration, List<Expression> list) {
             Expression actExpr = variableDeclaration.Initializer;
-            System.Type typeOBA = findType(actExpr);
-            if (!IsNumericWithSignType(typeOBA)) return;
+            if (!IsNumericWithSignType(findType(actExpr))) return;
             while (actExpr is ParenthesizedExpression) {
                 actExpr = (actExpr as ParenthesizedExpression).Expression;
             }
@@ -301,8 +299,7 @@ namespace UOIOperator {
                 }
                 processAssignmentExpression(assignmentExpression, arithmNodesCandidatesDict[assignmentExpression]);
             }
-            object result = base.VisitAssignmentExpression(assignmentExpression, data);
-            return result;
+            return base.VisitAssignmentExpression(assignmentExpression, data);
         }
 
         private void processAssignmentExpression(AssignmentExpression assignmentExpression, List<Expression> list) {
@@ -732,8 +729,7 @@ namespace UOIOperator {
                 // When the leaf matches, to is returned and the parent writes it into the Left,
                 // Right or Expression slot.
                 if (expression == from) {
-                    expression = to;
-                    return expression;
+                    return to;
                 } else {
                     return null;
                 }                
