@@ -716,13 +716,13 @@ namespace UOIOperator {
                 expLeft = replaceInBinaryExpression((ret as BinaryOperatorExpression).Left, from, to);
                 if (expLeft != null) {
                     (ret as BinaryOperatorExpression).Left = expLeft;
-                    return ret as BinaryOperatorExpression;
+                    return ret;
                 } else {
                     Expression expRight = null;
                     expRight = replaceInBinaryExpression((ret as BinaryOperatorExpression).Right, from, to);
                     if (expRight != null) {
                         (ret as BinaryOperatorExpression).Right = expRight;
-                        return ret as BinaryOperatorExpression;
+                        return ret;
                     } else return null;
                 }
             } else {
