@@ -738,7 +738,7 @@ namespace UOIOperator {
 
         private Expression getCurrentConditionMutationCandidateCand(int candidateCounter, int currentMutation) {
             int counter = 0;
-            // This divides by maxConditionalOpCount, while the condition queue refill at 467 is
+            // This divides by maxConditionalOpCount, while the condition queue refill is
             // keyed on maxLogicalOpCount. Both are 1 here.
             int itemIndex = currentMutation / maxConditionalOpCount;
             foreach (KeyValuePair<Statement, List<Expression>> entry in conditionNodesCandidatesDict) {
