@@ -36,14 +36,14 @@ namespace UOROperator
          
             // Only increment/decrement forms whose operand resolves to a numeric type become
             // candidates. The else branch just logs the operators that were rejected.
-            if (IsArithemticOperator(unaryOperatorExpression.Op) && IsArithemticExpression(unaryOperatorExpression.Expression))
+            if (IsArithmeticOperator(unaryOperatorExpression.Op) && IsArithmeticExpression(unaryOperatorExpression.Expression))
             {
                 PrintDebugMsg("++ " + findType(unaryOperatorExpression.Expression) + " " + unaryOperatorExpression.Op);
                 Candidates.Add(unaryOperatorExpression);
             }
             else
             {
-                if (IsArithemticOperator(unaryOperatorExpression.Op))
+                if (IsArithmeticOperator(unaryOperatorExpression.Op))
                 {
                     PrintDebugMsg("--  " + findTypeSimple(unaryOperatorExpression.Expression) + " " + unaryOperatorExpression.Op);
                 }
@@ -103,7 +103,7 @@ namespace UOROperator
             return null;
         }
 
-        private bool IsArithemticOperator(UnaryOperatorType unaryOperatorType)
+        private bool IsArithmeticOperator(UnaryOperatorType unaryOperatorType)
         {
             return unaryOperatorType == UnaryOperatorType.Decrement || 
                 unaryOperatorType == UnaryOperatorType.PostDecrement || 
@@ -115,7 +115,7 @@ namespace UOROperator
         /// Known node kinds are checked first. If that check fails, the type lookup on the whole
         /// expression is used as a fallback.
         /// </summary>
-        private bool IsArithemticExpression(Expression expression)
+        private bool IsArithmeticExpression(Expression expression)
         {
             bool result = false;
 
@@ -130,7 +130,7 @@ namespace UOROperator
             else if (expression is UnaryOperatorExpression)
             {
                 UnaryOperatorExpression unaryOperator = expression as UnaryOperatorExpression;
-                result = IsArithemticOperator(unaryOperator.Op) && IsArithemticExpression(unaryOperator.Expression);
+                result = IsArithmeticOperator(unaryOperator.Op) && IsArithmeticExpression(unaryOperator.Expression);
             }
             else if (expression is IdentifierExpression)
             {
@@ -169,7 +169,7 @@ namespace UOROperator
             {
                 UnaryOperatorExpression unaryOperator = expression as UnaryOperatorExpression;
 
-                if (IsArithemticOperator(unaryOperator.Op) && IsArithemticExpression(unaryOperator.Expression))
+                if (IsArithmeticOperator(unaryOperator.Op) && IsArithmeticExpression(unaryOperator.Expression))
                     return typeof(int);
                 else
                     return typeof(string);
