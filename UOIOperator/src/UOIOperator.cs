@@ -66,8 +66,7 @@ namespace UOIOperator {
             if (finished) return null;
             if (application) return null;
             if (variableDeclaration.Initializer != null) {
-                System.Type typeOB = findType(variableDeclaration.Initializer);
-                if (IsNumericWithSignType(typeOB)) {
+                if (IsNumericWithSignType(findType(variableDeclaration.Initializer))) {
                     if (!variableDeclaration.Initializer.IsNull) {
                         // Entries are reused by node identity. Dictionary order decides the
                         // candidate numbering used by all the index-based getters.
@@ -85,8 +84,7 @@ namespace UOIOperator {
 
         private void processVariableDeclaration(VariableDeclaration variableDeclaration, List<Expression> list) {
             Expression actExpr = variableDeclaration.Initializer;
-            System.Type typeOBA = findType(actExpr);
-            if (!IsNumericWithSignType(typeOBA)) return;
+            if (!IsNumericWithSignType(findType(actExpr))) return;
             while (actExpr is ParenthesizedExpression) {
                 actExpr = (actExpr as ParenthesizedExpression).Expression;
             }
@@ -156,16 +154,16 @@ namespace UOIOperator {
         private void processStatement(Statement statement, List<Expression> list) {
             Expression actExpr = null;
             if (statement is IfElseStatement) {
-                IfElseStatement forExpr = statement as IfElseStatement;
-                actExpr = forExpr.Condition;
+                IfElseStatement ifStatement = statement as IfElseStatement;
+                actExpr = ifStatement.Condition;
             }
             if (statement is ForStatement) {
-                ForStatement forExpr = statement as ForStatement;
-                actExpr = forExpr.Condition;
+                ForStatement forStatement = statement as ForStatement;
+                actExpr = forStatement.Condition;
             }
             if (statement is DoLoopStatement) {
-                DoLoopStatement forExpr = statement as DoLoopStatement;
-                actExpr = forExpr.Condition;
+                DoLoopStatement doLoopStatement = statement as DoLoopStatement;
+                actExpr = doLoopStatement.Condition;
             }
 
             if (actExpr != null) {
@@ -289,10 +287,10 @@ namespace UOIOperator {
             if (finished) return null;
             if (application) return null;
 
-            System.Type t = findType(assignmentExpression.Left);
+            System.Type leftHandType = findType(assignmentExpression.Left);
             // Chained assignments such as a = b = 1 are excluded; only the innermost assignment is
             // a candidate.
-            if (IsNumericWithSignType(t) && !(assignmentExpression.Right is AssignmentExpression)) {
+            if (IsNumericWithSignType(leftHandType) && !(assignmentExpression.Right is AssignmentExpression)) {
                 if (arithmNodesCandidatesDict.ContainsKey(assignmentExpression)) {
                     arithmNodesCandidatesDict[assignmentExpression].Clear();
                 } else {
@@ -301,8 +299,7 @@ namespace UOIOperator {
                 }
                 processAssignmentExpression(assignmentExpression, arithmNodesCandidatesDict[assignmentExpression]);
             }
-            object result = base.VisitAssignmentExpression(assignmentExpression, data);
-            return result;
+            return base.VisitAssignmentExpression(assignmentExpression, data);
         }
 
         private void processAssignmentExpression(AssignmentExpression assignmentExpression, List<Expression> list) {
@@ -372,19 +369,19 @@ namespace UOIOperator {
                 while (currentMutation == getCurrentArithmMutationCandidateCandCount(candidateCounter)) { // check if all mutation for current candidate 
                     if (prevChangedExprFrom != null && prevChangedExprTo != null) { // change back to primar state
                         if (isArithmMutation) {
-                            Expression isAssignmentExpr;
-                            isAssignmentExpr = getCurrentAritmAssignmentMutationCandidat(candidateCounter);
-                            if (isAssignmentExpr is AssignmentExpression) {
-                                Expression changeExpr = replaceInAssignmentExpr(isAssignmentExpr as AssignmentExpression, prevChangedExprTo, prevChangedExprFrom);
-                                (isAssignmentExpr as AssignmentExpression).Right = changeExpr;
+                            Expression assignmentCandidate;
+                            assignmentCandidate = getCurrentArithmAssignmentMutationCandidate(candidateCounter);
+                            if (assignmentCandidate is AssignmentExpression) {
+                                Expression changeExpr = replaceInAssignmentExpr(assignmentCandidate as AssignmentExpression, prevChangedExprTo, prevChangedExprFrom);
+                                (assignmentCandidate as AssignmentExpression).Right = changeExpr;
                             }
                         } else {
                             if (isVariableDeclarationMutation) {
-                                VariableDeclaration isVariableDeclaration;
-                                isVariableDeclaration = getCurrentAritmVariableDeclarationMutationCandidat(candidateCounter);
-                                if (isVariableDeclaration != null) {
-                                    Expression changeExpr = replaceInVariableDeclaration(isVariableDeclaration, prevChangedExprTo, prevChangedExprFrom);
-                                    isVariableDeclaration.Initializer = changeExpr;
+                                VariableDeclaration variableDeclarationCandidate;
+                                variableDeclarationCandidate = getCurrentArithmVariableDeclarationMutationCandidate(candidateCounter);
+                                if (variableDeclarationCandidate != null) {
+                                    Expression changeExpr = replaceInVariableDeclaration(variableDeclarationCandidate, prevChangedExprTo, prevChangedExprFrom);
+                                    variableDeclarationCandidate.Initializer = changeExpr;
                                 }
                             }
                         }
@@ -415,8 +412,8 @@ namespace UOIOperator {
 
                 Expression previousExpression = null; //assignment expr.
                 VariableDeclaration previousVariableDeclaration = null;
-                if (isArithmMutation) previousExpression = getCurrentAritmAssignmentMutationCandidat(candidateCounter);
-                else if (isVariableDeclarationMutation) previousVariableDeclaration = getCurrentAritmVariableDeclarationMutationCandidat(candidateCounter);
+                if (isArithmMutation) previousExpression = getCurrentArithmAssignmentMutationCandidate(candidateCounter);
+                else if (isVariableDeclarationMutation) previousVariableDeclaration = getCurrentArithmVariableDeclarationMutationCandidate(candidateCounter);
                 
 
                 // The previous mutant of this same candidate is undone before the next leaf is
@@ -486,10 +483,10 @@ namespace UOIOperator {
                             Expression previousExpression = null;
                             VariableDeclaration previousVariableDeclaration = null;
                             if (isArithmMutation) {
-                                previousExpression = getCurrentAritmAssignmentMutationCandidat(candidateCounter);
+                                previousExpression = getCurrentArithmAssignmentMutationCandidate(candidateCounter);
                             } else {
                                 if (isVariableDeclarationMutation) {
-                                    previousVariableDeclaration = getCurrentAritmVariableDeclarationMutationCandidat(candidateCounter);
+                                    previousVariableDeclaration = getCurrentArithmVariableDeclarationMutationCandidate(candidateCounter);
                                 }
                             }
                             if (previousExpression is AssignmentExpression) {
@@ -521,7 +518,7 @@ namespace UOIOperator {
                     // A loop without a condition has nothing to negate and is passed over.
                     while (currentMutation == getCurrentConditionMutationCandidateCandCount(candidateCounter)) { // check if all mutation for current candidate 
                         if (prevChangedExprFrom != null && prevChangedExprTo != null) { // change back to primar state
-                            Statement changedStatement = getCurrentConditionMutationCandidat(candidateCounter);
+                            Statement changedStatement = getCurrentConditionMutationCandidate(candidateCounter);
                             Expression changeExpr = replaceInStatement(changedStatement, prevChangedExprTo, prevChangedExprFrom);
                             if (changedStatement is IfElseStatement) {
                                 (changedStatement as IfElseStatement).Condition = changeExpr;
@@ -538,7 +535,7 @@ namespace UOIOperator {
                         PrintDebugMsg("All mutations for this candidate were done.");
                     }
 
-                    Statement currentStatement = getCurrentConditionMutationCandidat(candidateCounter);
+                    Statement currentStatement = getCurrentConditionMutationCandidate(candidateCounter);
                     // Only the previous condition mutant of this same statement is reverted here.
                     // replaceInStatement changes the tree in place, so the return value is not
                     // needed.
@@ -573,16 +570,16 @@ namespace UOIOperator {
         private Expression replaceInStatement(Statement where, Expression from, Expression to) {
             Expression changeExpr = null;
             if (where is IfElseStatement) {
-                IfElseStatement ifExpr = where as IfElseStatement;
-                changeExpr = ifExpr.Condition;
+                IfElseStatement ifStatement = where as IfElseStatement;
+                changeExpr = ifStatement.Condition;
             }
             if (where is ForStatement) {
-                ForStatement ifExpr = where as ForStatement;
-                changeExpr = ifExpr.Condition;
+                ForStatement forStatement = where as ForStatement;
+                changeExpr = forStatement.Condition;
             }
             if (where is DoLoopStatement) {
-                DoLoopStatement ifExpr = where as DoLoopStatement;
-                changeExpr = ifExpr.Condition;
+                DoLoopStatement doLoopStatement = where as DoLoopStatement;
+                changeExpr = doLoopStatement.Condition;
             }
 
             if (changeExpr != null) {
@@ -620,7 +617,7 @@ namespace UOIOperator {
         /// The candidate is located by its position in dictionary enumeration order. The Candidates
         /// scan has no effect on the result.
         /// </summary>
-        private Statement getCurrentConditionMutationCandidat(int idx) {
+        private Statement getCurrentConditionMutationCandidate(int idx) {
             int counter = 0;
             foreach (KeyValuePair<Statement, List<Expression>> entry in conditionNodesCandidatesDict) {
                 if (counter == idx) {
@@ -719,21 +716,20 @@ namespace UOIOperator {
                 expLeft = replaceInBinaryExpression((ret as BinaryOperatorExpression).Left, from, to);
                 if (expLeft != null) {
                     (ret as BinaryOperatorExpression).Left = expLeft;
-                    return ret as BinaryOperatorExpression;
+                    return ret;
                 } else {
                     Expression expRight = null;
                     expRight = replaceInBinaryExpression((ret as BinaryOperatorExpression).Right, from, to);
                     if (expRight != null) {
                         (ret as BinaryOperatorExpression).Right = expRight;
-                        return ret as BinaryOperatorExpression;
+                        return ret;
                     } else return null;
                 }
             } else {
                 // When the leaf matches, to is returned and the parent writes it into the Left,
                 // Right or Expression slot.
                 if (expression == from) {
-                    expression = to;
-                    return expression;
+                    return to;
                 } else {
                     return null;
                 }                
@@ -742,17 +738,17 @@ namespace UOIOperator {
 
         private Expression getCurrentConditionMutationCandidateCand(int candidateCounter, int currentMutation) {
             int counter = 0;
-            // This divides by maxConditionalOpCount, while the condition queue refill at 467 is
+            // This divides by maxConditionalOpCount, while the condition queue refill is
             // keyed on maxLogicalOpCount. Both are 1 here.
-            int innerCounter = currentMutation / maxConditionalOpCount;
+            int itemIndex = currentMutation / maxConditionalOpCount;
             foreach (KeyValuePair<Statement, List<Expression>> entry in conditionNodesCandidatesDict) {
                 if (counter == candidateCounter) {
-                    int innerCounter2 = 0;
+                    int itemCounter = 0;
                     foreach (Expression item in entry.Value) {
-                        if (innerCounter2 == innerCounter) {
+                        if (itemCounter == itemIndex) {
                             return item;
                         }
-                        innerCounter2++;
+                        itemCounter++;
                     }
 
                 }
@@ -766,15 +762,15 @@ namespace UOIOperator {
             // Every leaf is used maxArithOpCount times in a row, so integer division maps the
             // mutation index to the leaf. Example: with 3 operators, currentMutation 4 selects
             // leaf 1.
-            int innerCounter = currentMutation / maxArithOpCount;
+            int itemIndex = currentMutation / maxArithOpCount;
             foreach (KeyValuePair<Expression, List<Expression>> entry in arithmNodesCandidatesDict) {
                 if (counter == candidateCounter) {
-                    int innerCounter2 = 0;
+                    int itemCounter = 0;
                     foreach (Expression item in entry.Value) {
-                        if (innerCounter2 == innerCounter) {
+                        if (itemCounter == itemIndex) {
                             return item;
                         }
-                        innerCounter2++;
+                        itemCounter++;
                     }
                     
                 }
@@ -783,12 +779,12 @@ namespace UOIOperator {
 
             foreach (KeyValuePair<VariableDeclaration, List<Expression>> entry in variableDeclarationDict) {
                 if (counter == candidateCounter) {
-                    int innerCounter2 = 0;
+                    int itemCounter = 0;
                     foreach (Expression item in entry.Value) {
-                        if (innerCounter2 == innerCounter) {
+                        if (itemCounter == itemIndex) {
                             return item;
                         }
-                        innerCounter2++;
+                        itemCounter++;
                     }
 
                 }
@@ -824,7 +820,7 @@ namespace UOIOperator {
         /// It returns null when the index falls in the assignment range, so callers know the
         /// candidate is an assignment.
         /// </summary>
-        private VariableDeclaration getCurrentAritmVariableDeclarationMutationCandidat(int idx) {
+        private VariableDeclaration getCurrentArithmVariableDeclarationMutationCandidate(int idx) {
             int counter = 0;
             foreach (KeyValuePair<Expression, List<Expression>> entry in arithmNodesCandidatesDict) {
                 if (counter == idx) {
@@ -845,7 +841,7 @@ namespace UOIOperator {
         }
 
 
-        private Expression getCurrentAritmAssignmentMutationCandidat(int idx) {
+        private Expression getCurrentArithmAssignmentMutationCandidate(int idx) {
             int counter = 0;
             foreach (KeyValuePair<Expression, List<Expression>> entry in arithmNodesCandidatesDict) {
                 if (counter == idx) {
@@ -859,22 +855,22 @@ namespace UOIOperator {
             return null;
         }
 
-        private bool IsArithemticOperator(UnaryOperatorType unaryOperatorType) {
+        private bool IsArithmeticOperator(UnaryOperatorType unaryOperatorType) {
             return unaryOperatorType == UnaryOperatorType.Increment
                 || unaryOperatorType == UnaryOperatorType.Decrement
                 || unaryOperatorType == UnaryOperatorType.PostIncrement
                 || unaryOperatorType == UnaryOperatorType.PostDecrement;
         }
 
-        private bool IsArithemticExpression(Expression expression) {
+        private bool IsArithmeticExpression(Expression expression) {
             bool result = false;
             if (expression is PrimitiveExpression) {
                 PrimitiveExpression primExpr = expression as PrimitiveExpression;
                 if (primExpr.Value != null) result = IsNumericWithSignType(primExpr.Value.GetType());
             }
             else if (expression is UnaryOperatorExpression) {
-                UnaryOperatorExpression primUnOpExpr = expression as UnaryOperatorExpression;
-                result = IsArithemticOperator(primUnOpExpr.Op) && IsArithemticExpression(primUnOpExpr.Expression);
+                UnaryOperatorExpression unaryExpr = expression as UnaryOperatorExpression;
+                result = IsArithmeticOperator(unaryExpr.Op) && IsArithmeticExpression(unaryExpr.Expression);
             }
             else if (expression is IdentifierExpression) {
                 IdentifierExpression idExpr = expression as IdentifierExpression;
@@ -895,10 +891,10 @@ namespace UOIOperator {
                 else return typeof(string);
             }
             if (expression is UnaryOperatorExpression) {
-                UnaryOperatorExpression primUnOpExpr = expression as UnaryOperatorExpression;
+                UnaryOperatorExpression unaryExpr = expression as UnaryOperatorExpression;
                 // An increment or decrement applied to a numeric operand is treated as int. Any
                 // other unary is treated as string, which makes it non-numeric.
-                if (IsArithemticOperator(primUnOpExpr.Op) && IsArithemticExpression(primUnOpExpr.Expression)) return typeof(int);
+                if (IsArithmeticOperator(unaryExpr.Op) && IsArithmeticExpression(unaryExpr.Expression)) return typeof(int);
                 else return typeof(string);
             }
             if (expression is IdentifierExpression) {
