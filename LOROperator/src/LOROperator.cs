@@ -41,7 +41,7 @@ namespace LOROperator
         #region public properties
 
         /// <summary>
-        /// Always returns OperatorTypes.Operator.
+        /// Always returns OperatorTypes.Standard.
         /// </summary>
         public override OperatorTypes OperatorType
         {
